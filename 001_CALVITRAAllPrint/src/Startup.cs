@@ -126,7 +126,7 @@ namespace CALVITRA.AllPrint
           {
             strCmdline = strCmdline + s + " ";
           }
-          CALVITRA.CLib.Log.getInstance().Out(CALVITRA.CLib.Log.LogInfo.INF, 
+          CALVITRA.CLib.Log.getInstance().Out(CALVITRA.CLib.Log.LogInfo.INFO, 
             MethodInfo.GetCurrentMethod().Name,strCmdline);
           
 
@@ -292,7 +292,7 @@ namespace CALVITRA.AllPrint
         //フォルダ名が渡された場合は再帰
         ArrayList arrFiles = new ArrayList();
         // GetAllFiles collects the whole tree, so each recursive call lands in the file branch.
-        GetAllFiles(p_strName,"*.*",ref arrFiles);
+        CALVITRA.CLib.Lib.GetAllFiles(p_strName,"*.*",ref arrFiles);
         foreach(string p_filename in arrFiles)
         {
           //再帰
@@ -328,7 +328,7 @@ namespace CALVITRA.AllPrint
           String wStrFiles;
           wStrFiles = "";
           wStrFiles = "印刷不可：" + p_strName;
-          CALVITRA.CLib.Log.getInstance().Out(CALVITRA.CLib.Log.LogInfo.INF, 
+          CALVITRA.CLib.Log.getInstance().Out(CALVITRA.CLib.Log.LogInfo.INFO, 
             MethodInfo.GetCurrentMethod().Name,wStrFiles);
 
           // With warnings off, files that cannot be printed are only logged and skipped.
@@ -528,22 +528,6 @@ namespace CALVITRA.AllPrint
 
     }
 
-    /// <summary>
-    /// Depth-first: a folder's files are added before the files of its subfolders.
-    /// </summary>
-    private static void GetAllFiles(string folder, string searchPattern , ref ArrayList files)
-    {
-
-      //ファイルを追加
-      String[] SubFiles;
-      SubFiles = Directory.GetFiles(folder, searchPattern);
-      files.AddRange(SubFiles);
-
-      //サブフォルダに入る
-      String[] Dirs = Directory.GetDirectories(folder);
-      foreach(String dir in Dirs)
-        GetAllFiles(dir, searchPattern , ref files);
-    }
     //解凍status
     private static void extract(string psFileName,out string strFronFolder)
     {

@@ -12,7 +12,13 @@ namespace CALVITRA.CLib
             ERROR = 0,
             WARING = 1,
             INFO = 2,
-            DEBUG = 3
+            DEBUG = 3,
+            /// <summary>詳細トレース（DEBUG の出力ビットで出力）</summary>
+            TRACE = 4,
+            /// <summary>アプリケーション例外（ERROR の出力ビットで出力）</summary>
+            APPLICATION = 5,
+            /// <summary>画面で捕まえた例外（WARING の出力ビットで出力）</summary>
+            Exclamation = 6
         }
         /// <summary>
         /// Bit flags for Output, distinct from the LogInfo values; Out maps each LogInfo to its
@@ -105,9 +111,22 @@ namespace CALVITRA.CLib
                 if (m_strFileName.Trim().Length == 0) { return; }
                 StringBuilder sb = new StringBuilder();
                 sb.AppendFormat("[{0}]", DateTime.Now);
-                // A LogInfo outside these four passes without a level check or tag and is still
-                // written.
-                if (logInfo == LogInfo.DEBUG)
+                if (logInfo == LogInfo.TRACE)
+                {
+                    if ((m_iOutput & DEBUG) == 0) { return; }
+                    sb.Append("[TRACE]");
+                }
+                else if (logInfo == LogInfo.APPLICATION)
+                {
+                    if ((m_iOutput & ERROR) == 0) { return; }
+                    sb.Append("[APPLICATION]");
+                }
+                else if (logInfo == LogInfo.Exclamation)
+                {
+                    if ((m_iOutput & WARING) == 0) { return; }
+                    sb.Append("[Exclamation]");
+                }
+                else if (logInfo == LogInfo.DEBUG)
                 {
                     if ((m_iOutput & DEBUG) == 0) { return; }
                     sb.Append("[DEBUG]");

@@ -691,7 +691,7 @@ namespace CALVITRA.Print.Plugin.PrintAcrobat
 							}
 							if(intStart > m_intTotalPage)
 							{
-								Log.getInstance().Out(Log.LogInfo.ERR,"clsPrintAcrobat.PrintOut","印刷ページ範囲が誤っています");
+								Log.getInstance().Out(Log.LogInfo.ERROR,"clsPrintAcrobat.PrintOut","印刷ページ範囲が誤っています");
 							}
 							// A reversed span such as "5-3" prints only page 5.
 							if(intStart > intEnd)

@@ -453,7 +453,7 @@ namespace CALVITRA.Print.Plugin.PrintExcel
                 oBook = GetBook();
                 if ( oBook == null )
                 {
-                    Log.getInstance().Out( Log.LogInfo.debug , "PrintExcel-PrintOut()" , "this.GetBook()エラー" );
+                    Log.getInstance().Out( Log.LogInfo.DEBUG , "PrintExcel-PrintOut()" , "this.GetBook()エラー" );
                     return false;
                 }
 
@@ -494,7 +494,7 @@ namespace CALVITRA.Print.Plugin.PrintExcel
                         {
                             case DialogResult.OK:
                                 {
-                                    Log.getInstance().Out( Log.LogInfo.debug , "PrintExcel-PrintOut()" , "Dialog OK" );
+                                    Log.getInstance().Out( Log.LogInfo.DEBUG , "PrintExcel-PrintOut()" , "Dialog OK" );
                                     break;
                                 }
                             case DialogResult.Cancel:
@@ -503,7 +503,7 @@ namespace CALVITRA.Print.Plugin.PrintExcel
                                     {
                                         this.PrintCancel( this , new System.EventArgs() );
                                     }
-                                    Log.getInstance().Out( Log.LogInfo.debug , "PrintExcel-PrintOut()" , "Dialog ｷｬﾝｾﾙ" );
+                                    Log.getInstance().Out( Log.LogInfo.DEBUG , "PrintExcel-PrintOut()" , "Dialog ｷｬﾝｾﾙ" );
                                     return true;
                                 }
                             default:
@@ -512,7 +512,7 @@ namespace CALVITRA.Print.Plugin.PrintExcel
                                     {
                                         this.PrintAbort( this , new System.EventArgs() );
                                     }
-                                    Log.getInstance().Out( Log.LogInfo.debug , "PrintExcel-PrintOut()" , "Dialog 中止" );
+                                    Log.getInstance().Out( Log.LogInfo.DEBUG , "PrintExcel-PrintOut()" , "Dialog 中止" );
                                     return false;
                                 }
                         }
@@ -674,7 +674,7 @@ namespace CALVITRA.Print.Plugin.PrintExcel
                     }
                     catch ( Exception e )
                     {
-                        Log.getInstance().Out( Log.LogInfo.error , "PrintOut" , e.Message + "\r\n" + e.StackTrace );
+                        Log.getInstance().Out( Log.LogInfo.ERROR , "PrintOut" , e.Message + "\r\n" + e.StackTrace );
                         // If closing fails, the whole application instance is shut down, so the
                         // next GetBook starts a new one.
                         this.Dispose();
