@@ -5,7 +5,7 @@ using Microsoft.Win32;
 using System.Diagnostics;
 using System.Reflection;
 using System.Windows.Forms;
-using CALVITRA.PrintPlugin;
+using CALVITRA.Print.Plugin;
 
 namespace CALVITRA.AllPrint {
 	/// <summary>

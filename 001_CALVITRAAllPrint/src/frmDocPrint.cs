@@ -12,11 +12,10 @@ using System.Text;
 
 using CALVITRA;
 using CALVITRA.Print;
-using CALVITRA.Print.JobControl;
+using CALVITRA.Print.JobCtl;
 using CALVITRA.Print.Plugin;
 using CALVITRA.AllPrint;
 using CALVITRA.AllPrint.Setting;
-using CALVITRA.AllPrint.Util;
 using CALVITRA.CLib;
 
 namespace CALVITRA.AllPrint

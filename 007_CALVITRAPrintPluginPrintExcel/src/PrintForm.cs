@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 
 using CALVITRA.CLib;
-using CALVITRA.Print.JobControl;
+using CALVITRA.Print.JobCtl;
 
 namespace CALVITRA.Print.Plugin.PrintExcel
 {
