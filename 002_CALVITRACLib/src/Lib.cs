@@ -300,6 +300,16 @@ namespace CALVITRA.CLib
         }
 
         /// <summary>
+        /// GetTypeFromProgID(progId)。throwOnError のときは見つからなければ例外
+        /// </summary>
+        public static Type GetTypeFromProgID(string progId, bool throwOnError)
+        {
+            Type t = GetTypeFromProgID(progId);
+            if (t == null && throwOnError) throw new TypeLoadException(progId);
+            return t;
+        }
+
+        /// <summary>
         /// COmオブジェクトのインスタンスを生成する
         /// </summary>
         public static object CreateObject(string progId)

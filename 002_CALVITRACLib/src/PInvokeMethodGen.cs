@@ -109,7 +109,8 @@ namespace CALVITRA.CLib
             for (int j = 1; j <= MyMthdSig.Length; j++)
                 MyILGen.Emit(OpCodes.Ldarg, j);
             // 2. push address of function onto the stack
-            MyILGen.Emit(OpCodes.Ldc_I4, (int)GetProcAddress(m_hDll, methodName));
+            MyILGen.Emit(OpCodes.Ldc_I8, GetProcAddress(m_hDll, methodName).ToInt64());
+            MyILGen.Emit(OpCodes.Conv_I);
             // 3. call the function at that address
             MyILGen.EmitCalli(OpCodes.Calli,
                               CallingConvention.StdCall,

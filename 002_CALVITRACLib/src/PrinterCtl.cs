@@ -67,7 +67,7 @@ namespace CALVITRA.CLib
       {
           // Uses the Windows Script Host COM object; an unknown printer name surfaces as a
           // TargetInvocationException from InvokeMember.
-          Type WSHtype = Type.GetTypeFromProgID("WScript.Network");
+          Type WSHtype = Lib.GetTypeFromProgID("WScript.Network");
           object WSHobject = Activator.CreateInstance(WSHtype);
           WSHtype.InvokeMember("SetDefaultPrinter", BindingFlags.InvokeMethod, null, WSHobject, new object[] { printerName });
       }

@@ -134,7 +134,7 @@ namespace CALVITRA.Print.Plugin.PrintAcrobat
 			{
 				try
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(m_objDoc);
+					Lib.ReleaseComObject(m_objDoc);
 					m_objDoc = null;
 				}
 				catch(Exception ex)
@@ -743,7 +743,7 @@ namespace CALVITRA.Print.Plugin.PrintAcrobat
 				
 					if(objDoc != null)
 					{
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(objDoc);
+						Lib.ReleaseComObject(objDoc);
 						objDoc = null;
 					}
 
@@ -823,7 +823,7 @@ namespace CALVITRA.Print.Plugin.PrintAcrobat
 							}
 							catch{}
 
-							System.Runtime.InteropServices.Marshal.ReleaseComObject(objDoc);
+							Lib.ReleaseComObject(objDoc);
 							objDoc = null;
 						}
 					}
@@ -1084,7 +1084,7 @@ namespace CALVITRA.Print.Plugin.PrintAcrobat
 		private bool chkAcrobatInstall()
 		{
 			//使用クラスが記載されているか
-			if(Type.GetTypeFromProgID("AcroExch.AVDoc") == null)
+			if(Lib.GetTypeFromProgID("AcroExch.AVDoc") == null)
 			{
 				return false;
 			}

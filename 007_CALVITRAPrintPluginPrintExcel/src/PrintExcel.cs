@@ -118,7 +118,7 @@ namespace CALVITRA.Print.Plugin.PrintExcel
             m_objDoc = null;
             // Construction fails at once when the application is not registered, so a plugin
             // object always implies it was installed at that time.
-            if ( Type.GetTypeFromProgID( "Excel.Application" , false ) == null )
+            if ( Lib.GetTypeFromProgID( "Excel.Application" , false ) == null )
             {
                 throw new ApplicationException( "Excelがインストールされていません。" );
             }
@@ -185,7 +185,7 @@ namespace CALVITRA.Print.Plugin.PrintExcel
                 }
                 finally
                 {
-                    Marshal.ReleaseComObject( m_objDoc );
+                    Lib.ReleaseComObject( m_objDoc );
                     m_objDoc = null;
                 }
 
@@ -430,7 +430,7 @@ namespace CALVITRA.Print.Plugin.PrintExcel
             PrtWatch.StopWatch();
 
             // Excel がインストールされているかどうかをチェック
-            if ( Type.GetTypeFromProgID( "Excel.Application" , false ) == null )
+            if ( Lib.GetTypeFromProgID( "Excel.Application" , false ) == null )
             {
                 throw new ApplicationException( "Excelがインストールされていません。" );
             }
@@ -655,12 +655,12 @@ namespace CALVITRA.Print.Plugin.PrintExcel
 
                 if ( oActiveSheet != null )
                 {
-                    Marshal.ReleaseComObject( oActiveSheet );
+                    Lib.ReleaseComObject( oActiveSheet );
                     oActiveSheet = null;
                 }
                 if ( oWorksheets != null )
                 {
-                    Marshal.ReleaseComObject( oWorksheets );
+                    Lib.ReleaseComObject( oWorksheets );
                     oWorksheets = null;
                 }
                 if ( oBook != null )
@@ -681,7 +681,7 @@ namespace CALVITRA.Print.Plugin.PrintExcel
                     }
                     finally
                     {
-                        Marshal.ReleaseComObject( oBook );
+                        Lib.ReleaseComObject( oBook );
                         oBook = null;
                     }
                 }
@@ -694,7 +694,7 @@ namespace CALVITRA.Print.Plugin.PrintExcel
         {
 
             // Excel がインストールされているかどうかをチェック
-            if ( Type.GetTypeFromProgID( "Excel.Application" , false ) == null )
+            if ( Lib.GetTypeFromProgID( "Excel.Application" , false ) == null )
             {
                 throw new ApplicationException( "Excelがインストールされていません。" );
             }
@@ -739,7 +739,7 @@ namespace CALVITRA.Print.Plugin.PrintExcel
                             //エラーは関知しない
                         }
 
-                        Marshal.ReleaseComObject( oBook );
+                        Lib.ReleaseComObject( oBook );
                         oBook = null;
                     }
                 }
@@ -759,7 +759,7 @@ namespace CALVITRA.Print.Plugin.PrintExcel
 
         public bool isPrint()
         {
-            return Type.GetTypeFromProgID( C_PRGID ,false ) != null;
+            return Lib.GetTypeFromProgID( C_PRGID ,false ) != null;
         }
 
         /// <summary>
@@ -768,7 +768,7 @@ namespace CALVITRA.Print.Plugin.PrintExcel
         /// </summary>
         public bool isPrint( string p_strFileName )
         {
-            if ( Type.GetTypeFromProgID( "Excel.Application" , false ) == null )
+            if ( Lib.GetTypeFromProgID( "Excel.Application" , false ) == null )
             {
                 return false;
             }
@@ -968,7 +968,7 @@ namespace CALVITRA.Print.Plugin.PrintExcel
         private object GetBook()
         {
             // Excel がインストールされているかどうかをチェック
-            if ( Type.GetTypeFromProgID( "Excel.Application" , false ) == null )
+            if ( Lib.GetTypeFromProgID( "Excel.Application" , false ) == null )
             {
                 throw new ApplicationException( "Excelがインストールされていません。" );
             }
@@ -1021,7 +1021,7 @@ namespace CALVITRA.Print.Plugin.PrintExcel
                 // the caller, which must close and release it.
                 if ( oWorkbooks != null )
                 {
-                    Marshal.ReleaseComObject( oWorkbooks );
+                    Lib.ReleaseComObject( oWorkbooks );
                     oWorkbooks = null;
                 }
             }
@@ -1086,7 +1086,7 @@ namespace CALVITRA.Print.Plugin.PrintExcel
                     {
                         if ( oWorksheet != null )
                         {
-                            Marshal.ReleaseComObject( oWorksheet );
+                            Lib.ReleaseComObject( oWorksheet );
                             oWorksheet = null;
                         }
                     }
@@ -1109,17 +1109,17 @@ namespace CALVITRA.Print.Plugin.PrintExcel
             {
                 if ( oWorksheets != null )
                 {
-                    Marshal.ReleaseComObject( oWorksheets );
+                    Lib.ReleaseComObject( oWorksheets );
                     oWorksheets = null;
                 }
                 if ( oActiveSheet != null )
                 {
-                    Marshal.ReleaseComObject( oActiveSheet );
+                    Lib.ReleaseComObject( oActiveSheet );
                     oActiveSheet = null;
                 }
                 if ( oMacro != null )
                 {
-                    Marshal.ReleaseComObject( oMacro );
+                    Lib.ReleaseComObject( oMacro );
                     oMacro = null;
                 }
             }

@@ -184,7 +184,7 @@ namespace CALVITRA.Print.Plugin.PrintHtml
               try
               {
                   //Releaseを行います。
-                  System.Runtime.InteropServices.Marshal.ReleaseComObject(m_objDoc);
+                  Lib.ReleaseComObject(m_objDoc);
               }
               catch (System.Exception ex)
               {
@@ -454,7 +454,7 @@ namespace CALVITRA.Print.Plugin.PrintHtml
 
             //0067414: 【印刷ツール ＩＥの印刷で、オーバーレイかけれない】
             //-->プログラムが存在しない場合、へんな例外が発生していたので、エラー判定を追加
-            if (Type.GetTypeFromProgID(C_PRGID) == null)
+            if (Lib.GetTypeFromProgID(C_PRGID) == null)
             {
                 throw new ApplicationException("InternetExplorerインストールされていません。");
             }
@@ -630,7 +630,7 @@ namespace CALVITRA.Print.Plugin.PrintHtml
        {
            //インストールチェックを行って、有ればtrue、なければfalseを返す。
 
-           object objDoc = Type.GetTypeFromProgID(C_PRGID);
+           object objDoc = Lib.GetTypeFromProgID(C_PRGID);
 
            // The check only looks up the ProgID in the registry. It does not create IE, so it
            // stays cheap and has no side effects.
@@ -791,7 +791,7 @@ namespace CALVITRA.Print.Plugin.PrintHtml
           // passes true so that an unknown ProgID throws instead of returning null.
           if (serverName == null || serverName.Length == 0)
           {
-              type = Type.GetTypeFromProgID(progId);
+              type = Lib.GetTypeFromProgID(progId);
           }
           else
           {

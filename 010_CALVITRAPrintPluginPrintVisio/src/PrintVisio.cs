@@ -71,7 +71,7 @@ namespace CALVITRA.Print.Plugin.PrintVisio
 		#region コンストラクタ
 		public PrintVisio()
 		{
-			if(Type.GetTypeFromProgID(C_PRGID)==null)
+			if(Lib.GetTypeFromProgID(C_PRGID)==null)
 			{
 				throw new ApplicationException("VISIOがインストールされていません。");
 			}
@@ -112,7 +112,7 @@ namespace CALVITRA.Print.Plugin.PrintVisio
                 finally
                 {
                     // オブジェクト解放
-                    Marshal.ReleaseComObject(m_objDoc);
+                    Lib.ReleaseComObject(m_objDoc);
                     m_objDoc = null;
                     m_tVisio = null;
                 }
@@ -338,7 +338,7 @@ namespace CALVITRA.Print.Plugin.PrintVisio
 			//印刷中はプリンタチェックをしない
 			m_pw.StopWatch();
 
-			if(Type.GetTypeFromProgID(C_PRGID)==null)
+			if(Lib.GetTypeFromProgID(C_PRGID)==null)
 			{
 				throw new Exception("Visioがインストールされていません。");
 			}
@@ -471,7 +471,7 @@ namespace CALVITRA.Print.Plugin.PrintVisio
 					{
 						//Closeでエラーは無視
 					}
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(objDoc);
+					Lib.ReleaseComObject(objDoc);
 					objDoc=null;
 				}
 			}
@@ -485,7 +485,7 @@ namespace CALVITRA.Print.Plugin.PrintVisio
 		{
 			//現在のファイルで置き換えページ数を取得する
 			//オープンはこのユーザー画面の中では1回だけ
-			if(Type.GetTypeFromProgID(C_PRGID)==null)
+			if(Lib.GetTypeFromProgID(C_PRGID)==null)
 			{
 				throw new ApplicationException("VISIOがインストールされていません。");
 			}
@@ -524,7 +524,7 @@ namespace CALVITRA.Print.Plugin.PrintVisio
 						{
 							//Closeでエラーは無視
 						}
-						Marshal.ReleaseComObject(objDoc);
+						Lib.ReleaseComObject(objDoc);
 						objDoc = null;
 					}
 				}
@@ -545,7 +545,7 @@ namespace CALVITRA.Print.Plugin.PrintVisio
 		// Visioがインストールされているか確認する
 		public bool isPrint()
 		{
-			if(Type.GetTypeFromProgID(C_PRGID)==null)
+			if(Lib.GetTypeFromProgID(C_PRGID)==null)
 			{
 				return false;
 			}
@@ -557,7 +557,7 @@ namespace CALVITRA.Print.Plugin.PrintVisio
 		//　引数の拡張子が印刷対象かどうか
 		public bool isPrint(string p_strFileName)
 		{
-			if(Type.GetTypeFromProgID(C_PRGID)==null)
+			if(Lib.GetTypeFromProgID(C_PRGID)==null)
 			{
 				// Visioがインストールされていない
 				return false;
@@ -742,7 +742,7 @@ namespace CALVITRA.Print.Plugin.PrintVisio
                 // it has been set to null.
                 if (oDoc != null)
                 {
-                    Marshal.ReleaseComObject(docs);
+                    Lib.ReleaseComObject(docs);
                     docs = null;
                 }
 				return false;
@@ -751,12 +751,12 @@ namespace CALVITRA.Print.Plugin.PrintVisio
 			{
 				if(docs!=null)
 				{
-					Marshal.ReleaseComObject(docs);
+					Lib.ReleaseComObject(docs);
 					docs=null;
 				}
 				if(pages!=null)
 				{
-					Marshal.ReleaseComObject(pages);
+					Lib.ReleaseComObject(pages);
 					pages=null;
 				}
 			}

@@ -124,7 +124,7 @@ namespace CALVITRA.Print.Plugin.PrintWord
 			// Any Word instance is created lazily later; the constructor only checks that the
 			// ProgID is registered and fails otherwise.
 			m_objDoc = null;
-			if(Type.GetTypeFromProgID(C_PRGID) == null){
+			if(Lib.GetTypeFromProgID(C_PRGID) == null){
 				throw(new ApplicationException("Wordがインストールされていません。"));
 			}
 			m_strFileName = "";
@@ -177,7 +177,7 @@ namespace CALVITRA.Print.Plugin.PrintWord
 				{
 					// The COM reference is always released, even if restoring settings or Quit
 					// throws.
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(m_objDoc);
+					Lib.ReleaseComObject(m_objDoc);
 					m_objDoc = null;
 				}
 
@@ -411,7 +411,7 @@ namespace CALVITRA.Print.Plugin.PrintWord
 			// プリンタ設定の変更を無効にする
 			m_pw.StopWatch();
 
-			if(Type.GetTypeFromProgID(C_PRGID) == null){
+			if(Lib.GetTypeFromProgID(C_PRGID) == null){
 				throw(new ApplicationException("Wordがインストールされていません。"));
 			}
 			if(File.Exists(this.m_strFileName) == false){
@@ -533,17 +533,17 @@ namespace CALVITRA.Print.Plugin.PrintWord
 						// repagination.
 						Lib.setBindingProperty(oDoc, "Saved",true);
 						Lib.doBindingMethod(oDoc, "Close");
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(oDoc);
+						Lib.ReleaseComObject(oDoc);
 					}
 
 					if(oPro!=null)
 					{
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(oPro);
+						Lib.ReleaseComObject(oPro);
 					}
 
 					if(objOptions!=null)
 					{
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(objOptions);
+						Lib.ReleaseComObject(objOptions);
 					}
 				}
 				finally
@@ -561,7 +561,7 @@ namespace CALVITRA.Print.Plugin.PrintWord
 		/// </summary>
 		public DialogResult ShowSetting()
 		{
-			if(Type.GetTypeFromProgID(C_PRGID) == null){
+			if(Lib.GetTypeFromProgID(C_PRGID) == null){
 				throw(new ApplicationException("Wordがインストールされていません。"));
 			}
 			if(File.Exists(this.m_strFileName) == false){
@@ -596,7 +596,7 @@ namespace CALVITRA.Print.Plugin.PrintWord
 						catch
 						{
 						}
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(oDoc);
+						Lib.ReleaseComObject(oDoc);
 						oDoc = null;
 					}
 				}
@@ -630,7 +630,7 @@ namespace CALVITRA.Print.Plugin.PrintWord
 		/// <returns>Wordがインストールされていれば「True」を返します。</returns>
 		public bool isPrint()
 		{
-			bool blnEnable = (Type.GetTypeFromProgID(C_PRGID) == null) ? false : true ;
+			bool blnEnable = (Lib.GetTypeFromProgID(C_PRGID) == null) ? false : true ;
 			return blnEnable;
 		}
 
@@ -642,7 +642,7 @@ namespace CALVITRA.Print.Plugin.PrintWord
 		public bool isPrint(string p_strFileName)
 		{
 			// 初期化
-			if(Type.GetTypeFromProgID(C_PRGID) == null)
+			if(Lib.GetTypeFromProgID(C_PRGID) == null)
 				return false;
 			if(File.Exists(p_strFileName) == false)
 				return false;
@@ -824,7 +824,7 @@ namespace CALVITRA.Print.Plugin.PrintWord
 		/// <returns>True:総ページ数が変わった</returns>
 		private bool GetDoc(out object oDoc)
 		{
-			if(Type.GetTypeFromProgID(C_PRGID) == null){
+			if(Lib.GetTypeFromProgID(C_PRGID) == null){
 				throw(new ApplicationException("Wordがインストールされていません。"));
 			}
 
@@ -903,12 +903,12 @@ namespace CALVITRA.Print.Plugin.PrintWord
 					{
 						if(objSec != null)
 						{
-							System.Runtime.InteropServices.Marshal.ReleaseComObject(objSec);
+							Lib.ReleaseComObject(objSec);
 							objSec = null;
 						}
 						if(objRange != null)
 						{
-							System.Runtime.InteropServices.Marshal.ReleaseComObject(objRange);
+							Lib.ReleaseComObject(objRange);
 							objRange = null;
 						}
 					}
@@ -933,12 +933,12 @@ namespace CALVITRA.Print.Plugin.PrintWord
 			{
 				if(objDocs != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(objDocs);
+					Lib.ReleaseComObject(objDocs);
 					objDocs = null;
 				}
 				if(objSecs != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(objSecs);
+					Lib.ReleaseComObject(objSecs);
 					objSecs = null;
 				}
 			}
