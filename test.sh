@@ -4,7 +4,8 @@
 set -uo pipefail
 cd "$(dirname "$0")"
 ./build.sh || exit 1
-. stubs/env.sh 2>/dev/null || true
+. stubs/env.sh
+stubs/spooler.sh start
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 xml=$(mktemp)
 run=(mono "$runner" tests/AllPrint3.Tests/bin/AllPrint3.Tests.dll -noshadow -parallel none -xml "$xml")

@@ -1,0 +1,63 @@
+// Stand-ins for the Windows Script Host objects that AllPrint creates by ProgID (found by
+// Lib.GetTypeFromProgID through [ProgId]): WScript.Network sets the default printer of the CUPS spooler,
+// WScript.Shell writes shortcut files. Only the members that the code calls are here.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Runtime.InteropServices;
+
+namespace WScript
+{
+    [ProgId("WScript.Network")]
+    public class Network
+    {
+        /// <summary>Makes the queue the CUPS default (lpadmin -d); an unknown queue throws.</summary>
+        public void SetDefaultPrinter(object name)
+        {
+            Host.Run("lpadmin", "-d \"" + name + "\"");
+        }
+    }
+
+    [ProgId("WScript.Shell")]
+    public class Shell
+    {
+        public object CreateShortcut(object path)
+        {
+            return new Shortcut((string)path);
+        }
+    }
+
+    /// <summary>A shortcut file: TargetPath, Arguments and WorkingDirectory as "name=value" lines.</summary>
+    public class Shortcut
+    {
+        private readonly string m_path;
+        public Shortcut(string path) { m_path = path; }
+        public object TargetPath { get; set; }
+        public object Arguments { get; set; }
+        public object WorkingDirectory { get; set; }
+        public void Save()
+        {
+            File.WriteAllText(m_path, "TargetPath=" + TargetPath + "\nArguments=" + Arguments + "\nWorkingDirectory=" + WorkingDirectory + "\n");
+        }
+    }
+
+    internal static class Host
+    {
+        /// <summary>Runs a CUPS client and throws with its message when it fails.</summary>
+        internal static string Run(string exe, string args)
+        {
+            ProcessStartInfo psi = new ProcessStartInfo(exe, args);
+            psi.UseShellExecute = false;
+            psi.RedirectStandardOutput = true;
+            psi.RedirectStandardError = true;
+            using (Process p = Process.Start(psi))
+            {
+                string output = p.StandardOutput.ReadToEnd();
+                string error = p.StandardError.ReadToEnd();
+                p.WaitForExit();
+                if (p.ExitCode != 0) throw new InvalidOperationException(exe + ": " + error.Trim());
+                return output;
+            }
+        }
+    }
+}
