@@ -2387,7 +2387,7 @@ namespace CALVITRA.AllPrint
                     return;
                 }
             }
-            f_リスト文書印刷(lvwList, "");
+            f_リスト文書印刷(lvwList, "選択");
             this.Activate();
         }
         /// <summary>
@@ -2413,7 +2413,7 @@ namespace CALVITRA.AllPrint
                 }
             }
 
-            f_リスト文書印刷(lvwList, "");
+            f_リスト文書印刷(lvwList, "選択全て");
             this.Activate();
         }
         /// <summary>
@@ -2441,7 +2441,7 @@ namespace CALVITRA.AllPrint
             }
 
             if (lvwList.Items.Count > 0) {
-                f_リスト文書印刷(lvwList, "");
+                f_リスト文書印刷(lvwList, "全て");
             }
             this.Activate();
         }
@@ -2517,7 +2517,7 @@ namespace CALVITRA.AllPrint
                 if (lvwList.Items.Count > 0)
                 {
                     intDocCount = intDocCount + lvwList.Items.Count;
-                    if (!f_リスト文書印刷(lvwList, ""))
+                    if (!f_リスト文書印刷(lvwList, "全て"))
                     {
                         break;
                     }
