@@ -466,7 +466,7 @@ namespace CALVITRA.AllPrint
       else
       {
         pListView.BeginUpdate();
-        foreach (ListViewItem item in pListView.Items)
+        foreach (ListViewItem item in new System.Collections.ArrayList(pListView.Items))
         {
           item.Remove();
         }

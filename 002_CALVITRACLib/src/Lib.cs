@@ -189,7 +189,8 @@ namespace CALVITRA.CLib
         /// </summary>
         public static void OpenExplorer(string path)
         {
-            Process.Start("explorer.exe", "\"" + path + "\"");
+            // A "\" before the closing quote would escape it, so a trailing "\" is doubled.
+            Process.Start("explorer.exe", path.Length == 0 ? "" : "\"" + path + (path.EndsWith("\\") ? "\\" : "") + "\"");
         }
 
         /// <summary>

@@ -5,3 +5,4 @@ using System.Reflection;
 [assembly: AssemblyCopyright("Copyright(c) 2003-2012 calrono")]
 [assembly: AssemblyVersion("3.0.0.0")]
 [assembly: AssemblyFileVersion("3.0.0.0")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("AllPrint3.Tests")]

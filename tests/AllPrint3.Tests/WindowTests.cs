@@ -1,0 +1,170 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using CALVITRA.AllPrint;
+using Xunit;
+
+namespace AllPrint3.Tests
+{
+    /// <summary>The window's jobs, through frmDocPrint as the program starts it.</summary>
+    public class WindowTests : IDisposable
+    {
+        readonly string dir = Program.TempDir();
+        frmDocPrint form;
+
+        /// <summary>Starts the window in the test's folder; files are given by name, as a user in that folder would.</summary>
+        frmDocPrint Start(params string[] files)
+        {
+            Directory.SetCurrentDirectory(dir);
+            ComObj.getInstance().m_CmdLine = new CmdLine();
+            ComObj.getInstance().m_CmdLine.setCommandLine(files.Select(Path.GetFileName).ToArray());
+            form = new frmDocPrint();
+            Application.DoEvents();
+            return form;
+        }
+
+        public void Dispose()
+        {
+            if (form != null) { form.Dispose(); }
+            Directory.Delete(dir, true);
+        }
+
+        TabControl Tabs { get { return Program.Field<TabControl>(form, "tabFile"); } }
+        ListView List { get { return ((TabCon)Program.Field<TabCon>(form, "m_TabCon")).GetListView(); } }
+
+        /// <summary>Mono's SelectedItems.Clear (what 全解除 calls) leaves one item selected, so the tests unselect each.</summary>
+        void Unselect()
+        {
+            foreach (ListViewItem i in List.Items) i.Selected = false;
+        }
+
+        void Act(string action)
+        {
+            Type e = typeof(frmDocPrint).GetNestedType("E_ACT", System.Reflection.BindingFlags.NonPublic);
+            Program.Call(form, "execAction", Enum.Parse(e, action));
+            Application.DoEvents();
+        }
+
+        [Fact]
+        public void PlainStartShowsUntitledTabWithDefaultPrinter()
+        {
+            Program.Settings();
+            Start();
+            Assert.Equal(new[] { "無題(1)" }, Tabs.TabPages.Cast<TabPage>().Select(t => t.Text));
+            Assert.Equal("AllPrint", Program.Field<ComboBox>(form, "cboPrinter").Text);
+        }
+
+        [Fact]
+        public void FileArgumentsFillATabWithTypeAndSize()
+        {
+            Program.Settings();
+            string[] docs = Program.Docs(dir, "b.txt", "a.txt");
+            Start(docs);
+            Assert.Equal(new[] { "b.txt", "a.txt" }, List.Items.Cast<ListViewItem>().Select(i => i.Text));
+            Assert.Equal("TXT ファイル", List.Items[0].SubItems[3].Text);
+            Assert.Equal("1 KB", List.Items[0].SubItems[2].Text);
+        }
+
+        [Fact]
+        public void ListEditingSelectsClearsMovesAndSorts()
+        {
+            Program.Settings();
+            Start(Program.Docs(dir, "b.txt", "a.txt", "c.txt"));
+            Unselect();
+            Act("全選択");
+            Assert.Equal(3, List.SelectedItems.Count);
+            Unselect();
+            List.Items[1].Selected = true;
+            Act("UP");
+            Assert.Equal("a.txt", List.Items[0].Text);
+            Program.Call(Program.Field<TabCon>(form, "m_TabCon"), "ColumnClick", List, new ColumnClickEventArgs(0));
+            Assert.Equal(new[] { "a.txt", "b.txt", "c.txt" }, List.Items.Cast<ListViewItem>().Select(i => i.Text));
+            Unselect();
+            List.Items[0].Selected = true;
+            Act("一覧から文書を削除");
+            Assert.Equal(new[] { "b.txt", "c.txt" }, List.Items.Cast<ListViewItem>().Select(i => i.Text));
+            Act("一覧のクリア");
+            Assert.Empty(List.Items);
+        }
+
+        [Fact]
+        public void TabsAddAndDeleteWithinTheLicenceLimit()
+        {
+            Program.Settings();
+            Start();
+            Assert.True((bool)Program.Call(form, "f_AddTab"));
+            Assert.Equal(2, Tabs.TabCount);
+            Assert.False((bool)Program.Call(form, "f_AddTab"));
+            Assert.Equal(2, Tabs.TabCount);
+            Act("タブの削除");
+            Assert.Equal(1, Tabs.TabCount);
+        }
+
+        [Fact]
+        public void AddingTheEleventhFileIsRefusedWithoutAKey()
+        {
+            Program.Settings();
+            Start();
+            string[] docs = Program.Docs(dir, Enumerable.Range(1, 11).Select(i => "d" + i.ToString("00") + ".txt").ToArray());
+            Program.Call(form, "s_FileAdd", docs, Tabs.SelectedTab);
+            Assert.Equal(10, List.Items.Count);
+            Assert.False(File.Exists(Path.Combine(Program.Root, "bin", "AllPrint3.lic")));
+        }
+
+        [Fact]
+        public void SavedListOpensIntoANewTab()
+        {
+            Program.Settings();
+            Start(Program.Docs(dir, "a.txt", "b.txt"));
+            string lst = Path.Combine(dir, "saved.lst");
+            Program.Call(form, "s_文書リストを保存_書込み", lst);
+            Act("一覧のクリア");
+            Program.Call(form, "s_文書リストをリストへ設定", lst);
+            Assert.Equal(2, Tabs.TabCount);
+            Assert.Equal(2, List.Items.Count);
+            Assert.Equal("b.txt", List.Items[1].Text);
+        }
+
+        [Fact]
+        public void ClosingSavesAllTabsAndTheNextStartReloadsThem()
+        {
+            Program.Settings();
+            Start(Program.Docs(dir, "a.txt"));
+            Program.Call(form, "f_AddTab", "second");
+            Program.Call(form, "s_FileAdd", Program.Docs(dir, "b.txt"), Tabs.SelectedTab);
+            form.Close();
+            form.Dispose();
+            Assert.True(File.Exists(ComObj.getInstance().m_ListFile));
+            Start();
+            Assert.Equal(new[] { "無題(1)", "second" }, Tabs.TabPages.Cast<TabPage>().Select(t => t.Text));
+            Tabs.SelectedIndex = 1;
+            Assert.Equal("b.txt", List.Items[0].Text);
+        }
+
+        [Fact]
+        public void OpeningAFoldersDocumentRecordsItForExplorer()
+        {
+            Program.Settings();
+            Start();
+            Program.Call(form, "s_FileAdd", Program.Docs(dir, "a.txt"), Tabs.SelectedTab);
+            string log = Path.Combine(Program.Spool, "explorer.log");
+            File.Delete(log);
+            List.Items[0].Selected = true;
+            Act("文書のあるフォルダを開く");
+            for (int i = 0; i < 50 && !File.Exists(log); i++) System.Threading.Thread.Sleep(100);
+            Assert.Equal(dir + "\n", File.ReadAllText(log));
+        }
+
+        [Fact]
+        public void PrintingTheTabSendsEachDocumentToTheQueue()
+        {
+            Program.Settings();
+            string[] docs = Program.Docs(dir, "w1-" + Guid.NewGuid().ToString("N") + ".txt", "w2-" + Guid.NewGuid().ToString("N") + ".txt");
+            Start(docs);
+            Act("一覧文書印刷");
+            Assert.Single(Program.Printed(Path.GetFileName(docs[0]).Replace('/', '_'), 1));
+            Assert.Single(Program.Printed(Path.GetFileName(docs[1]).Replace('/', '_'), 1));
+        }
+    }
+}
