@@ -379,7 +379,7 @@ namespace CALVITRA.AllPrint
                         Log.getInstance().Out(Log.LogInfo.ERROR, strMsg, e.Message + "\r\n" + e.StackTrace);
                     }
 
-                    if (strDefPrn != pd.PrinterSettings.PrinterName)
+                    if (strDefPrn != PrinterBase.GetDefaultPrinterName())
                     {
                         PrinterCtl.SetDefaultPrinter(strDefPrn);
                     }

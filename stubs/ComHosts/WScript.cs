@@ -4,6 +4,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Runtime.InteropServices;
 
 namespace WScript
@@ -11,10 +12,17 @@ namespace WScript
     [ProgId("WScript.Network")]
     public class Network
     {
-        /// <summary>Makes the queue the CUPS default (lpadmin -d); an unknown queue throws.</summary>
+        /// <summary>
+        /// Makes the queue the CUPS default (lpadmin -d); an unknown queue throws. As on Windows, this
+        /// process then sees the new default too: Mono reads the default once per process and keeps
+        /// it in PrintingServicesUnix.default_printer, which is set here.
+        /// </summary>
         public void SetDefaultPrinter(object name)
         {
             Host.Run("lpadmin", "-d \"" + name + "\"");
+            Type unix = typeof(System.Drawing.Printing.PrinterSettings).Assembly.GetType("System.Drawing.Printing.PrintingServicesUnix");
+            FieldInfo cached = unix == null ? null : unix.GetField("default_printer", BindingFlags.NonPublic | BindingFlags.Static);
+            if (cached != null) cached.SetValue(null, name.ToString());
         }
     }
 

@@ -45,6 +45,7 @@ namespace AllPrint3.Tests
                 + "<StartUpEnd><ListSaveConfirm>false</ListSaveConfirm></StartUpEnd>\n"
                 + extra + "</AllPrint>\n";
             File.WriteAllText(ComObj.getInstance().m_XmlFile, xml);
+            ComObj.getInstance().m_CmdLine = new CmdLine();
             File.Delete(ComObj.getInstance().m_ListFile);
             SettingsCtl.getInstance().LoadSettings();
             CALVITRA.CLib.Msg.getInstance().NoMsg = true;

@@ -27,6 +27,7 @@ namespace AllPrint3.Tests
         public void Dispose()
         {
             if (form != null) { form.Dispose(); }
+            Directory.SetCurrentDirectory(Path.GetTempPath());
             Directory.Delete(dir, true);
         }
 

@@ -1,0 +1,75 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using CALVITRA.AllPrint;
+using Xunit;
+
+namespace AllPrint3.Tests
+{
+    /// <summary>Printing: the command line start, the file check and the copy loops of PrintCtl.</summary>
+    public class PrintTests : IDisposable
+    {
+        readonly string dir = Program.TempDir();
+        readonly string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+        public void Dispose() { Directory.Delete(dir, true); }
+
+        static string Lpstat(string args)
+        {
+            ProcessStartInfo psi = new ProcessStartInfo("lpstat", args) { UseShellExecute = false, RedirectStandardOutput = true };
+            using (Process p = Process.Start(psi)) { string o = p.StandardOutput.ReadToEnd(); p.WaitForExit(); return o; }
+        }
+
+        [Fact]
+        public void CommandLinePrintsFilesAndAFolderOnTheNamedPrinter()
+        {
+            string[] docs = Program.Docs(dir, tag + "a.txt", tag + "b.txt");
+            Directory.CreateDirectory(Path.Combine(dir, "sub"));
+            Program.Docs(Path.Combine(dir, "sub"), tag + "c.txt");
+            File.WriteAllText(Path.Combine(dir, "other.xml"), "<?xml version=\"1.0\" standalone=\"yes\"?><AllPrint><Link><Exten>txt</Exten><PrintCmd>"
+                + System.Security.SecurityElement.Escape(Program.PrintCommand) + "</PrintCmd><EditCmd /></Link></AllPrint>");
+            Assert.Equal(0, Program.RunExe(dir, "/p", tag + "a.txt", tag + "b.txt", "sub", "/printer", "AllPrint2", "/nomsg", "/ini", "other.xml"));
+            foreach (string n in new[] { "a", "b", "c" })
+            {
+                string job = Path.GetFileName(Assert.Single(Program.Printed(tag + n + ".txt", 1)));
+                Assert.Contains("AllPrint2-" + job.Split('-')[0] + " ", Lpstat("-W all -o AllPrint2"));
+            }
+        }
+
+        [Fact]
+        public void FileCheckAppliesExtensionFilterThenLinkCommand()
+        {
+            string[] docs = Program.Docs(dir, "a.txt", "b.csv");
+            FileInfoList.FileInformation fi = new FileInfoList.FileInformation();
+            Program.Settings("<Document><ExtenFilter>csv</ExtenFilter></Document>");
+            object[] args = { docs[0], fi };
+            Assert.False((bool)Program.Call(typeof(Startup), "CheckFile", args));
+            Program.Settings();
+            args = new object[] { docs[0], fi };
+            Assert.True((bool)Program.Call(typeof(Startup), "CheckFile", args));
+            Assert.Equal(docs[0], ((FileInfoList.FileInformation)args[1]).FileName);
+            args = new object[] { docs[1], fi };
+            Assert.False((bool)Program.Call(typeof(Startup), "CheckFile", args));
+        }
+
+        [Theory]
+        [InlineData(true, "a,b,a,b")]
+        [InlineData(false, "a,a,b,b")]
+        public void CopiesRepeatTheListOrEachDocument(bool perList, string order)
+        {
+            Program.Settings("<Document><Copies>" + perList.ToString().ToLower() + "</Copies></Document>");
+            string[] docs = Program.Docs(dir, tag + "a.txt", tag + "b.txt");
+            using (PrintCtl pc = new PrintCtl(null))
+            {
+                pc.Copies = 2;
+                pc.PrinterName = "AllPrint";
+                foreach (string d in docs) pc.ArrayFile.Add(FileInfoList.GetFileInfo(d));
+                pc.PrintOut();
+            }
+            string[] jobs = Program.Printed(tag + "a.txt", 2, 30).Concat(Program.Printed(tag + "b.txt", 2, 30))
+                .OrderBy(f => int.Parse(Path.GetFileName(f).Split('-')[0]))
+                .Select(f => f.EndsWith("a.txt") ? "a" : "b").ToArray();
+            Assert.Equal(order, string.Join(",", jobs));
+        }
+    }
+}
