@@ -43,8 +43,10 @@ namespace WScript
         public object TargetPath { get; set; }
         public object Arguments { get; set; }
         public object WorkingDirectory { get; set; }
+        /// <summary>Writes the file; its folder (Desktop, SendTo) is made if this machine lacks it.</summary>
         public void Save()
         {
+            Directory.CreateDirectory(Path.GetDirectoryName(m_path.Replace('\\', Path.DirectorySeparatorChar)));
             File.WriteAllText(m_path, "TargetPath=" + TargetPath + "\nArguments=" + Arguments + "\nWorkingDirectory=" + WorkingDirectory + "\n");
         }
     }

@@ -46,6 +46,8 @@ namespace AllPrint3.Tests
                 + extra + "</AllPrint>\n";
             File.WriteAllText(ComObj.getInstance().m_XmlFile, xml);
             ComObj.getInstance().m_CmdLine = new CmdLine();
+            ComObj.getInstance().m_CompressDll = new System.Collections.Hashtable();
+            ComObj.getInstance().m_ExtractDll = new System.Collections.Hashtable();
             File.Delete(ComObj.getInstance().m_ListFile);
             SettingsCtl.getInstance().LoadSettings();
             CALVITRA.CLib.Msg.getInstance().NoMsg = true;

@@ -169,3 +169,37 @@ namespace AllPrint3.Tests
         }
     }
 }
+
+namespace AllPrint3.Tests
+{
+    public class SettingsDialogTests
+    {
+        [Fact]
+        public void DesktopShortcutButtonsCreateAndDeleteTheShortcut()
+        {
+            Program.Settings();
+            string lnk = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory), "AllPrint3.lnk");
+            using (frm環境設定 dlg = new frm環境設定())
+            {
+                Program.Call(dlg, "EV_その他_Button_Click", Program.Field<Button>(dlg, "btnその他_デスクトップ開く_作成"), EventArgs.Empty);
+                Assert.Contains("TargetPath=" + ComObj.getInstance().m_AppFileName, File.ReadAllText(lnk));
+                Program.Call(dlg, "EV_その他_Button_Click", Program.Field<Button>(dlg, "btnその他_デスクトップ開く_削除"), EventArgs.Empty);
+                Assert.False(File.Exists(lnk));
+            }
+        }
+
+        [Fact]
+        public void SaveButtonWritesTheSettingsFile()
+        {
+            Program.Settings();
+            using (frm環境設定 dlg = new frm環境設定())
+            {
+                Program.Field<TextBox>(dlg, "txtその他_最大タブ数").Text = "5";
+                Program.Call(dlg, "設定保存");
+            }
+            SettingsCtl.getInstance().LoadSettings();
+            Assert.Equal(5, SettingsCtl.getInstance().Other.TabNum);
+            Assert.Contains("txt", SettingsCtl.getInstance().Link.PrintCmd.Keys.Cast<string>());
+        }
+    }
+}
