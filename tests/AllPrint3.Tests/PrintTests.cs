@@ -37,6 +37,18 @@ namespace AllPrint3.Tests
         }
 
         [Fact]
+        public void CommandLinePrintsEveryEntryOfAList()
+        {
+            string[] docs = Program.Docs(dir, tag + "a.txt", tag + "b.txt");
+            File.WriteAllText(Path.Combine(dir, "l.lst"), docs[0] + "\n" + docs[1] + "\n");
+            File.WriteAllText(Path.Combine(dir, "other.xml"), "<?xml version=\"1.0\" standalone=\"yes\"?><AllPrint><Link><Exten>txt</Exten><PrintCmd>"
+                + System.Security.SecurityElement.Escape(Program.PrintCommand) + "</PrintCmd><EditCmd /></Link></AllPrint>");
+            Assert.Equal(0, Program.RunExe(dir, "/p", "-L", "l.lst", "/nomsg", "/ini", "other.xml"));
+            Assert.Single(Program.Printed(tag + "a.txt", 1));
+            Assert.Single(Program.Printed(tag + "b.txt", 1));
+        }
+
+        [Fact]
         public void FileCheckAppliesExtensionFilterThenLinkCommand()
         {
             string[] docs = Program.Docs(dir, "a.txt", "b.csv");

@@ -90,6 +90,40 @@ namespace AllPrint3.Tests
         }
 
         [Fact]
+        public void DroppedFilesAreAddedSortedAndUnprintableOnesAreRefused()
+        {
+            Program.Settings("<Document><WarringMsg>true</WarringMsg></Document>");
+            Start();
+            string[] docs = Program.Docs(dir, "b.txt", "a.txt", "c.csv");
+            DataObject data = new DataObject(DataFormats.FileDrop, docs);
+            Program.Call(form, "EV_lstFile_DragDrop", List, new DragEventArgs(data, 0, 0, 0, DragDropEffects.All, DragDropEffects.Copy));
+            Assert.Equal(new[] { "a.txt", "b.txt" }, List.Items.Cast<ListViewItem>().Select(i => i.Text));
+            Assert.Contains("このファイルは扱えません", File.ReadAllText(ComObj.getInstance().m_LogFile, System.Text.Encoding.GetEncoding("shift_jis")));
+        }
+
+        [Fact]
+        public void PrintSettingsDialogStoresAPageRangeAndClearRemovesIt()
+        {
+            Program.Settings();
+            Start(Program.Docs(dir, "a.txt"));
+            Timer t = new Timer { Interval = 200 };
+            t.Tick += (o, e) =>
+            {
+                CALVITRA.Print.Plugin.PrintFormBase f = Application.OpenForms.OfType<CALVITRA.Print.Plugin.PrintFormBase>().FirstOrDefault();
+                if (f == null) return;
+                t.Stop();
+                f.rdo印刷ページ_ページ範囲.Checked = true;
+                f.txt印刷範囲.Text = "1-2";
+                ((Button)typeof(CALVITRA.Print.Plugin.PrintFormBase).GetField("btnOK", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(f)).PerformClick();
+            };
+            t.Start();
+            Act("印刷設定");
+            Assert.Equal("[ﾍﾟｰｼﾞ]1-2", List.Items[0].SubItems[6].Text);
+            Act("印刷設定クリア");
+            Assert.Equal("", List.Items[0].SubItems[6].Text);
+        }
+
+        [Fact]
         public void TabsAddAndDeleteWithinTheLicenceLimit()
         {
             Program.Settings();
