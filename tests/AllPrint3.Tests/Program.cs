@@ -38,10 +38,10 @@ namespace AllPrint3.Tests
         }
 
         /// <summary>Writes the settings file the program reads (AllPrint3.exe.xml beside the exe) and loads it.</summary>
-        public static void Settings(string extra = "")
+        public static void Settings(string extra = "", string editCmd = "")
         {
             string xml = "<?xml version=\"1.0\" standalone=\"yes\"?>\n<AllPrint>\n"
-                + "<Link><Exten>txt</Exten><PrintCmd>" + System.Security.SecurityElement.Escape(PrintCommand) + "</PrintCmd><EditCmd /></Link>\n"
+                + "<Link><Exten>txt</Exten><PrintCmd>" + System.Security.SecurityElement.Escape(PrintCommand) + "</PrintCmd><EditCmd>" + System.Security.SecurityElement.Escape(editCmd) + "</EditCmd></Link>\n"
                 + "<StartUpEnd><ListSaveConfirm>false</ListSaveConfirm></StartUpEnd>\n"
                 + extra + "</AllPrint>\n";
             File.WriteAllText(ComObj.getInstance().m_XmlFile, xml);

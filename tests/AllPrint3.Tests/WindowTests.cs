@@ -124,6 +124,37 @@ namespace AllPrint3.Tests
         }
 
         [Fact]
+        public void OpeningADocumentStartsItsEditorCommand()
+        {
+            string opened = Path.Combine(dir, "opened.txt");
+            Program.Settings("", "\"/bin/sh\" -c \"printf %s \\\"$0\\\" > " + opened + "\" <filename>");
+            Start();
+            Program.Call(form, "s_FileAdd", Program.Docs(dir, "a.txt"), Tabs.SelectedTab);
+            typeof(frmDocPrint).GetField("m_intActiveIndex", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(form, 0);
+            Act("文書を開く");
+            for (int i = 0; i < 50 && !File.Exists(opened); i++) System.Threading.Thread.Sleep(100);
+            Assert.StartsWith(dir, File.ReadAllText(opened));
+            Assert.EndsWith("a.txt", File.ReadAllText(opened));
+        }
+
+        [Fact]
+        public void RenamingATabRejectsADuplicateName()
+        {
+            Program.Settings();
+            Start();
+            Program.Call(form, "f_AddTab", "second");
+            Act("タブ名前変更");
+            TextBox box = Program.Field<TextBox>(form, "txtTabNameInput");
+            box.Text = "無題(1)";
+            Program.Call(form, "EV_txtTabNameInput_KeyDown", box, new KeyEventArgs(Keys.Return));
+            Assert.Equal("second", Tabs.SelectedTab.Text);
+            box.Text = "renamed";
+            Program.Call(form, "EV_txtTabNameInput_KeyDown", box, new KeyEventArgs(Keys.Return));
+            Assert.Equal("renamed", Tabs.SelectedTab.Text);
+            Assert.False(box.Visible);
+        }
+
+        [Fact]
         public void TabsAddAndDeleteWithinTheLicenceLimit()
         {
             Program.Settings();
