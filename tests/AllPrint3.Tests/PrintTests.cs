@@ -64,6 +64,32 @@ namespace AllPrint3.Tests
             Assert.False((bool)Program.Call(typeof(Startup), "CheckFile", args));
         }
 
+        [Fact]
+        public void CancelInTheProgressWindowStopsTheRestOfTheJob()
+        {
+            Program.Settings();
+            string[] docs = Program.Docs(dir, tag + "a.txt", tag + "b.txt", tag + "c.txt");
+            System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 300 };
+            t.Tick += (o, e) =>
+            {
+                System.Windows.Forms.Form f = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault(x => x.Text.StartsWith("印刷中"));
+                if (f == null) return;
+                t.Stop();
+                f.Controls.OfType<System.Windows.Forms.Button>().Single().PerformClick();
+            };
+            bool result;
+            using (PrintCtl pc = new PrintCtl(null))
+            {
+                pc.PrinterName = "AllPrint";
+                foreach (string d in docs) pc.ArrayFile.Add(FileInfoList.GetFileInfo(d));
+                t.Start();
+                result = pc.PrintOut();
+            }
+            Assert.False(result);
+            Assert.Single(Program.Printed(tag + "a.txt", 1));
+            Assert.Empty(Program.Printed(tag + "c.txt", 1, 3));
+        }
+
         [Theory]
         [InlineData(true, "a,b,a,b")]
         [InlineData(false, "a,a,b,b")]
