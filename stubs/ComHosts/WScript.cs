@@ -2,7 +2,6 @@
 // Lib.GetTypeFromProgID through [ProgId]): WScript.Network sets the default printer of the CUPS spooler,
 // WScript.Shell writes shortcut files. Only the members that the code calls are here.
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
@@ -19,7 +18,7 @@ namespace WScript
         /// </summary>
         public void SetDefaultPrinter(object name)
         {
-            Host.Run("lpadmin", "-d \"" + name + "\"");
+            ComHosts.Host.Run("lpadmin", "-d \"" + name + "\"", null);
             Type unix = typeof(System.Drawing.Printing.PrinterSettings).Assembly.GetType("System.Drawing.Printing.PrintingServicesUnix");
             FieldInfo cached = unix == null ? null : unix.GetField("default_printer", BindingFlags.NonPublic | BindingFlags.Static);
             if (cached != null) cached.SetValue(null, name.ToString());
@@ -48,26 +47,6 @@ namespace WScript
         {
             Directory.CreateDirectory(Path.GetDirectoryName(m_path.Replace('\\', Path.DirectorySeparatorChar)));
             File.WriteAllText(m_path, "TargetPath=" + TargetPath + "\nArguments=" + Arguments + "\nWorkingDirectory=" + WorkingDirectory + "\n");
-        }
-    }
-
-    internal static class Host
-    {
-        /// <summary>Runs a CUPS client and throws with its message when it fails.</summary>
-        internal static string Run(string exe, string args)
-        {
-            ProcessStartInfo psi = new ProcessStartInfo(exe, args);
-            psi.UseShellExecute = false;
-            psi.RedirectStandardOutput = true;
-            psi.RedirectStandardError = true;
-            using (Process p = Process.Start(psi))
-            {
-                string output = p.StandardOutput.ReadToEnd();
-                string error = p.StandardError.ReadToEnd();
-                p.WaitForExit();
-                if (p.ExitCode != 0) throw new InvalidOperationException(exe + ": " + error.Trim());
-                return output;
-            }
         }
     }
 }

@@ -1,0 +1,43 @@
+using System;
+using System.IO;
+using System.Linq;
+using CALVITRA.AllPrint;
+using Xunit;
+
+namespace AllPrint3.Tests
+{
+    /// <summary>Each plugin prints its document through PrintCtl, on the stand-in hosts, with the settings the plugins apply.</summary>
+    public class PluginTests : IDisposable
+    {
+        readonly string dir = Program.TempDir();
+        readonly string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+        public void Dispose() { Directory.Delete(dir, true); }
+
+        [Theory]
+        [InlineData("doc", "w1\fw2\fw3\n", "印刷範囲", "2-3", "w2\fw3\n")]
+        [InlineData("xls", "s1p1\fs1p2\vs2p1\n", "PrintActive", "TRUE", "s1p1\fs1p2")]
+        [InlineData("xls", "s1p1\fs1p2\vs2p1\n", "印刷範囲", "3", "s2p1\n")]
+        [InlineData("vsd", "v1\fv2\n", "印刷範囲", "2-2", "v2\n")]
+        [InlineData("pdf", "p1\fp2\fp3\n", "印刷範囲", "1,3", "p1")]
+        [InlineData("html", "<p>hi</p>\n", "", "", "<p>hi</p>\n")]
+        public void PluginPrintsItsDocumentWithItsSettings(string ext, string text, string property, string value, string printed)
+        {
+            Program.Settings();
+            string file = Path.Combine(dir, tag + "." + ext);
+            File.WriteAllText(file, text);
+            FileInfoList.FileInformation fi = new FileInfoList.FileInformation();
+            object[] args = { file, fi };
+            Assert.True((bool)Program.Call(typeof(Startup), "CheckFile", args));
+            fi = (FileInfoList.FileInformation)args[1];
+            if (property.Length > 0) fi.setProperty(property, value);
+            using (PrintCtl pc = new PrintCtl(null))
+            {
+                pc.PrinterName = "AllPrint";
+                pc.ArrayFile.Add(fi);
+                Assert.True(pc.PrintOut());
+            }
+            string job = Program.Printed(tag + "." + ext, 1).OrderBy(f => f).First();
+            Assert.Equal(printed, File.ReadAllText(job));
+        }
+    }
+}
