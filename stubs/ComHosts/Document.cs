@@ -44,7 +44,8 @@ namespace ComHosts
             string args = (printer.Length > 0 ? "-d \"" + printer + "\" " : "") + "-t \"" + System.IO.Path.GetFileName(Path) + "\"";
             if (IsPdf)
             {
-                Host.Run("lp", args + (first > 0 ? " -P " + first + "-" + last : "") + " \"" + Path + "\"", null);
+                // Mono reads the program's Windows-style paths (MONO_IOMAP); lp needs "/".
+                Host.Run("lp", args + (first > 0 ? " -P " + first + "-" + last : "") + " \"" + Path.Replace('\\', '/') + "\"", null);
                 return;
             }
             List<string> pages = Pages(text);

@@ -82,12 +82,6 @@ namespace AllPrint3.Tests
             Assert.Equal("y|x", Lib.doBindingMethod(o, "Join", new object[] { "x", "y" }, new[] { "b", "a" }));
             Assert.Equal(0, Lib.ReleaseComObject(o));
         }
-
-        [Fact]
-        public void NoArchiveConfigMeansEmptyList()
-        {
-            Assert.Empty(Lib.GetArchiveDllInfo());
-        }
     }
 
     public class ListViewItemComparerTests

@@ -16,7 +16,7 @@ namespace AllPrint3.Tests
         public static readonly string Root = FindRoot();
         public static readonly string Spool = Environment.GetEnvironmentVariable("ALLPRINT_SPOOL") ?? "/tmp/allprint-cups";
         public static string Out { get { return Path.Combine(Spool, "out"); } }
-        public static string PrintCommand { get { return "\"" + Path.Combine(Root, "stubs", "bin", "lp-print") + "\" -d <printer> -t <filename> <filename>"; } }
+        public static string PrintCommand { get { return "\"" + Path.Combine(Root, "stubs", "bin", "lp-print") + "\" -d <printer> -t \"<filename>\" \"<filename>\""; } }
 
         static string FindRoot()
         {

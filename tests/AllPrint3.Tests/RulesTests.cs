@@ -112,8 +112,10 @@ namespace AllPrint3.Tests
         {
             Program.Settings();
             CALVITRA.AllPrint.Setting.Link link = SettingsCtl.getInstance().Link;
-            Assert.Equal(Path.Combine(Program.Root, "stubs", "bin", "lp-print"), link.GetPrintExe("TXT"));
-            Assert.Equal("-d AllPrint -t \"/d/a b.txt\" \"/d/a b.txt\"", link.GetPrintOption("/d/a b.txt"));
+            link.PrintCmd["abc"] = "\"/opt/p q/print\" -d <printer> <filename>";
+            Assert.Equal("/opt/p q/print", link.GetPrintExe("ABC"));
+            Assert.Equal("-d AllPrint \"/d/a b.abc\"", link.GetPrintOption("/d/a b.abc"));
+            Assert.Equal("-d AllPrint /d/ab.abc", link.GetPrintOption("/d/ab.abc"));
             Assert.Equal("", link.GetPrintExe("pdf"));
         }
 
