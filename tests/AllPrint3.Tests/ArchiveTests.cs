@@ -10,15 +10,8 @@ using Xunit;
 namespace AllPrint3.Tests
 {
     /// <summary>Archives through ArchiveDll.config, ArchiveCtl and the stand-in archiver libraries.</summary>
-    public class ArchiveTests : IDisposable
+    public class ArchiveTests : FolderTest
     {
-        readonly string dir = Program.TempDir();
-        readonly string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
-        public void Dispose()
-        {
-            Directory.SetCurrentDirectory(Path.GetTempPath());
-            Directory.Delete(dir, true);
-        }
 
         static Lib.ArchiveDllInfo Dll(string name)
         {

@@ -7,11 +7,8 @@ using Xunit;
 namespace AllPrint3.Tests
 {
     /// <summary>Each plugin prints its document through PrintCtl, on the stand-in hosts, with the settings the plugins apply.</summary>
-    public class PluginTests : IDisposable
+    public class PluginTests : FolderTest
     {
-        readonly string dir = Program.TempDir();
-        readonly string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
-        public void Dispose() { Directory.Delete(dir, true); }
 
         [Theory]
         [InlineData("doc", "w1\fw2\fw3\n", "印刷範囲", "2-3", "w2\fw3\n")]

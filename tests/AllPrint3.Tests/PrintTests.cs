@@ -8,11 +8,8 @@ using Xunit;
 namespace AllPrint3.Tests
 {
     /// <summary>Printing: the command line start, the file check and the copy loops of PrintCtl.</summary>
-    public class PrintTests : IDisposable
+    public class PrintTests : FolderTest
     {
-        readonly string dir = Program.TempDir();
-        readonly string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
-        public void Dispose() { Directory.Delete(dir, true); }
 
         static string Lpstat(string args)
         {

@@ -92,4 +92,17 @@ namespace AllPrint3.Tests
             return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
         }
     }
+
+    /// <summary>A test with its own temporary folder and a tag that makes its file names unique.</summary>
+    public abstract class FolderTest : IDisposable
+    {
+        protected readonly string dir = Program.TempDir();
+        protected readonly string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+
+        public virtual void Dispose()
+        {
+            Directory.SetCurrentDirectory(Path.GetTempPath());
+            Directory.Delete(dir, true);
+        }
+    }
 }

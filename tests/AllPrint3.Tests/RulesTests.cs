@@ -11,10 +11,8 @@ using Xunit;
 namespace AllPrint3.Tests
 {
     /// <summary>The rules the jobs rest on: options, list formats, settings, licence, link commands.</summary>
-    public class RulesTests : IDisposable
+    public class RulesTests : FolderTest
     {
-        readonly string dir = Program.TempDir();
-        public void Dispose() { Directory.Delete(dir, true); }
 
         static CmdLine Parse(params string[] args)
         {

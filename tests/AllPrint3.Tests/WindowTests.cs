@@ -8,9 +8,8 @@ using Xunit;
 namespace AllPrint3.Tests
 {
     /// <summary>The window's jobs, through frmDocPrint as the program starts it.</summary>
-    public class WindowTests : IDisposable
+    public class WindowTests : FolderTest
     {
-        readonly string dir = Program.TempDir();
         frmDocPrint form;
 
         /// <summary>Starts the window in the test's folder; files are given by name, as a user in that folder would.</summary>
@@ -24,11 +23,10 @@ namespace AllPrint3.Tests
             return form;
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             if (form != null) { form.Dispose(); }
-            Directory.SetCurrentDirectory(Path.GetTempPath());
-            Directory.Delete(dir, true);
+            base.Dispose();
         }
 
         TabControl Tabs { get { return Program.Field<TabControl>(form, "tabFile"); } }
