@@ -152,6 +152,48 @@ namespace AllPrint3.Tests
             Assert.False(box.Visible);
         }
 
+        /// <summary>Drops data on the middle of a tab's header, as a drag from the list or a tab does.</summary>
+        void DropOnTab(int index, object data, int keyState)
+        {
+            System.Drawing.Rectangle r = Tabs.GetTabRect(index);
+            System.Drawing.Point p = Tabs.PointToScreen(new System.Drawing.Point(r.Left + r.Width / 2, r.Top + r.Height / 2));
+            DataObject d = new DataObject();
+            d.SetData(data.GetType(), data);
+            Program.Call(form, "EV_tabFile_DragDrop", Tabs, new DragEventArgs(d, keyState, p.X, p.Y, DragDropEffects.All, DragDropEffects.Move));
+        }
+
+        [Fact]
+        public void DroppingItemsOrATabOnAnotherTabCopiesOrMergesThem()
+        {
+            Program.Settings();
+            Start();
+            Program.Call(form, "s_FileAdd", Program.Docs(dir, "a.txt"), Tabs.SelectedTab);
+            FileInfoList.FileInformation fi = Program.Field<FileInfoList>(form, "m_FileIntoList").GetFileFromList(Tabs.SelectedTab.Handle, (int)List.Items[0].Tag);
+            Program.Call(form, "f_AddTab", "second");
+            Tabs.SelectedIndex = 0;
+            DropOnTab(1, new System.Collections.ArrayList { fi }, 8);
+            Assert.Equal(1, Tabs.SelectedIndex);
+            Assert.Equal("a.txt", List.Items[0].Text);
+
+            TabPage second = Tabs.TabPages[1];
+            Program.Call(form, "s_FileAdd", Program.Docs(dir, "b.txt"), second);
+            DropOnTab(0, second, 0);
+            Assert.Equal(new[] { "無題(1)" }, Tabs.TabPages.Cast<TabPage>().Select(t => t.Text));
+            Assert.Equal(new[] { "a.txt", "a.txt", "b.txt" }, List.Items.Cast<ListViewItem>().Select(i => i.Text));
+        }
+
+        [Fact]
+        public void RefreshShowsTheDocumentsCurrentSize()
+        {
+            Program.Settings();
+            Start();
+            string[] docs = Program.Docs(dir, "a.txt");
+            Program.Call(form, "s_FileAdd", docs, Tabs.SelectedTab);
+            File.WriteAllText(docs[0], new string('x', 5000));
+            Act("更新");
+            Assert.Equal("5 KB", List.Items[0].SubItems[2].Text);
+        }
+
         [Fact]
         public void TabsAddAndDeleteWithinTheLicenceLimit()
         {
