@@ -64,7 +64,7 @@ namespace AllPrint3.Tests
         [Fact]
         public void CancelInTheProgressWindowStopsTheRestOfTheJob()
         {
-            Program.Settings();
+            Program.Settings("<Other><PrintInterval>1</PrintInterval></Other>");
             string[] docs = Program.Docs(dir, tag + "a.txt", tag + "b.txt", tag + "c.txt");
             System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 300 };
             t.Tick += (o, e) =>
