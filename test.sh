@@ -6,7 +6,8 @@ cd "$(dirname "$0")"
 ./build.sh || exit 1
 . stubs/env.sh
 stubs/spooler.sh start
-runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
+pkgs=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: *//')
+runner=${pkgs%/}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe
 xml=$(mktemp)
 run=(mono "$runner" tests/AllPrint3.Tests/bin/AllPrint3.Tests.dll -noshadow -parallel none -xml "$xml")
 if [ -z "${DISPLAY:-}" ]; then run=(xvfb-run -a "${run[@]}"); fi
