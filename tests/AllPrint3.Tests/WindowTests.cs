@@ -32,12 +32,6 @@ namespace AllPrint3.Tests
         TabControl Tabs { get { return Program.Field<TabControl>(form, "tabFile"); } }
         ListView List { get { return ((TabCon)Program.Field<TabCon>(form, "m_TabCon")).GetListView(); } }
 
-        /// <summary>Mono's SelectedItems.Clear (what 全解除 calls) leaves one item selected, so the tests unselect each.</summary>
-        void Unselect()
-        {
-            foreach (ListViewItem i in List.Items) i.Selected = false;
-        }
-
         void Act(string action)
         {
             Type e = typeof(frmDocPrint).GetNestedType("E_ACT", System.Reflection.BindingFlags.NonPublic);
@@ -70,19 +64,22 @@ namespace AllPrint3.Tests
         {
             Program.Settings();
             Start(Program.Docs(dir, "b.txt", "a.txt", "c.txt"));
-            Unselect();
+            Act("全選択");
+            Act("全解除");
+            Assert.Empty(List.SelectedItems);
             Act("全選択");
             Assert.Equal(3, List.SelectedItems.Count);
-            Unselect();
+            Act("全解除");
             List.Items[1].Selected = true;
             Act("UP");
             Assert.Equal("a.txt", List.Items[0].Text);
             Program.Call(Program.Field<TabCon>(form, "m_TabCon"), "ColumnClick", List, new ColumnClickEventArgs(0));
             Assert.Equal(new[] { "a.txt", "b.txt", "c.txt" }, List.Items.Cast<ListViewItem>().Select(i => i.Text));
-            Unselect();
+            Act("全解除");
             List.Items[0].Selected = true;
+            List.Items[1].Selected = true;
             Act("一覧から文書を削除");
-            Assert.Equal(new[] { "b.txt", "c.txt" }, List.Items.Cast<ListViewItem>().Select(i => i.Text));
+            Assert.Equal(new[] { "c.txt" }, List.Items.Cast<ListViewItem>().Select(i => i.Text));
             Act("一覧のクリア");
             Assert.Empty(List.Items);
         }
