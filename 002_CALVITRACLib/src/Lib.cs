@@ -282,6 +282,16 @@ namespace CALVITRA.CLib
             catch (NotImplementedException)
             {
             }
+            string key = progId.ToLower();
+            if (!m_htProgIdTypes.ContainsKey(key)) m_htProgIdTypes[key] = FindProgIdType(progId);
+            return (Type)m_htProgIdTypes[key];
+        }
+
+        /// <summary>ProgID（小文字）→ 型。見つからない ProgID は null を保持</summary>
+        private static Hashtable m_htProgIdTypes = Hashtable.Synchronized(new Hashtable());
+
+        private static Type FindProgIdType(string progId)
+        {
             ArrayList asms = new ArrayList(AppDomain.CurrentDomain.GetAssemblies());
             foreach (string dll in Directory.GetFiles(GetAppPath(), "*.dll"))
             {
