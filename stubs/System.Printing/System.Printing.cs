@@ -17,10 +17,9 @@ namespace System.Printing
         Restarted = 2048, Completed = 4096, Retained = 8192
     }
 
-    public abstract class PrintSystemObject : IDisposable
+    public abstract class PrintSystemObject
     {
         public virtual void Refresh() { }
-        public void Dispose() { }
     }
 
     public class LocalPrintServer : PrintSystemObject
@@ -43,8 +42,6 @@ namespace System.Printing
         private List<PrintSystemJobInfo> m_jobs = new List<PrintSystemJobInfo>();
 
         internal PrintQueue(string name) { m_name = name; Refresh(); }
-
-        public string Name { get { return m_name; } }
 
         /// <summary>Reads the queue's active jobs from CUPS.</summary>
         public override void Refresh()
