@@ -40,7 +40,7 @@ Group lp
 CONF
   for e in /usr/lib/cups/*; do [ "$(basename "$e")" = backend ] || ln -sfn "$e" "$D/lib/"; done
   mkdir -p "$D/lib/backend"; install -m 755 "$here/cups/keep" "$D/lib/backend/keep"
-  /usr/sbin/cupsd -f -c "$D/etc/cupsd.conf" -s "$D/etc/cups-files.conf" &
+  /usr/sbin/cupsd -f -c "$D/etc/cupsd.conf" -s "$D/etc/cups-files.conf" </dev/null >/dev/null 2>&1 &
   echo $! > "$D/run/cupsd.pid"
   for i in $(seq 50); do [ -S "$D/run/cups.sock" ] && lpstat -r >/dev/null 2>&1 && break; sleep 0.2; done
   for q in AllPrint AllPrint2; do lpadmin -p $q -E -v "keep:$D/out" -m raw 2>/dev/null; done
