@@ -13,6 +13,7 @@
 #include <string.h>
 #include <strings.h>
 #include <ctype.h>
+#include <dirent.h>
 #include <signal.h>
 #include <unistd.h>
 #include <sys/stat.h>
@@ -299,22 +300,26 @@ BOOL SHObjectProperties(void *hwnd, int type, const uint16_t *name, const uint16
  */
 int FindWindow(const char *cls, const char *caption)
 {
-    char path[64], cmd[4096];
+    char path[300], cmd[4096];
+    DIR *proc;
+    struct dirent *de;
     FILE *f;
-    int pid, found = 0;
+    int found = 0;
     size_t n, i;
     (void)cls;
-    if (caption == NULL) return 0;
-    for (pid = 2; pid < 4194304 && !found; pid++) {
-        snprintf(path, sizeof path, "/proc/%d/cmdline", pid);
+    if (caption == NULL || (proc = opendir("/proc")) == NULL) return 0;
+    while (!found && (de = readdir(proc)) != NULL) {
+        if (atoi(de->d_name) <= 0) continue;
+        snprintf(path, sizeof path, "/proc/%s/cmdline", de->d_name);
         f = fopen(path, "rb");
         if (f == NULL) continue;
         n = fread(cmd, 1, sizeof cmd - 1, f);
         fclose(f);
         for (i = 0; i < n; i++) if (cmd[i] == '\0') cmd[i] = ' ';
         cmd[n] = '\0';
-        if (strstr(cmd, "allprint-window") && strstr(cmd, caption)) found = pid;
+        if (strstr(cmd, "allprint-window") && strstr(cmd, caption)) found = atoi(de->d_name);
     }
+    closedir(proc);
     return found;
 }
 int GetWindowThreadProcessId(int hwnd, int *pid)
