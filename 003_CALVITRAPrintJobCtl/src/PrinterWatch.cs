@@ -930,7 +930,7 @@ namespace CALVITRA.Print.JobCtl {
 							}
 							else if (m_udtJobInfos == null && DeleteJob != null) {
 								// ジョブ削除のとき、終了
-								SetDelJob(m_udtJobInfos);
+								SetDelJob(jisOld);
 							}
 							else if (jisOld.Length < m_udtJobInfos.Length && AddJob != null) {
 								// ジョブ実行中
@@ -938,7 +938,7 @@ namespace CALVITRA.Print.JobCtl {
 							}
 							else if (jisOld.Length > m_udtJobInfos.Length && DeleteJob != null) {
 								// ジョブ終了
-								SetDelJob(m_udtJobInfos);
+								SetDelJob(jisOld);
 							}
 							jisOld = m_udtJobInfos;
 						}

@@ -19,7 +19,9 @@ namespace AllPrint3.Tests
         [InlineData("html", "<p>hi</p>\n", "", "", "<p>hi</p>\n")]
         public void PluginPrintsItsDocumentWithItsSettings(string ext, string text, string property, string value, string printed)
         {
-            Program.Settings();
+            // Each document ends by its own end or its own job leaving the queue (no other job is there), well before the print timeout.
+            Program.Settings("<Other><PrintTimeOut>15</PrintTimeOut></Other>");
+            for (int i = 0; i < 100 && Program.Lpstat("-o AllPrint").Length > 0; i++) System.Threading.Thread.Sleep(100);
             string file = Path.Combine(dir, tag + "." + ext);
             File.WriteAllText(file, text);
             FileInfoList.FileInformation fi = new FileInfoList.FileInformation();
@@ -31,7 +33,9 @@ namespace AllPrint3.Tests
             {
                 pc.PrinterName = "AllPrint";
                 pc.ArrayFile.Add(fi);
+                System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew();
                 Assert.True(pc.PrintOut());
+                Assert.InRange(sw.Elapsed.TotalSeconds, 0, 14);
             }
             string job = Program.Printed(tag + "." + ext, 1).OrderBy(f => f).First();
             Assert.Equal(printed, File.ReadAllText(job));

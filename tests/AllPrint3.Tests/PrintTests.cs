@@ -11,12 +11,6 @@ namespace AllPrint3.Tests
     public class PrintTests : FolderTest
     {
 
-        static string Lpstat(string args)
-        {
-            ProcessStartInfo psi = new ProcessStartInfo("lpstat", args) { UseShellExecute = false, RedirectStandardOutput = true };
-            using (Process p = Process.Start(psi)) { string o = p.StandardOutput.ReadToEnd(); p.WaitForExit(); return o; }
-        }
-
         [Fact]
         public void CommandLinePrintsFilesAndAFolderOnTheNamedPrinter()
         {
@@ -29,7 +23,7 @@ namespace AllPrint3.Tests
             foreach (string n in new[] { "a", "b", "c" })
             {
                 string job = Path.GetFileName(Assert.Single(Program.Printed(tag + n + ".txt", 1)));
-                Assert.Contains("AllPrint2-" + job.Split('-')[0] + " ", Lpstat("-W all -o AllPrint2"));
+                Assert.Contains("AllPrint2-" + job.Split('-')[0] + " ", Program.Lpstat("-W all -o AllPrint2"));
             }
         }
 
@@ -66,11 +60,12 @@ namespace AllPrint3.Tests
         {
             Program.Settings("<Other><PrintInterval>1</PrintInterval></Other>");
             string[] docs = Program.Docs(dir, tag + "a.txt", tag + "b.txt", tag + "c.txt");
-            System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 300 };
+            System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 50 };
             t.Tick += (o, e) =>
             {
+                // Cancels once the first document has started (the progress bar has moved past its first step).
                 System.Windows.Forms.Form f = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault(x => x.Text.StartsWith("印刷中"));
-                if (f == null) return;
+                if (f == null || f.Controls.OfType<System.Windows.Forms.ProgressBar>().Single().Value < 2) return;
                 t.Stop();
                 f.Controls.OfType<System.Windows.Forms.Button>().Single().PerformClick();
             };

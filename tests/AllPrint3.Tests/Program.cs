@@ -65,6 +65,12 @@ namespace AllPrint3.Tests
             return found;
         }
 
+        public static string Lpstat(string args)
+        {
+            ProcessStartInfo psi = new ProcessStartInfo("lpstat", args) { UseShellExecute = false, RedirectStandardOutput = true };
+            using (Process p = Process.Start(psi)) { string o = p.StandardOutput.ReadToEnd(); p.WaitForExit(); return o; }
+        }
+
         /// <summary>Runs bin/AllPrint3.exe as the user would, with the stand-ins' environment.</summary>
         public static int RunExe(string workDir, params string[] args)
         {
