@@ -2270,8 +2270,8 @@ namespace CALVITRA.AllPrint {
 		private void EV_起動終了_TxtBox_KeyPress(object sender, KeyPressEventArgs e) {
 			if (sender.Equals(txt起動終了_幅)
 				|| sender.Equals(txt起動終了_高さ)) {
-				// Keys that Lib.IsFileNameChar rejects are swallowed before they reach the box.
-				if (Lib.IsFileNameChar(e.KeyChar) == false) {
+				// Keys other than digits and backspace (Lib.IsNumberChar) are swallowed before they reach the box.
+				if (Lib.IsNumberChar(e.KeyChar) == false) {
                     e.Handled = true;
 				}
 			}
@@ -2409,7 +2409,7 @@ namespace CALVITRA.AllPrint {
 			if (sender.Equals(txtその他_最大タブ数 )
                 || sender.Equals(txtその他_印刷タイムアウト)
                 || sender.Equals(txtその他_印刷間隔)) {
-				if (Lib.IsFileNameChar(e.KeyChar) == false) {
+				if (Lib.IsNumberChar(e.KeyChar) == false) {
                     e.Handled = true;
 				}
 			}

@@ -290,6 +290,22 @@ namespace AllPrint3.Tests
             }
         }
 
+        [Theory]
+        [InlineData("EV_起動終了_TxtBox_KeyPress", "txt起動終了_幅")]
+        [InlineData("EV_その他_TxtBox_KeyPress", "txtその他_印刷間隔")]
+        public void NumberBoxesRefuseLettersAndTakeDigits(string handler, string box)
+        {
+            Program.Settings();
+            using (frm環境設定 dlg = new frm環境設定())
+            {
+                KeyPressEventArgs letter = new KeyPressEventArgs('x'), digit = new KeyPressEventArgs('1');
+                Program.Call(dlg, handler, Program.Field<TextBox>(dlg, box), letter);
+                Program.Call(dlg, handler, Program.Field<TextBox>(dlg, box), digit);
+                Assert.True(letter.Handled);
+                Assert.False(digit.Handled);
+            }
+        }
+
         [Fact]
         public void SaveButtonWritesTheSettingsFile()
         {
