@@ -81,14 +81,16 @@ namespace ComHosts
 
         /// <summary>
         /// Starts the placeholder process that stands for a host's window: its command line carries
-        /// the caption, where the user32 stand-in's FindWindow finds it. Returns its pid.
+        /// the window class, if any, and the caption ("allprint-window [CLASS] caption"), where the
+        /// user32 stand-in's FindWindow finds it. Returns its pid.
         /// </summary>
-        public static int Window(string caption)
+        public static int Window(string caption, string windowClass = "")
         {
-            ProcessStartInfo psi = new ProcessStartInfo("bash", "-c \"exec -a 'allprint-window " + caption + "' sleep 86400\"");
+            string name = "allprint-window " + (windowClass.Length > 0 ? "[" + windowClass + "] " : "") + caption;
+            ProcessStartInfo psi = new ProcessStartInfo("bash", "-c \"exec -a '" + name + "' sleep 86400\"");
             psi.UseShellExecute = false;
             Process p = Process.Start(psi);
-            for (int i = 0; i < 50 && !File.ReadAllText("/proc/" + p.Id + "/cmdline").Contains("allprint-window"); i++)
+            for (int i = 0; i < 50 && !File.ReadAllText("/proc/" + p.Id + "/cmdline").StartsWith("allprint-window"); i++)
                 System.Threading.Thread.Sleep(20);
             return p.Id;
         }

@@ -1,7 +1,7 @@
 // Stand-ins for Word.Application, Excel.Application and Visio.InvisibleApp: the members that the
 // print plugins call, on the files they open (see Document.cs for the page rule and printing).
-// Word and Excel are found by their caption and Visio by its window handle: each runs a placeholder
-// process (Host.Window) that the plugin may kill when it is done.
+// Word and Excel are found by their window class and caption, Visio by its window handle: each runs a
+// placeholder process (Host.Window) that the plugin may kill when it is done.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,7 +15,7 @@ namespace Word
     public class Application
     {
         internal string Printer = "";
-        public object Caption { get { return m_caption; } set { m_caption = value.ToString(); Host.Window(m_caption); } }
+        public object Caption { get { return m_caption; } set { m_caption = value.ToString(); Host.Window(m_caption, "OpusApp"); } }
         private string m_caption = "";
         public object Version { get { return "16.0"; } }
         public object DisplayAlerts { get; set; } = 0;
@@ -92,7 +92,7 @@ namespace Excel
     {
         internal Workbook Book;
         private string m_caption = "";
-        public object Caption { get { return m_caption; } set { m_caption = value.ToString(); Host.Window(m_caption); } }
+        public object Caption { get { return m_caption; } set { m_caption = value.ToString(); Host.Window(m_caption, "XLMAIN"); } }
         public object Version { get { return "16.0"; } }
         public object DisplayAlerts { get; set; } = true;
         public object EnableEvents { get; set; } = true;

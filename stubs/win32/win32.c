@@ -295,18 +295,20 @@ BOOL SHObjectProperties(void *hwnd, int type, const uint16_t *name, const uint16
 /* ---------------- user32 ---------------- */
 
 /*
- * A host's window is a placeholder process whose command line carries its caption
- * (stubs/ComHosts starts it); FindWindow returns that process's pid as the window handle.
+ * A host's window is a placeholder process whose command line carries its window class and caption,
+ * "allprint-window [CLASS] caption" (stubs/ComHosts starts it); FindWindow returns that process's pid
+ * as the window handle. A class that is given must match.
  */
 int FindWindow(const char *cls, const char *caption)
 {
-    char path[300], cmd[4096];
+    char path[300], cmd[4096], want[300];
     DIR *proc;
     struct dirent *de;
     FILE *f;
     int found = 0;
     size_t n, i;
-    (void)cls;
+    if (cls != NULL && *cls) snprintf(want, sizeof want, "allprint-window [%s] ", cls);
+    else snprintf(want, sizeof want, "allprint-window ");
     if (caption == NULL || (proc = opendir("/proc")) == NULL) return 0;
     while (!found && (de = readdir(proc)) != NULL) {
         if (atoi(de->d_name) <= 0) continue;
@@ -317,7 +319,7 @@ int FindWindow(const char *cls, const char *caption)
         fclose(f);
         for (i = 0; i < n; i++) if (cmd[i] == '\0') cmd[i] = ' ';
         cmd[n] = '\0';
-        if (strstr(cmd, "allprint-window") && strstr(cmd, caption)) found = atoi(de->d_name);
+        if (strncmp(cmd, want, strlen(want)) == 0 && strstr(cmd, caption)) found = atoi(de->d_name);
     }
     closedir(proc);
     return found;
