@@ -19,7 +19,8 @@ namespace AllPrint3.Tests
         [InlineData("html", "<p>hi</p>\n", "", "", "<p>hi</p>\n")]
         public void PluginPrintsItsDocumentWithItsSettings(string ext, string text, string property, string value, string printed)
         {
-            // Each document ends by its own end or its own job leaving the queue (no other job is there), well before the print timeout.
+            // Each document ends by its own end or its own job leaving the queue (no other job is there),
+            // well before the print timeout.
             Program.Settings("<Other><PrintTimeOut>15</PrintTimeOut></Other>");
             for (int i = 0; i < 100 && Program.Lpstat("-o AllPrint").Length > 0; i++) System.Threading.Thread.Sleep(100);
             string file = Path.Combine(dir, tag + "." + ext);
