@@ -139,12 +139,28 @@ namespace CALVITRA.Print.JobCtl
             public Int32 /*DWORD*/ TotalPages;
             public Int32 /*DWORD*/ Size;
             /// <summary>
-            /// This is a native SYSTEMTIME held inline in the record, not a pointer. It is declared
-            /// as IntPtr, so its size depends on the process bitness.
+            /// This is a native SYSTEMTIME held inline in the record, not a pointer: 16 bytes in
+            /// a 32-bit and a 64-bit process alike.
             /// </summary>
-            public IntPtr /*SYSTEMTIME*/ Submitted;
+            public SYSTEMTIME Submitted;
             public Int32 /*DWORD*/ time;
             public Int32 /*DWORD*/ PagesPrinted;
+        }
+
+        /// <summary>
+        /// SYSTEMTIME: eight WORDs.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential)]
+        public struct SYSTEMTIME
+        {
+            public UInt16 wYear;
+            public UInt16 wMonth;
+            public UInt16 wDayOfWeek;
+            public UInt16 wDay;
+            public UInt16 wHour;
+            public UInt16 wMinute;
+            public UInt16 wSecond;
+            public UInt16 wMilliseconds;
         }
         #endregion
 

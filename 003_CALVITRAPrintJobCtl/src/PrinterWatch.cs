@@ -389,12 +389,17 @@ namespace CALVITRA.Print.JobCtl {
 						lpTypes = Marshal.AllocHGlobal(Marshal.SizeOf(lpType));
 						// 構造体のポインタ取得
 						Marshal.StructureToPtr(lpType, lpTypes, true);
+						// The copy at lpTypes points to the field array, so the temporary object
+						// must not free it; this object's finalizer does.
+						GC.SuppressFinalize(lpType);
 					}
 					/// <summary>ファイナライザ</summary>
 					~PRINTER_NOTIFY_OPTIONS()
 					{
-						// The field array is released only when this object is finalized, so the
-						// options object must outlive every notification call that uses it.
+						// The field array and the type entry are released only when this object is
+						// finalized, so the options object must outlive every notification call
+						// that uses it.
+						Marshal.FreeHGlobal(Marshal.ReadIntPtr(lpTypes, (int)Marshal.OffsetOf(typeof(PRINTER_NOTIFY_OPTIONS_TYPE), "pFields")));
 						Marshal.FreeHGlobal(lpTypes);
 					}
 				}
@@ -463,9 +468,11 @@ namespace CALVITRA.Print.JobCtl {
 					/// <summary>ID</summary>
 					public int dwId;
 					/// <summary>データ(数値)またはバッファサイズ</summary>
-					public int cbBuff;
+					/// <remarks>Pointer-sized, as the union it starts holds a pointer: the entry is
+					/// 20 bytes in a 32-bit process and 32 in a 64-bit one.</remarks>
+					public IntPtr cbBuff;
 					/// <summary>バッファへのポインタ</summary>
-					public int pBuff;
+					public IntPtr pBuff;
 
 					/// <summary>指定したアドレスから通知情報を読み込む</summary>
 					/// <param name="lpAddress">通知情報のアドレス</param>
@@ -501,18 +508,19 @@ namespace CALVITRA.Print.JobCtl {
 					/// <param name="lpAddress">変更通知情報のアドレス</param>
 					public PrinterNotifyInfo(System.IntPtr lpAddress)
 					{
-						if (lpAddress.ToInt32() != 0) {
+						if (lpAddress != IntPtr.Zero) {
 							Marshal.PtrToStructure(lpAddress,internalPrinterNotifyInfo);
 							System.Collections.Hashtable htJobss = new System.Collections.Hashtable();
-							// Info領域
-							int a_iInfoAddress = lpAddress.ToInt32() + Marshal.SizeOf(internalPrinterNotifyInfo);
+							// Info領域: after the 12-byte header, aligned to the pointer size (16 in a
+							// 64-bit process)
+							long a_iInfoAddress = lpAddress.ToInt64() + (Marshal.SizeOf(internalPrinterNotifyInfo) + IntPtr.Size - 1) / IntPtr.Size * IntPtr.Size;
 
 							// Count comes from the header, so a wrong stride below would misread
 							// every entry after the first.
 							for (int i = 0;i < internalPrinterNotifyInfo.Count;i++) {
 								// Each entry is read at the current address. The address then
 								// moves forward by the managed size of the entry, which is 20
-								// bytes: two shorts and four ints.
+								// bytes in a 32-bit process and 32 in a 64-bit one.
 								PRINTER_NOTIFY_INFO_DATA lpPPrinterNotifyInfoData = new PRINTER_NOTIFY_INFO_DATA(new System.IntPtr(a_iInfoAddress));
 								JOB_INFO	udtJobInf = new JOB_INFO();
 								udtJobInf.ID = lpPPrinterNotifyInfoData.dwId;
@@ -524,10 +532,10 @@ namespace CALVITRA.Print.JobCtl {
 									udtJobInf = (JOB_INFO)htJobss[JobId];
 								}
 								// 通知データ
-								string strData = Marshal.PtrToStringAuto(new System.IntPtr(lpPPrinterNotifyInfoData.pBuff));
+								string strData = Marshal.PtrToStringAuto(lpPPrinterNotifyInfoData.pBuff);
 								// For numeric fields such as status and total pages, the value
 								// itself is carried in cbBuff.
-								int iData = lpPPrinterNotifyInfoData.cbBuff;
+								int iData = (int)lpPPrinterNotifyInfoData.cbBuff.ToInt64();
 								// Only the user name, status, document name and total pages are
 								// kept. Every other field is read and dropped.
 								switch (lpPPrinterNotifyInfoData.wType) {
@@ -701,11 +709,11 @@ namespace CALVITRA.Print.JobCtl {
 										// 変更ハンドル取得
 										m_hChange = FindFirstPrinterChangeNotification(m_hPrinter, PRINTER_CHANGE_JOB, 0, m_PNOptions);
 					            
-										// When no handle is returned, watching is not started and
-										// m_blnWatch stays false, yet the method still reports
-										// true.
-										if (m_hChange.ToInt32() == PrinterWatch.INVALID_HANDLE_VALUE) {
-											return true;
+										// When no handle is returned, watching is not started, the
+										// printer is closed again and false is returned.
+										if (m_hChange == new IntPtr(PrinterWatch.INVALID_HANDLE_VALUE)) {
+											ClosePrinter();
+											return false;
 										}
 										m_blnWatch = true;
 										
@@ -726,9 +734,8 @@ namespace CALVITRA.Print.JobCtl {
 							throw;
 						}
 					}
-					// Also reached when OpenPrinter fails, so the return value does not tell
-					// whether watching began.
-					return true;
+					// False when OpenPrinter does not open the printer, as watching did not begin.
+					return m_blnWatch;
 				}
 
 				/// <summary>監視終了</summary>
@@ -787,6 +794,8 @@ namespace CALVITRA.Print.JobCtl {
 									if (FindNextPrinterChangeNotification(m_hChange,out iChangeFlg,m_PNOptions,out lppPrinterNotifyInfo)) {
 										// ジョブ情報取得
 										getPrinterInfo(iChangeFlg, lppPrinterNotifyInfo);
+										// getPrinterInfo has freed the buffer.
+										lppPrinterNotifyInfo = IntPtr.Zero;
 					
 										// Add, set and delete are exclusive here. If one
 										// notification carries several bits, only the first
@@ -817,26 +826,27 @@ namespace CALVITRA.Print.JobCtl {
 									break;
 
 								case PrinterWatch.WAIT_TIMEOUT:		// タイムアウトをOSが返却、triger
-									// lpdwResult counts timeout slices since the thread started
-									// and is never reset. For example, with WaitTime 5000 TimeOut
-									// first fires on the sixth consecutive timeout, when the count
-									// is 5000, and then on every timeout after that.
+									// lpdwResult counts timeout slices while the matched job
+									// prints, and starts again after each TimeOut. For example,
+									// with WaitTime 5000 TimeOut fires on the sixth timeout after
+									// the job started, when the count is 5000.
 									if(lpdwResult >= this.m_iWaitTime){
+										lpdwResult = 0;
 										if (TimeOut != null) {
 											TimeOut(this, EventArgs.Empty);
 										}
 									}
-									lpdwResult += iWaitTime;
+									lpdwResult = m_bPrinting ? lpdwResult + iWaitTime : 0;
 									
 									// While no job has been matched, each idle second polls the
-									// default queue directly. This covers queues that send no
+									// watched queue directly. This covers queues that send no
 									// usable job data.
 									if( m_iJobId <= 0 ){
 										System.Printing.LocalPrintServer printer=new LocalPrintServer();
 										JOB_INFO jobInfo = new JOB_INFO();
 
 										jobInfo.ID = -1;
-										System.Printing.PrintQueue queue=printer.DefaultPrintQueue;
+										System.Printing.PrintQueue queue=printer.GetPrintQueue(m_strPrinterName);
 										queue.Refresh();
 										// 最初に見つかった有効なジョブ
 										foreach(System.Printing.PrintSystemJobInfo jobsInfo in queue.GetPrintJobInfoCollection())
@@ -860,7 +870,7 @@ namespace CALVITRA.Print.JobCtl {
 											m_bPrinting = true;
 											// The handler receives the last notification data, not
 											// the job found here. That data may be null.
-											AddJob(m_udtJobInfos,DateTime.Now);
+											if (AddJob != null) AddJob(m_udtJobInfos,DateTime.Now);
 										}
 									}
 									
@@ -928,9 +938,9 @@ namespace CALVITRA.Print.JobCtl {
 									SetAddJob(m_udtJobInfos);
 								}
 							}
-							else if (m_udtJobInfos == null && DeleteJob != null) {
+							else if (m_udtJobInfos == null) {
 								// ジョブ削除のとき、終了
-								SetDelJob(jisOld);
+								if (DeleteJob != null) SetDelJob(jisOld);
 							}
 							else if (jisOld.Length < m_udtJobInfos.Length && AddJob != null) {
 								// ジョブ実行中
@@ -970,9 +980,9 @@ namespace CALVITRA.Print.JobCtl {
 					// プリンタジョブ情報
 					m_udtJobInfos = lppPrinterNotifyInfo.JobInfos;
 			
-					// When the discarded flag is clear, the code asks once more with the refresh
-					// bit set and replaces the job data with the full snapshot that returns.
-					if ((lppPrinterNotifyInfo.Flags & PRINTER_NOTIFY_INFO_DISCARDED) == 0) {
+					// When the discarded flag is set, the code asks once more with the refresh bit
+					// set and replaces the job data with the full snapshot that returns.
+					if ((lppPrinterNotifyInfo.Flags & PRINTER_NOTIFY_INFO_DISCARDED) != 0) {
 						// flags値の修正
 						m_PNOptions.dwFlags |= PRINTER_NOTIFY_OPTIONS_REFRESH;
 						if (FindNextPrinterChangeNotification(m_hChange, out p_iChangeFlg, m_PNOptions, out p_ppPrinterNotifyInfo)) {
@@ -998,7 +1008,7 @@ namespace CALVITRA.Print.JobCtl {
 						Log.getInstance().Out(Log.LogInfo.TRACE, "PrinterWatch.SetAddJob()","*[ADD]JOB開始判定済");
 						return;
 					}
-					// Null means the notification carried no job entries. The default queue is
+					// Null means the notification carried no job entries. The watched queue is
 					// read directly instead.
 					if(p_jobs == null) {	// NetworkPrinterの場合 size=0;
 						System.Printing.LocalPrintServer printer=new LocalPrintServer();
@@ -1006,7 +1016,7 @@ namespace CALVITRA.Print.JobCtl {
 
 						jobInfo.ID = -1;
 						
-						System.Printing.PrintQueue queue=printer.DefaultPrintQueue;
+						System.Printing.PrintQueue queue=printer.GetPrintQueue(m_strPrinterName);
 						queue.Refresh();
 
 						foreach(System.Printing.PrintSystemJobInfo jobsInfo in queue.GetPrintJobInfoCollection())
@@ -1066,7 +1076,7 @@ namespace CALVITRA.Print.JobCtl {
 					}
 					if(p_jobs == null) {	// NetworkPrinterの場合 size=0;
 						System.Printing.LocalPrintServer printer=new LocalPrintServer();
-						System.Printing.PrintQueue queue=printer.DefaultPrintQueue;
+						System.Printing.PrintQueue queue=printer.GetPrintQueue(m_strPrinterName);
 						queue.Refresh();     
 						System.Printing.PrintSystemJobInfo jobs;
 						try{
@@ -1083,12 +1093,12 @@ namespace CALVITRA.Print.JobCtl {
 							// deleted and completed.
 							if(jobs.JobStatus == 0 || jobs.JobStatus == PrintJobStatus.Deleting || jobs.JobStatus == PrintJobStatus.Deleted || jobs.JobStatus == PrintJobStatus.Completed){
 								Log.getInstance().Out(Log.LogInfo.DEBUG, "PrinterWatch.SetSetJob()",strLog);
-								DeleteJob(m_udtJobInfos,DateTime.Now);
+								if (DeleteJob != null) DeleteJob(m_udtJobInfos,DateTime.Now);
 								m_bPrinting = false;
 							}
 						}catch{
 							Log.getInstance().Out(Log.LogInfo.DEBUG, "PrinterWatch.SetSetJob()","[DEL]JOBなし");
-							DeleteJob(m_udtJobInfos,DateTime.Now);
+							if (DeleteJob != null) DeleteJob(m_udtJobInfos,DateTime.Now);
 							m_bPrinting = false;
 						}
 					}
@@ -1105,24 +1115,24 @@ namespace CALVITRA.Print.JobCtl {
 								// JOB_STATUS_DELETING (0x4).
 								if( (p_jobs[i].Status & 0x104) > 0 ){
 									Log.getInstance().Out(Log.LogInfo.DEBUG, "PrinterWatch.SetSetJob()",strLog);
-									DeleteJob(m_udtJobInfos,DateTime.Now);
+									if (DeleteJob != null) DeleteJob(m_udtJobInfos,DateTime.Now);
 									m_bPrinting = false;
 								}
 								// The queue is also checked directly, so DeleteJob can fire a
 								// second time after the status check above.
 								try{
 									System.Printing.LocalPrintServer printer=new LocalPrintServer();
-									System.Printing.PrintQueue queue=printer.DefaultPrintQueue;
+									System.Printing.PrintQueue queue=printer.GetPrintQueue(m_strPrinterName);
 									queue.Refresh();     
 									System.Printing.PrintSystemJobInfo jobs = queue.GetJob(m_iJobId);
 									if(jobs.JobStatus == 0 || jobs.JobStatus == PrintJobStatus.Deleting || jobs.JobStatus == PrintJobStatus.Deleted || jobs.JobStatus == PrintJobStatus.Completed){
 										Log.getInstance().Out(Log.LogInfo.DEBUG, "PrinterWatch.SetSetJob()",strLog);
-										DeleteJob(m_udtJobInfos,DateTime.Now);
+										if (DeleteJob != null) DeleteJob(m_udtJobInfos,DateTime.Now);
 										m_bPrinting = false;
 									}
 								}catch{
 									Log.getInstance().Out(Log.LogInfo.DEBUG, "PrinterWatch.SetSetJob()","[DEL]JOBなし");
-									DeleteJob(m_udtJobInfos,DateTime.Now);
+									if (DeleteJob != null) DeleteJob(m_udtJobInfos,DateTime.Now);
 									m_bPrinting = false;
 								}
 								break;

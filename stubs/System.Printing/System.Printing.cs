@@ -1,5 +1,6 @@
 // Stand-in for the part of WPF's System.Printing that AllPrint calls (absent in Mono): the local print
-// server's default queue and its jobs, read from the CUPS spooler through libcups. Called members only.
+// server's default or named queue and its jobs, read from the CUPS spooler through libcups. Called
+// members only.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -22,7 +23,16 @@ namespace System.Printing
         public virtual void Refresh() { }
     }
 
-    public class LocalPrintServer : PrintSystemObject
+    public class PrintServer : PrintSystemObject
+    {
+        /// <summary>The CUPS destination of this name.</summary>
+        public PrintQueue GetPrintQueue(string printQueueName)
+        {
+            return new PrintQueue(printQueueName);
+        }
+    }
+
+    public class LocalPrintServer : PrintServer
     {
         /// <summary>The CUPS default destination.</summary>
         public PrintQueue DefaultPrintQueue

@@ -12,6 +12,7 @@
 #include <stdlib.h>
 #include <string.h>
 #include <strings.h>
+#include <time.h>
 #include <ctype.h>
 #include <dirent.h>
 #include <signal.h>
@@ -36,7 +37,9 @@ typedef struct {
     uint32_t Attributes, Priority, DefaultPriority, StartTime, UntilTime, Status, cJobs, AveragePPM;
 } PRINTER_INFO_2;
 
-/* JOB_INFO_2 as JobCtl declares it (Submitted is an IntPtr there) */
+/* SYSTEMTIME and JOB_INFO_2 as Windows lays them out (Submitted is held inline) */
+typedef struct { uint16_t wYear, wMonth, wDayOfWeek, wDay, wHour, wMinute, wSecond, wMilliseconds; } SYSTEMTIME;
+
 typedef struct {
     int32_t JobId;
     char *pPrinterName, *pMachineName, *pUserName, *pDocument, *pNotifyName, *pDatatype,
@@ -45,7 +48,7 @@ typedef struct {
     char *pStatus;
     void *pSecurityDescriptor;
     int32_t Status, Priority, Position, StartTime, UntilTime, TotalPages, Size;
-    intptr_t Submitted;
+    SYSTEMTIME Submitted;
     int32_t time, PagesPrinted;
 } JOB_INFO_2;
 
@@ -72,6 +75,17 @@ BOOL OpenPrinter(const char *name, void **handle, PRINTER_DEFAULTS defaults)
 
 /* Handles are kept: ~PrinterBase may close a handle a second time. */
 BOOL ClosePrinter(void *handle) { return handle != NULL; }
+
+/* The job's submission time as a SYSTEMTIME in UTC, as the spooler reports it. */
+static SYSTEMTIME systemtime(time_t t)
+{
+    SYSTEMTIME st;
+    struct tm tm;
+    gmtime_r(&t, &tm);
+    st.wYear = tm.tm_year + 1900; st.wMonth = tm.tm_mon + 1; st.wDayOfWeek = tm.tm_wday; st.wDay = tm.tm_mday;
+    st.wHour = tm.tm_hour; st.wMinute = tm.tm_min; st.wSecond = tm.tm_sec; st.wMilliseconds = 0;
+    return st;
+}
 
 static char *put(char **pool, const char *s)
 {
@@ -157,7 +171,7 @@ BOOL EnumJobs(void *handle, int first, int count, int level, void *buf, int cb, 
         ji[i].Priority = j->priority;
         ji[i].Position = i + 1;
         ji[i].Size = j->size * 1024;
-        ji[i].Submitted = (intptr_t)j->creation_time;
+        ji[i].Submitted = systemtime(j->creation_time);
     }
     *returned = out;
     cupsFreeJobs(n, jobs);
