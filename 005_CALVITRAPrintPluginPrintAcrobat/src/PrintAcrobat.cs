@@ -439,8 +439,8 @@ namespace CALVITRA.Print.Plugin.PrintAcrobat
 			}
 			//元のプリンタ名記憶
 			PrintDocument pd = new PrintDocument();
-			// This records the current default printer. The Acrobat branch compares against it and
-			// sets it back in its finally block.
+			// This records the current default printer. Both branches compare against it and set
+			// it back in their finally blocks.
 			string strBasePrinter = pd.PrinterSettings.PrinterName;
 
 			PrinterCtl pc = null;
@@ -597,6 +597,12 @@ namespace CALVITRA.Print.Plugin.PrintAcrobat
 						// PrintEnd fires on every path after the dialog, including errors.
 						PrintEnd(this, new EventArgs());
 					}
+
+					//元のプリンタに戻す
+					if(strBasePrinter != pd.PrinterSettings.PrinterName)
+					{
+						PrinterCtl.SetDefaultPrinter(strBasePrinter);
+					}
 				}
 				#endregion
 			}
@@ -692,6 +698,7 @@ namespace CALVITRA.Print.Plugin.PrintAcrobat
 							if(intStart > m_intTotalPage)
 							{
 								Log.getInstance().Out(Log.LogInfo.ERROR,"clsPrintAcrobat.PrintOut","印刷ページ範囲が誤っています");
+								continue;
 							}
 							// A reversed span such as "5-3" prints only page 5.
 							if(intStart > intEnd)
@@ -883,7 +890,7 @@ namespace CALVITRA.Print.Plugin.PrintAcrobat
 			}
 
 			// The comparison is on the lowercase extension without its dot, so ".PDF" is accepted.
-			string strExten = Path.GetExtension(p_strFileName).Substring(1).ToLower();
+			string strExten = Path.GetExtension(p_strFileName).TrimStart('.').ToLower();
 			if(!strExten.Equals(EXTEN))
 			{
 				return false;

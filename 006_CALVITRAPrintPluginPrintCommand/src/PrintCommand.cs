@@ -344,10 +344,11 @@ namespace CALVITRA.Print.Plugin.PrintCommand
 							prc.StartInfo.CreateNoWindow		= true;
 							prc.StartInfo.WindowStyle			= ProcessWindowStyle.Minimized;
 							Log.getInstance().Out(Log.LogInfo.DEBUG, "PrintCommand.PrintOut" , m_strFileName + " " + m_strCommandLine);
-							prc.Start();
 							// This waits only until the launched program is idle, not until
-							// printing ends. PrintEnd fires then, even if Start throws.
-							prc.WaitForInputIdle();
+							// printing ends. PrintEnd fires then, even if Start throws. When the
+							// shell hands the file to a program already running, no process is
+							// started and there is nothing to wait for.
+							if (prc.Start()) prc.WaitForInputIdle();
 						}
 						finally
 						{

@@ -717,6 +717,11 @@ namespace CALVITRA.Print.Plugin.PrintExcel
                 try
                 {
                     oBook = GetBook();
+                    // GetBook has already shown why the file could not be opened.
+                    if ( oBook == null )
+                    {
+                        return DialogResult.Abort;
+                    }
                     GetExcelInfo( oBook );
                 }
                 catch ( Exception e )
@@ -1055,7 +1060,8 @@ namespace CALVITRA.Print.Plugin.PrintExcel
 
                         oWorksheet = Lib.getBindingProperty( oWorksheets , "Item" , new object[] { i } );
 
-                        bool blnVisible = System.Convert.ToBoolean( Lib.getBindingProperty( oWorksheet , "Visible" ) );
+                        // Visible is an XlSheetVisibility: -1 visible, 0 hidden, 2 very hidden.
+                        bool blnVisible = System.Convert.ToInt32( Lib.getBindingProperty( oWorksheet , "Visible" ) ) == -1;
                         // Hidden sheets are skipped, so they add neither pages nor a name to the
                         // list, and a workbook whose sheets are all hidden ends with a total of 0.
                         if ( blnVisible )
@@ -1091,6 +1097,10 @@ namespace CALVITRA.Print.Plugin.PrintExcel
                         }
                     }
                 }
+
+                // Selecting each sheet above made the last one active, so the sheet that was active
+                // before is selected again; printing the active sheet prints that one.
+                Lib.doBindingMethod( oActiveSheet , "Select" );
 
                 // The file's write time is stored with the page count so that callers can tell
                 // later whether the count is stale, by comparing it with the file's current write

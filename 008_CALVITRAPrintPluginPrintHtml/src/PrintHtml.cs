@@ -173,8 +173,8 @@ namespace CALVITRA.Print.Plugin.PrintHtml
 		}
 
       /// <summary>
-      /// Releases the shared IE COM instance. m_objDoc is cleared in finally, so a second Dispose
-      /// call does nothing even if the release threw.
+      /// Ends the hidden browser and releases the shared IE COM instance. m_objDoc is cleared in
+      /// finally, so a second Dispose call does nothing even if the release threw.
       /// </summary>
       public void Dispose()
       {
@@ -183,6 +183,7 @@ namespace CALVITRA.Print.Plugin.PrintHtml
           {
               try
               {
+                  Lib.doBindingMethod(m_objDoc, "Quit");
                   //Releaseを行います。
                   Lib.ReleaseComObject(m_objDoc);
               }

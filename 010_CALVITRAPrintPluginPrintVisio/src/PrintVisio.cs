@@ -351,8 +351,8 @@ namespace CALVITRA.Print.Plugin.PrintVisio
             try
             {
                 DialogResult dlg = DialogResult.OK;
-                // GetDoc returns false both on open errors and when the page count is unchanged,
-                // so either case skips printing and returns false.
+                // GetDoc returns false only when the document could not be opened and counted,
+                // which skips printing and returns false.
                 bool blnPageCountChange = GetDoc(out objDoc);
                 if (blnPageCountChange == false)
                 {
@@ -567,9 +567,8 @@ namespace CALVITRA.Print.Plugin.PrintVisio
 				return false;
 			}
 
-			// A file with no extension makes GetExtension return an empty string, so Substring(1)
-			// throws here.
-			string strExt=Path.GetExtension(p_strFileName).Substring(1).ToLower();
+			// A file with no extension gives an empty string here, which matches no extension.
+			string strExt=Path.GetExtension(p_strFileName).TrimStart('.').ToLower();
 
 			// The application must exist before the version check; otherwise m_visioInfo.Version
 			// stays 0 and only the older extension is accepted.
@@ -723,16 +722,12 @@ namespace CALVITRA.Print.Plugin.PrintVisio
                 pages = Lib.getBindingProperty(oDoc, "Pages");
                 
 				int intGet=Convert.ToInt32(Lib.getBindingProperty(pages, "Count"));
-				// Any non-positive stored count is treated as 0, so a first open of a non-empty
-				// document always counts as changed.
-				int intSet=(m_intTotalPage>0)?m_intTotalPage:0;
-				// The stored total is overwritten before comparing, so a second call on the same
-				// file returns false.
+				// The stored total is overwritten, so a second call on the same file counts anew.
 				this.m_intTotalPage=intGet;
 				// チェックの為、更新日時を記録
 				m_dtUpdateTime=File.GetLastWriteTime(m_strFileName);
-				//ページ数が変わった場合はtrue
-				return (intGet==intSet)?false:true;
+				// Opened and counted, whether or not the count changed.
+				return true;
 
 			}
 			catch(Exception e)

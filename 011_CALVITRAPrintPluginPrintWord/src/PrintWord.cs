@@ -493,8 +493,8 @@ namespace CALVITRA.Print.Plugin.PrintWord
 				// Word's ActivePrinter expects the "device on port:" form, so the name is built
 				// from the opened printer's device and port.
 				string strPName = pc.DeviceName + " on " + pc.Port + ":";
-				Lib.setBindingProperty(m_objDoc,"ActivePrinter",new object[] { strPName });
 				pc.ClosePrinter();
+				Lib.setBindingProperty(m_objDoc,"ActivePrinter",new object[] { strPName });
 
 				// 印刷実行
 				if(getOptProperty("印刷範囲").Equals(""))
@@ -914,20 +914,13 @@ namespace CALVITRA.Print.Plugin.PrintWord
 					}
 					#endregion ページの取得
 				}
-				// The return value reports only whether the count changed from the previous call;
-				// false is returned both for an unchanged count and for a failed open, so callers
-				// cannot tell the two apart from the result.
-				int intBefore = TotalPage;
+				// True once the document is open and counted, whether or not the count changed
+				// from the previous call; false is returned for a failed open or count.
 				TotalPage = intTotalPage;
 				// The file's write time is saved so ShowSetting can skip reopening the document
 				// while the file stays unchanged.
 				UpdateTime = File.GetLastWriteTime(m_strFileName);
-				if(intBefore == intTotalPage){
-					return false;
-				}
-				else{
-					return true;
-				}
+				return true;
 			}
 			finally
 			{

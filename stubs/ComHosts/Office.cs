@@ -127,7 +127,8 @@ namespace Excel
             Sheets = Doc.Text.Split('\v').Select((t, i) => new Worksheet(this, "Sheet" + (i + 1), t)).ToList();
             Selected = Sheets[0];
         }
-        public object ActiveSheet { get { return Sheets[0]; } }
+        /// <summary>The sheet selected last (the first one when the book opens).</summary>
+        public object ActiveSheet { get { return Selected; } }
         public object Worksheets { get { return new Worksheets(Sheets); } }
         public object Saved { get; set; } = true;
         public object Close(object SaveChanges) { return true; }
@@ -159,7 +160,8 @@ namespace Excel
         private readonly string m_name;
         internal Worksheet(Workbook book, string name, string text) { m_book = book; m_name = name; Text = text; }
         internal int PageCount { get { return m_book.Doc.Pages(Text).Count; } }
-        public object Visible { get { return true; } }
+        /// <summary>XlSheetVisibility: -1 = xlSheetVisible.</summary>
+        public object Visible { get { return -1; } }
         public object Name { get { return m_name; } }
         public void Select() { m_book.Selected = this; }
         public object PrintOut(object ActivePrinter)

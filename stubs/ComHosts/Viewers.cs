@@ -46,5 +46,7 @@ namespace InternetExplorer
         {
             if (Convert.ToInt32(cmdID) == 6) m_doc.Print("", m_doc.Text, 0, 0);
         }
+        /// <summary>There is no browser window here to end.</summary>
+        public void Quit() { }
     }
 }
