@@ -175,13 +175,14 @@ namespace CALVITRA.CLib
 
             // Creating a folder that already exists is not an error, so existing contents stay in
             // place.
+            bool blnExisted = Directory.Exists(p_strDir);
             Directory.CreateDirectory(p_strDir);
 
             if (!this.Extract(p_strCmd, p_strArchive, p_strDir))
             { //解凍失敗時削除
-                // Deletes the whole target folder recursively on failure, including anything that
-                // was already in it before the call.
-                System.IO.Directory.Delete(p_strDir, true);
+                // Only a folder made by this call is deleted on failure; one that already existed
+                // keeps what was in it.
+                if (!blnExisted) System.IO.Directory.Delete(p_strDir, true);
                 return false;
             }
 
@@ -292,8 +293,8 @@ namespace CALVITRA.CLib
                 {
                     sr.WriteLine("\"" + System.IO.Path.GetFileName(p_strArrFile[i]) + "\"");
 
-                    // Copying does not overwrite, so two inputs with the same file name, or a file
-                    // left from an earlier run, make the method return false.
+                    // Copying does not overwrite, so two inputs with the same file name make the
+                    // method return false.
                     System.IO.File.Copy(
                         p_strArrFile[i],
                         strPath + "\\" + System.IO.Path.GetFileName(p_strArrFile[i]),
@@ -302,8 +303,10 @@ namespace CALVITRA.CLib
             }
             catch
             {
-                // An early return here leaves the temporary folder and any copies already made on
-                // disk.
+                // The list is closed and the temporary folder removed, so copies left by a failed
+                // run never make a later run fail.
+                if (sr != null) sr.Close();
+                if (Directory.Exists(strPath)) Directory.Delete(strPath, true);
                 return false;
             }
             finally

@@ -184,8 +184,8 @@ namespace CALVITRA.CLib{
                 // Returns null when the user cancels or when an error is reported, never an empty
                 // array.
                 if (m_oFile.ShowDialog() == DialogResult.OK) {
-                    // Stores the chosen file's full path as the next starting folder.
-                    m_oFile.InitialDirectory = m_oFile.FileName;
+                    // Stores the chosen file's folder as the next starting folder.
+                    m_oFile.InitialDirectory = Path.GetDirectoryName(m_oFile.FileName);
                     m_defFloder = m_oFile.InitialDirectory;
 
                     rtnStrings = m_oFile.FileNames;

@@ -51,9 +51,8 @@ namespace CALVITRA.CLib
      */
     public DialogResult Infomation(IWin32Window owner, string strMsg)
     {
-      // Silent mode returns Yes here although the box only offers OK, so callers comparing against
-      // OK see a mismatch.
-      DialogResult ret = DialogResult.Yes;
+      // Silent mode answers OK, the only button of this box.
+      DialogResult ret = DialogResult.OK;
       if (!m_NoMsg)
       {
         ret = MessageBox.Show(owner,

@@ -99,7 +99,7 @@ namespace CALVITRA.CLib
          [DllImport("kernel32.dll", CharSet = CharSet.Auto)]
          internal static extern int FormatMessage(
             int dwFlags,IntPtr lpSource,int dwMessageId,int dwLanguageId,
-            string lpBuffer,int nSize,int Arguments
+            System.Text.StringBuilder lpBuffer,int nSize,int Arguments
          );
 
          private const int FORMAT_MESSAGE_FROM_STRING = 0x00001000;
@@ -245,8 +245,9 @@ namespace CALVITRA.CLib
                   GetPrinter(m_hPrinter, 2, IntPtr.Zero, 0,out cbNeeded);
                   if (cbNeeded <= 0)
                   {
-                     // The handle is dropped here without ClosePrinter, so Dispose and the
-                     // finalizer will not release it.
+                     // The handle is closed before it is dropped, as Dispose and the finalizer
+                     // will not see it.
+                     ClosePrinter(m_hPrinter);
                      m_hPrinter = IntPtr.Zero;
                      throw ThrowError(Marshal.GetLastWin32Error(), ERR_MSG_GET);
                   }
@@ -255,6 +256,7 @@ namespace CALVITRA.CLib
                   int iCbNeeded;
                   if (!GetPrinter(m_hPrinter, 2, ptrPrinterInfo, cbNeeded, out iCbNeeded))
                   {
+                     ClosePrinter(m_hPrinter);
                      m_hPrinter = IntPtr.Zero;
                      throw ThrowError(Marshal.GetLastWin32Error(), ERR_MSG_GET);
                   }
@@ -349,7 +351,8 @@ namespace CALVITRA.CLib
       protected ApplicationException ThrowError(int iErrorCd ,string strMessage)
       {
          int rt;
-         string strErrMsg = "";
+         // The buffer holds MAX_MESSAGE_LENGTH characters, the size given to FormatMessage.
+         System.Text.StringBuilder strErrMsg = new System.Text.StringBuilder(MAX_MESSAGE_LENGTH);
          IntPtr PtrBuffer = IntPtr.Zero;
 
          rt = FormatMessage(FORMAT_MESSAGE_IGNORE_INSERTS | FORMAT_MESSAGE_FROM_STRING,
@@ -361,7 +364,7 @@ namespace CALVITRA.CLib
          }
          else
          {
-            return new ApplicationException(strErrMsg);
+            return new ApplicationException(strErrMsg.ToString());
          }
       }
    }

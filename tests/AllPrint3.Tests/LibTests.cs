@@ -164,7 +164,7 @@ namespace AllPrint3.Tests
                 Assert.Equal(DialogResult.Yes, msg.MsgYesNo(null, "q"));
                 Assert.Equal(DialogResult.OK, msg.MsgOkCancel(null, "q"));
                 Assert.Equal(DialogResult.No, msg.MsgYesNoCancel(null, "q", MessageBoxDefaultButton.Button2));
-                Assert.Equal(DialogResult.Yes, msg.Infomation(null, "i"));
+                Assert.Equal(DialogResult.OK, msg.Infomation(null, "i"));
             }
             finally
             {
