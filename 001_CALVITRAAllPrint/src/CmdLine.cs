@@ -81,7 +81,10 @@ namespace CALVITRA.AllPrint {
 			}
 			//パラメータ：ファイル
 			if( pstrCommandLine.Count > 0 && pstrCommandLine[0].ToString().Trim().IndexOf("/") < 0 ) {
-				m_astrCmdParmFile = new string[pstrCommandLine.Count];
+				// Sized to the names before the first option, so no trailing entry stays null.
+				int intFileCount = 0;
+				while( intFileCount < pstrCommandLine.Count && pstrCommandLine[intFileCount].ToString().Trim().IndexOf("/") < 0 ) intFileCount++;
+				m_astrCmdParmFile = new string[intFileCount];
 				for( int i=0; i<=pstrCommandLine.Count-1; i++ ) {
 					if( pstrCommandLine[i].ToString().Trim().IndexOf("/") >= 0 ) {
 						break;
@@ -95,8 +98,11 @@ namespace CALVITRA.AllPrint {
 			aryParam = getCmdParameter(pstrCommandLine, "/p");
 			if( aryParam.Count > 0 ) {
 				if( Convert.ToString(aryParam[0]).ToUpper().Equals("-L") ) {	//単一リスト
-					m_astrCmdParmPrintList[0] = Convert.ToString(aryParam[1]);
-					m_bIsParmPrintList = true;
+					// -L without a list name is not a list print.
+					if( aryParam.Count > 1 ) {
+						m_astrCmdParmPrintList[0] = Convert.ToString(aryParam[1]);
+						m_bIsParmPrintList = true;
+					}
 				} else {														//単一ファイル
 					m_astrCmdParmFile = new string[aryParam.Count];
 					for( int i=0; i<=aryParam.Count-1; i++ ) {

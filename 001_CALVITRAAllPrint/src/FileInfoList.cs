@@ -125,7 +125,7 @@ namespace CALVITRA.AllPrint {
 				Hashtable htResult = new Hashtable();
 				if(m_htPrintSettings == null) return htResult;
 				foreach(System.String key in this.m_htPrintSettings.Keys) {
-					if(key.Equals("印刷範囲") && !this.m_htPrintSettings[key].ToString().Trim().Equals("")) {
+					if(key.Equals("印刷範囲") && !this.m_htPrintSettings[key].ToString().Trim().Equals("") && !getProperty("PrintActive").Trim().Equals("TRUE")) {
 						htResult.Add(key,"[ﾍﾟｰｼﾞ]"+this.m_htPrintSettings[key]);
 					}
 					if(key.Equals("PrinterName") && !this.m_htPrintSettings[key].ToString().Trim().Equals("")) {

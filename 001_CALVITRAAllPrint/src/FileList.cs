@@ -63,7 +63,7 @@ namespace CALVITRA.AllPrint {
 
 				FileInfoList.FileInformation	fileInfo;
 				fileInfo = new FileInfoList.FileInformation();
-				FILE_LIST fl	= new FILE_LIST();
+				FILE_LIST fl	= new FILE_LIST("無題");
 				fl.listFileName	= strFileName;
 				bool	bl = false;
 

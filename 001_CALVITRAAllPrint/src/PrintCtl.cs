@@ -356,6 +356,7 @@ namespace CALVITRA.AllPrint
                 }
                 catch (Exception e)
                 {
+                    result = false;
                     Msg.getInstance().ErrMsg(null, "エラーが発生した為、印刷を中止します。\n" + e.Message + "\r\n" + file_view);
                     string strMsg = "[" + System.Reflection.MethodBase.GetCurrentMethod().Name + "]";
                     Log.getInstance().Out(Log.LogInfo.ERROR, strMsg, e.Message + "\r\n" + e.StackTrace);
@@ -439,7 +440,7 @@ namespace CALVITRA.AllPrint
                 // 拡張子を取得する
                 SettingsCtl ss = SettingsCtl.getInstance();
                 bool cmdFlg = false;
-                string ext = Path.GetExtension(p_fi.FileName).Substring(1).ToLower();
+                string ext = Path.GetExtension(p_fi.FileName).TrimStart('.').ToLower();
                 //関連付けにコマンド起動が登録されていたら、起動
                 if (SettingsCtl.getInstance().Link.PrintCmd.ContainsKey(ext))
                 {
@@ -472,7 +473,7 @@ namespace CALVITRA.AllPrint
                                 }
                                 else
                                 {
-                                    ext = Path.GetExtension(p_fi.FileName).Substring(1).ToLower();
+                                    ext = Path.GetExtension(p_fi.FileName).TrimStart('.').ToLower();
                                     p.FileName = ss.Link.GetPrintExe(ext).Replace("\"", "");
                                     p.CommandLine = ss.Link.GetPrintOption(p_fi.FileName);
                                 }

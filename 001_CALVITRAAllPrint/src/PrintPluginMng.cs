@@ -106,37 +106,39 @@ namespace CALVITRA.AllPrint
 		public void Sort()
 		{
 			SortedList list = new SortedList();
+			// Each rank is multiplied by 1000 and the running count added, so plugins of the same
+			// rank (unknown names, or a name twice) keep their order instead of sharing a key.
 
 			foreach(string name in m_arrPlugin)
 			{
 				switch (name.ToUpper())
 				{
 					case "CALVITRA.PRINT.PLUGIN.PRINTCOMMAND":
-						list.Add(0, name);
+						list.Add(0 * 1000 + list.Count, name);
 						break;
 					case "CALVITRA.PRINT.PLUGIN.PRINTWORD":
-						list.Add(10, name);
+						list.Add(10 * 1000 + list.Count, name);
 						break;
 					case "CALVITRA.PRINT.PLUGIN.PRINTEXCEL":
-						list.Add(11, name);
+						list.Add(11 * 1000 + list.Count, name);
 						break;
 					case "CALVITRA.PRINT.PLUGIN.PRINTPOWERPOINT":
-						list.Add(12, name);
+						list.Add(12 * 1000 + list.Count, name);
 						break;
 					case "CALVITRA.PRINT.PLUGIN.PRINTVISIO":
-						list.Add(13, name);
+						list.Add(13 * 1000 + list.Count, name);
 						break;
 					case "CALVITRA.PRINT.PLUGIN.PRINTACROBAT":
-						list.Add(20, name);
+						list.Add(20 * 1000 + list.Count, name);
 						break;
 					case "CALVITRA.PRINT.PLUGIN.PRINTHTML":
-						list.Add(21, name);
+						list.Add(21 * 1000 + list.Count, name);
 						break;
 					case "CALVITRA.PRINT.PLUGIN.PRINTOTHER":
-						list.Add(90, name);
+						list.Add(90 * 1000 + list.Count, name);
 						break;
 					default :
-						list.Add(99, name);
+						list.Add(99 * 1000 + list.Count, name);
 						break;
 				}
 			}
@@ -171,7 +173,7 @@ namespace CALVITRA.AllPrint
 				}
 				else
 				{
-					Add(strName);
+					Add(strName, value);
 				}
 			}
 		}

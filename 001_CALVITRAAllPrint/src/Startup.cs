@@ -310,10 +310,11 @@ namespace CALVITRA.AllPrint
         {
           string strFronFolder;
           // An empty folder name means extraction failed and its message was already shown. The
-          // archive is skipped and processing goes on.
+          // archive is skipped and processing goes on. Declining to continue inside the archive
+          // drops the whole job, as for any other file.
           extract(p_strName,out strFronFolder);
-          if(strFronFolder.Length > 0)
-            PrintFileAdd(strFronFolder,p_pc,p_strPage); // 再帰
+          if(strFronFolder.Length > 0 && PrintFileAdd(strFronFolder,p_pc,p_strPage) == false) // 再帰
+            return false;
         }
         else if(CheckFile(p_strName,out fi))
         {
@@ -352,6 +353,7 @@ namespace CALVITRA.AllPrint
     {
 
       p_arrFI = new ArrayList();
+      XmlReader xr = null;
 
       try
       {
@@ -359,29 +361,29 @@ namespace CALVITRA.AllPrint
         // DTD processing is allowed and the file is validated against its DTD.
         xset.ProhibitDtd = false;
         xset.ValidationType = ValidationType.DTD;
-        XmlReader xr = XmlReader.Create(p_strName,xset);
+        xr = XmlReader.Create(p_strName,xset);
         FileInfoList.FileInformation fi = new FileInfoList.FileInformation();
         while (xr.Read())
         {
           switch(xr.NodeType)
           {
             case XmlNodeType.Element:
-              switch(xr.Value)
+              switch(xr.Name)
               {
                 case "File":
                   fi = new FileInfoList.FileInformation();
                   break;
                 case "ファイル名":
-                  fi.FileName = xr.Value;
+                  fi.FileName = xr.ReadString();
                   break;
                 case "確認":
-                  fi.Confirm = Convert.ToBoolean(xr.Value);
+                  fi.Confirm = Convert.ToBoolean(xr.ReadString());
                   break;
                 case "TotalPage":
-                  fi.TotalPage = Convert.ToInt32(xr.Value);
+                  fi.TotalPage = Convert.ToInt32(xr.ReadString());
                   break;
                 case "GetInfoTime":
-                  fi.GetInfoTime = Convert.ToDateTime(xr.Value);
+                  fi.GetInfoTime = Convert.ToDateTime(xr.ReadString());
                   break;
                 case "印刷設定":
                   if(xr.IsEmptyElement == false)
@@ -426,6 +428,10 @@ namespace CALVITRA.AllPrint
       catch
       {
         return false;
+      }
+      finally
+      {
+        if(xr != null) xr.Close();
       }
     }
     //---------------------

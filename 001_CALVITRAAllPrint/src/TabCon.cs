@@ -366,11 +366,11 @@ namespace CALVITRA.AllPrint
 
     public ListViewItem GetListViewItem()
     {
-      // GetListView returns null when no tab is selected.
+      // GetListView returns null when no tab is selected; there is no item then either.
       ListView pListView = GetListView();
 
       //リストビューにアイテムがなければ抜ける
-      if (pListView.Items.Count == 0)
+      if (pListView == null || pListView.Items.Count == 0)
         return null;
 
       //最新のマウスのカーソル位置を取得し，クリック時の座標を取得

@@ -2079,9 +2079,10 @@ namespace CALVITRA.AllPrint
                     }
                 }
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
                 e.Effect = DragDropEffects.None;
+                Log.getInstance().Out(Log.LogInfo.ERROR, "EV_tabFile_DragDrop()", ex.Message + "\r\n" + ex.StackTrace);
             }
             finally
             {
@@ -2290,8 +2291,9 @@ namespace CALVITRA.AllPrint
                     this.Activate();
                 }
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
+                Msg.getInstance().ErrMsg(this, ex.Message);
             }
         }
         /// <summary>
@@ -2709,7 +2711,7 @@ namespace CALVITRA.AllPrint
                 return;
             }
             FileInfoList.FileInformation fi = m_FileIntoList.GetFileFromList(m_TabCon.GetTabPage().Handle, (int)lvi.Tag);
-            string ext = System.IO.Path.GetExtension(fi.FileName).ToLower().Substring(1);
+            string ext = System.IO.Path.GetExtension(fi.FileName).ToLower().TrimStart('.');
             PrintPluginMng ppm = PrintPluginMng.getInstance();
             for (int i = 0; i < ppm.Count; i++)
             {
@@ -2841,7 +2843,7 @@ namespace CALVITRA.AllPrint
         private void doプリンタ設定()
         {
             string sMsg = "ここでプリンタ設定を変更すると標準のプリンタ設定が変更されます。\n一時的な変更であれば作業終了後に忘れずに元に戻して下さい。";
-            if (Msg.getInstance().MsgOkCancel(this, sMsg) == DialogResult.OK)
+            if (Msg.getInstance().MsgOkCancel(this, sMsg) == DialogResult.OK && cboPrinter.SelectedItem != null)
             {
                 using (PrinterCtl pc = new PrinterCtl())
                 {
@@ -3183,7 +3185,7 @@ namespace CALVITRA.AllPrint
                 }
 
                 //リンク印刷設定ができれば
-                if (m_SettingsCtl.Link.PrintCmd.ContainsKey(strExten.Substring(1).ToLower()))
+                if (m_SettingsCtl.Link.PrintCmd.ContainsKey(strExten.TrimStart('.').ToLower()))
                 {
                     int intNo = this.m_FileIntoList.AddFile(tabFile.SelectedTab.Handle, pstrFileName);
                     FileInfoList.FileInformation fi = m_FileIntoList.GetFileFromList(tabFile.SelectedTab.Handle, intNo);
@@ -3676,6 +3678,8 @@ namespace CALVITRA.AllPrint
             }
             catch (System.Exception Exc)
             {
+                if (Directory.Exists(ComObj.getInstance().m_TempFolder + m_TabCon.GetTabName()))
+                    Directory.Delete(ComObj.getInstance().m_TempFolder + m_TabCon.GetTabName(), true);
                 Msg.getInstance().ErrMsg(this, "圧縮できませんでした。");
                 Log.getInstance().Out(Log.LogInfo.Exclamation, "f_Comp()", Exc.Message + "\r\n" + Exc.StackTrace);
             }
@@ -3992,7 +3996,7 @@ namespace CALVITRA.AllPrint
             string strApp = p_strFileName;
             FileInfo FI = new FileInfo(p_strFileName);
             string strExt = FI.Extension;
-            string strExe = m_SettingsCtl.Link.GetEditExe(strExt.Substring(1));
+            string strExe = m_SettingsCtl.Link.GetEditExe(strExt.TrimStart('.'));
             Process p = null;
             try
             {
@@ -4038,7 +4042,7 @@ namespace CALVITRA.AllPrint
                 return;
             }
             FileInfoList.FileInformation fi = m_FileIntoList.GetFileFromList(m_TabCon.GetTabPage().Handle, (int)p_lvi.Tag);
-            string ext = System.IO.Path.GetExtension(fi.FileName).ToLower().Substring(1);
+            string ext = System.IO.Path.GetExtension(fi.FileName).ToLower().TrimStart('.');
             PrintPluginMng ppm = PrintPluginMng.getInstance();
             for (int i = 0; i < ppm.Count; i++)
             {
@@ -4118,7 +4122,9 @@ namespace CALVITRA.AllPrint
                     }
 
                     pc.PrinterName = this.cboPrinter.Text;
-                    pc.Copies = Convert.ToInt32(this.txt印刷部数.Text);
+                    // A box left empty, 0 or pasted with letters counts as 1, as leaving it would make it.
+                    int iCopies;
+                    pc.Copies = int.TryParse(this.txt印刷部数.Text, out iCopies) && iCopies > 0 ? iCopies : 1;
                     lvw.TabIndex = 0;
                     lvw.Show();
                     pc.ArrayFile.AddRange(parrFile);

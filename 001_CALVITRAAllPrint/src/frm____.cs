@@ -2766,8 +2766,9 @@ namespace CALVITRA.AllPrint {
 		/// </summary>
 		private void EV_プラグイン_TxtBox_Validating(object sender, CancelEventArgs e) {
 			TextBox txt = (TextBox)sender;
-            // Leaving the plugin folder box rescans that folder and rebuilds the list.
-            UpdatePluginFolder();
+            // Leaving the plugin folder box rescans that folder and rebuilds the list, only when
+            // its text was edited there; the browse button rescans on its own.
+            if (txt.Modified) UpdatePluginFolder();
 		}
 
 		/// <summary>
@@ -3226,10 +3227,10 @@ namespace CALVITRA.AllPrint {
 				dlg.txt印刷時起動コマンド.Text = lvw関連付け_リスト.SelectedItems[0].SubItems[1].Text;
 				dlg.txt編集エディタ.Text = lvw関連付け_リスト.SelectedItems[0].SubItems[2].Text;
 				if (dlg.ShowDialog() == DialogResult.OK) {
-					// If the extension was changed to one that is not yet present, a new row is
-					// added and the original row stays. If it was changed to one that is present,
-					// the error is shown and nothing changes.
-					if (!dlg.txt拡張子.Text.Equals(lvw関連付け_リスト.SelectedItems[0].Text)) {
+					// If the extension was changed to one that is not yet present, the edited row
+					// replaces the original one. If it was changed to one that is present, the
+					// error is shown and nothing changes. Letter case alone is no change.
+					if (!dlg.txt拡張子.Text.ToLower().Equals(lvw関連付け_リスト.SelectedItems[0].Text)) {
 						bool blnCheck =false;
 						foreach (ListViewItem obj in lvw関連付け_リスト.Items) {
 							if (obj.Text.Equals(dlg.txt拡張子.Text.ToLower())) {
@@ -3245,6 +3246,7 @@ namespace CALVITRA.AllPrint {
 															dlg.txt編集エディタ.Text };
 							ListViewItem item = new ListViewItem(items);
 							item.Selected = true;
+							lvw関連付け_リスト.SelectedItems[0].Remove();
 							lvw関連付け_リスト.Items.Add(item);
 						}
 					} else {

@@ -58,9 +58,9 @@ namespace CALVITRA.AllPrint.Setting
         /// <returns>印刷コマンド</returns>
         public string GetPrintOption(string p_strFileName)
         {
-            // Extension without its dot: "a b.PDF" gives "pdf". A name with no extension makes
-            // Substring(1) throw.
-            string strKey = System.IO.Path.GetExtension(p_strFileName).Substring(1).ToLower();
+            // Extension without its dot: "a b.PDF" gives "pdf". A name with no extension gives ""
+            // and so no command.
+            string strKey = System.IO.Path.GetExtension(p_strFileName).TrimStart('.').ToLower();
             if (m_htPrintCmd.ContainsKey(strKey) == false)
             {
                 return "";
@@ -78,7 +78,7 @@ namespace CALVITRA.AllPrint.Setting
         /// <returns>展開コマンド</returns>
         public string GetEditOption(string p_strFileName)
         {
-            string strKey = System.IO.Path.GetExtension(p_strFileName).Substring(1).ToLower();
+            string strKey = System.IO.Path.GetExtension(p_strFileName).TrimStart('.').ToLower();
             if (m_htEditCmd.ContainsKey(strKey) == false)
             {
                 return "";
@@ -96,7 +96,7 @@ namespace CALVITRA.AllPrint.Setting
         private string GetExe(string p_strCmd)
         {
             // A command is expected to start with a quoted program path, as in "\"C:\\x.exe\" /p
-            // <filename>".
+            // <filename>"; a path without quotes ends at the first space.
             if (p_strCmd.Trim().Length == 0)
             {
                 return "";
@@ -104,7 +104,11 @@ namespace CALVITRA.AllPrint.Setting
 
             // The search starts at index 2, past the opening quote; with the example above the
             // path is C:\x.exe.
-            int iIndex = p_strCmd.IndexOf("\"", 2);
+            int iIndex = p_strCmd.StartsWith("\"") && p_strCmd.Length > 2 ? p_strCmd.IndexOf("\"", 2) : -1;
+            if (iIndex < 0)
+            {
+                return p_strCmd.Split(' ')[0];
+            }
             string strExe = p_strCmd.Substring(1, iIndex - 1);
 
             return strExe;
@@ -114,9 +118,10 @@ namespace CALVITRA.AllPrint.Setting
         {
             string strOption = "";
 
-            // Everything after the closing quote is the option text, with <filename> and <printer>
-            // as placeholders.
-            strOption = p_strCmd.Substring(p_strCmd.IndexOf("\"", 2) + 1).Trim();
+            // Everything after the closing quote (after the first space when the path has no
+            // quotes) is the option text, with <filename> and <printer> as placeholders.
+            int iIndex = p_strCmd.StartsWith("\"") && p_strCmd.Length > 2 ? p_strCmd.IndexOf("\"", 2) : p_strCmd.IndexOf(" ");
+            strOption = iIndex < 0 ? "" : p_strCmd.Substring(iIndex + 1).Trim();
             if (!strOption.Equals(""))
             {
                 // Names containing a space are quoted so they stay one argument; a name starting
@@ -168,8 +173,8 @@ namespace CALVITRA.AllPrint.Setting
                 string strKey = strExten.ToLower();
                 DataRow dr = dt.NewRow();
                 dr[dcExten] = strKey;
-                dr["PrintCmd"] = m_htPrintCmd[strKey];
-                dr["EditCmd"] = m_htEditCmd[strKey];
+                dr["PrintCmd"] = m_htPrintCmd[strExten];
+                dr["EditCmd"] = m_htEditCmd[strExten];
                 dt.Rows.Add(dr);
             }
             return dt;
@@ -188,9 +193,9 @@ namespace CALVITRA.AllPrint.Setting
             m_htEditCmd = new Hashtable();
             foreach (DataRow dr in p_dt.Rows)
             {
-                // Keys are taken from the file as is, without lower-casing.
-                m_htPrintCmd[dr["Exten"]] = dr["PrintCmd"];
-                m_htEditCmd[dr["Exten"]] = dr["EditCmd"];
+                // Keys are lower-cased, as every lookup lower-cases its key.
+                m_htPrintCmd[dr["Exten"].ToString().ToLower()] = dr["PrintCmd"];
+                m_htEditCmd[dr["Exten"].ToString().ToLower()] = dr["EditCmd"];
             }
         }
 
