@@ -54,6 +54,68 @@ namespace AllPrint3.Tests
         }
 
         [Fact]
+        public void AFailedUnpackKeepsAFolderThatWasThereAndRemovesANewOne()
+        {
+            string zip = Zip("z", "x.txt");
+            Directory.CreateDirectory(Path.Combine(dir, "kept"));
+            File.WriteAllText(Path.Combine(dir, "kept", "mine.txt"), "mine");
+            Lib.ArchiveDllInfo u = Dll("UnZip.dll");
+            using (ArchiveCtl ac = new ArchiveCtl(u.FileName, u.FunctionName))
+            {
+                // A switch the library does not know: the checks pass and the unpacking fails.
+                Assert.False(ac.ExtractMakeDir("-q", zip, dir, "kept"));
+                Assert.False(ac.ExtractMakeDir("-q", zip, dir, "new"));
+            }
+            Assert.Equal("mine", File.ReadAllText(Path.Combine(dir, "kept", "mine.txt")));
+            Assert.False(Directory.Exists(Path.Combine(dir, "new")));
+        }
+
+        [Fact]
+        public void AListWithTwoFilesOfOneNameFailsWithoutSpoilingTheNextList()
+        {
+            Directory.CreateDirectory(Path.Combine(dir, "one"));
+            Directory.CreateDirectory(Path.Combine(dir, "two"));
+            string[] one = Program.Docs(Path.Combine(dir, "one"), "same.txt");
+            string[] two = Program.Docs(Path.Combine(dir, "two"), "same.txt");
+            Lib.ArchiveDllInfo z = Dll("Zip32j.dll");
+            using (ArchiveCtl ac = new ArchiveCtl(z.FileName, z.FunctionName))
+            {
+                Assert.False(ac.Compress(z.CmdToCompressFile, Path.Combine(dir, "both.zip"), new[] { one[0], two[0] }));
+                Assert.True(ac.Compress(z.CmdToCompressFile, Path.Combine(dir, "one.zip"), one));
+            }
+        }
+
+        [Fact]
+        public void AnsweringNoForAFileInAZipDropsTheCommandLineJob()
+        {
+            Program.Settings("<Document><WarringMsg>true</WarringMsg></Document>");
+            foreach (Lib.ArchiveDllInfo i in Lib.GetArchiveDllInfo().Where(i => i.CmdToExtract.Length > 0))
+                ComObj.getInstance().m_ExtractDll[i.Exten] = i;
+            typeof(Startup).GetField("m_setCtl", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, SettingsCtl.getInstance());
+            string zip = Zip("mixed" + tag, "a.csv");
+            Timer t = new Timer { Interval = 100 };
+            t.Tick += (o, e) =>
+            {
+                // The question "このファイルは扱えません。継続しますか？" is answered No (the button's text in Mono's box).
+                Button no = Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.OfType<Button>()).FirstOrDefault(b => b.Text == "No");
+                if (no == null) return;
+                t.Stop();
+                no.PerformClick();
+            };
+            Msg.getInstance().NoMsg = false;
+            try
+            {
+                t.Start();
+                using (PrintCtl pc = new PrintCtl(null))
+                    Assert.False((bool)Program.Call(typeof(Startup), "PrintFileAdd", zip, pc, ""));
+            }
+            finally
+            {
+                Msg.getInstance().NoMsg = true;
+            }
+        }
+
+        [Fact]
         public void CommandLineUnpacksAZipAndPrintsWhatIsInside()
         {
             Zip("docs", tag + "1.txt", tag + "2.txt");

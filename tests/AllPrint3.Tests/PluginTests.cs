@@ -41,5 +41,41 @@ namespace AllPrint3.Tests
             string job = Program.Printed(tag + "." + ext, 1).OrderBy(f => f).First();
             Assert.Equal(printed, File.ReadAllText(job));
         }
+
+        static CALVITRA.Print.Plugin.IPrintPlugin Plugin(string name)
+        {
+            return ((PrintPluginInfo)ComObj.getInstance().m_Plugins["CALVITRA.Print.Plugin." + name]).CreateInstance();
+        }
+
+        [Theory]
+        [InlineData("PrintAcrobat")]
+        [InlineData("PrintVisio")]
+        public void APluginRefusesAFileWithoutExtension(string name)
+        {
+            Program.Settings();
+            string file = Path.Combine(dir, "README");
+            File.WriteAllText(file, "readme\n");
+            using (CALVITRA.Print.Plugin.IPrintPlugin p = Plugin(name))
+                Assert.False(p.isPrint(file));
+        }
+
+        [Theory]
+        [InlineData("PrintWord", "doc")]
+        [InlineData("PrintVisio", "vsd")]
+        public void OnePluginPrintsTheSameDocumentTwice(string name, string ext)
+        {
+            Program.Settings();
+            string file = Path.Combine(dir, tag + "." + ext);
+            File.WriteAllText(file, "p1\fp2\n");
+            using (CALVITRA.Print.JobCtl.PrinterWatch pw = new CALVITRA.Print.JobCtl.PrinterWatch())
+            using (CALVITRA.Print.Plugin.IPrintPlugin p = Plugin(name))
+            {
+                p.PrtWatch = pw;
+                p.FileName = file;
+                Assert.True(p.PrintOut());
+                Assert.True(p.PrintOut());
+            }
+            Assert.Equal(2, Program.Printed(tag + "." + ext, 2).Length);
+        }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using CALVITRA.AllPrint;
+using CALVITRA.Print.JobCtl;
 using Xunit;
 
 namespace AllPrint3.Tests
@@ -79,6 +80,68 @@ namespace AllPrint3.Tests
             Assert.False(result);
             Assert.Single(Program.Printed(tag + "a.txt", 1));
             Assert.Empty(Program.Printed(tag + "c.txt", 1, 3));
+        }
+
+        [Fact]
+        public void ADocumentGoneBeforePrintingStopsTheJobAsAFailure()
+        {
+            Program.Settings();
+            string[] docs = Program.Docs(dir, tag + "a.txt");
+            using (PrintCtl pc = new PrintCtl(null))
+            {
+                pc.PrinterName = "AllPrint";
+                pc.ArrayFile.Add(FileInfoList.GetFileInfo(docs[0]));
+                File.Delete(docs[0]);
+                Assert.False(pc.PrintOut());
+            }
+        }
+
+        static void Lp(params string[] args)
+        {
+            using (System.Diagnostics.Process p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("lp", string.Join(" ", args.Select(a => "\"" + a + "\""))) { UseShellExecute = false, RedirectStandardOutput = true }))
+                p.WaitForExit();
+        }
+
+        [Fact]
+        public void JobListReadsEveryJobOfTheQueueAndCancelsThem()
+        {
+            string[] docs = Program.Docs(dir, tag + "a.txt", tag + "b.txt");
+            foreach (string d in docs) Lp("-d", "AllPrint2", "-H", "hold", "-t", Path.GetFileName(d), d);
+            using (JobCtl jc = new JobCtl("AllPrint2"))
+            {
+                JobCtl.JOB_INFO_2[] jobs = jc.GetJobList().Where(j => j.pDocument.StartsWith(tag)).ToArray();
+                Assert.Equal(new[] { tag + "a.txt", tag + "b.txt" }, jobs.Select(j => j.pDocument));
+                Assert.All(jobs, j => Assert.Equal(DateTime.UtcNow.Year, (int)j.Submitted.wYear));
+                Assert.All(jobs, j => Assert.True(jc.DeleteJob(j.JobId)));
+            }
+            Assert.DoesNotContain(tag, Program.Lpstat("-o AllPrint2"));
+        }
+
+        [Fact]
+        public void WatchingGoesOnAfterTheQueueEmptiesAndRefusesAPrinterAlreadyOpen()
+        {
+            string[] docs = Program.Docs(dir, tag + "a.txt");
+            using (PrinterWatch pw = new PrinterWatch())
+            {
+                bool added = false;
+                pw.AddJob += (j, t) => added = true;
+                pw.UserId = Environment.UserName;
+                pw.JobName = tag + "a.txt";
+                Assert.True(pw.StartWatch("AllPrint2"));
+                Lp("-d", "AllPrint2", "-t", tag + "a.txt", docs[0]);
+                Program.Printed(tag + "a.txt", 1);
+                for (int i = 0; i < 100 && Program.Lpstat("-o AllPrint2").Contains(tag); i++) System.Threading.Thread.Sleep(100);
+                System.Threading.Thread.Sleep(1000);
+                Assert.True(added);
+                Assert.True(Program.Field<System.Threading.Thread>(pw, "m_trWatch").IsAlive);
+                pw.StopWatch();
+            }
+            using (PrinterWatch pw = new PrinterWatch())
+            {
+                pw.OpenPrinter("AllPrint2");
+                Assert.False(pw.StartWatch("AllPrint2"));
+                Assert.False(pw.WatchFlg);
+            }
         }
 
         [Theory]

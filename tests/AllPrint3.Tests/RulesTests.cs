@@ -38,6 +38,7 @@ namespace AllPrint3.Tests
             Assert.Equal("x.lst", l.upPrintList[0]);
             Assert.True(Parse("/list", "y.lst").IsParmOpenList());
             Assert.True(Parse("a.txt", "b.txt").IsParmFile());
+            Assert.Equal(new[] { "a.txt", "b.txt" }, Parse("a.txt", "b.txt", "/ini", "s.xml").upFile);
             Assert.Equal("s.xml", Parse("/ini", "s.xml").upIniFile);
         }
 
@@ -115,6 +116,33 @@ namespace AllPrint3.Tests
             Assert.Equal("-d AllPrint \"/d/a b.abc\"", link.GetPrintOption("/d/a b.abc"));
             Assert.Equal("-d AllPrint /d/ab.abc", link.GetPrintOption("/d/ab.abc"));
             Assert.Equal("", link.GetPrintExe("pdf"));
+            Assert.Equal("", link.GetPrintOption("/d/README"));
+            Assert.Equal("", link.GetEditOption("/d/README"));
+            link.PrintCmd["q"] = "/usr/bin/lp -d <printer> <filename>";
+            Assert.Equal("/usr/bin/lp", link.GetPrintExe("q"));
+            Assert.Equal("-d AllPrint /d/a.q", link.GetPrintOption("/d/a.q"));
+        }
+
+        [Fact]
+        public void PluginOrderRanksKnownPluginsAndKeepsOtherOnesAndTheirFlags()
+        {
+            Program.Settings();
+            PrintPluginMng ppm = PrintPluginMng.getInstance();
+            try
+            {
+                ppm.Add("Extra.One");
+                ppm.Add("Extra.Two");
+                ppm["Extra.Three"] = false;
+                ppm.Sort();
+                string[] order = Enumerable.Range(0, ppm.Count).Select(i => ppm[i]).ToArray();
+                Assert.Equal("CALVITRA.Print.Plugin.PrintCommand", order[0]);
+                Assert.Equal(new[] { "Extra.Three", "Extra.Two", "Extra.One" }, order.Skip(order.Length - 3));
+                Assert.False(ppm["Extra.Three"]);
+            }
+            finally
+            {
+                SettingsCtl.getInstance().LoadSettings();
+            }
         }
 
         [Fact]

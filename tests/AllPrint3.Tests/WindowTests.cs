@@ -192,6 +192,13 @@ namespace AllPrint3.Tests
         }
 
         [Fact]
+        public void WithNoTabThereIsNoListItemUnderTheMouse()
+        {
+            TabControl none = new TabControl();
+            Assert.Null(new TabCon(ref none).GetListViewItem());
+        }
+
+        [Fact]
         public void TabsAddAndDeleteWithinTheLicenceLimit()
         {
             Program.Settings();
@@ -303,6 +310,53 @@ namespace AllPrint3.Tests
                 Program.Call(dlg, handler, Program.Field<TextBox>(dlg, box), digit);
                 Assert.True(letter.Handled);
                 Assert.False(digit.Handled);
+            }
+        }
+
+        /// <summary>Edits the association row of the extension through the 変更 dialog, as a user does.</summary>
+        static void EditAssociation(frm環境設定 dlg, string row, string exten, string command)
+        {
+            ListView list = Program.Field<ListView>(dlg, "lvw関連付け_リスト");
+            // Mono keeps a selection only once the list has its window.
+            if (list.Handle != IntPtr.Zero) list.Items.Cast<ListViewItem>().Single(i => i.Text == row).Selected = true;
+            Timer t = new Timer { Interval = 100 };
+            t.Tick += (o, e) =>
+            {
+                frmExten f = Application.OpenForms.OfType<frmExten>().FirstOrDefault();
+                if (f == null) return;
+                t.Stop();
+                f.txt拡張子.Text = exten;
+                f.txt印刷時起動コマンド.Text = command;
+                f.btn登録.PerformClick();
+            };
+            t.Start();
+            Program.Call(dlg, "EditList");
+        }
+
+        [Fact]
+        public void EditingAnAssociationReplacesItsRowAndTakesACaseOnlyChange()
+        {
+            Program.Settings();
+            using (frm環境設定 dlg = new frm環境設定())
+            {
+                ListView list = Program.Field<ListView>(dlg, "lvw関連付け_リスト");
+                EditAssociation(dlg, "txt", "TXT", "\"/bin/true\" <filename>");
+                Assert.Equal("\"/bin/true\" <filename>", list.Items.Cast<ListViewItem>().Single(i => i.Text == "txt").SubItems[1].Text);
+                EditAssociation(dlg, "txt", "log", "\"/bin/true\" <filename>");
+                Assert.Equal(new[] { "log" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
+            }
+        }
+
+        [Fact]
+        public void LeavingThePluginFolderBoxKeepsThePluginChecks()
+        {
+            Program.Settings();
+            using (frm環境設定 dlg = new frm環境設定())
+            {
+                ListView plugins = Program.Field<ListView>(dlg, "lvwプラグイン_リスト");
+                plugins.Items[0].Checked = false;
+                Program.Call(dlg, "EV_プラグイン_TxtBox_Validating", Program.Field<TextBox>(dlg, "txtプラグイン_フォルダ"), new System.ComponentModel.CancelEventArgs());
+                Assert.False(plugins.Items[0].Checked);
             }
         }
 
