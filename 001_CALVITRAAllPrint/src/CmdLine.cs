@@ -81,16 +81,15 @@ namespace CALVITRA.AllPrint {
 			}
 			//パラメータ：ファイル
 			if( pstrCommandLine.Count > 0 && pstrCommandLine[0].ToString().Trim().IndexOf("/") < 0 ) {
-				// Sized to the names before the first option, so no trailing entry stays null.
-				int intFileCount = 0;
-				while( intFileCount < pstrCommandLine.Count && pstrCommandLine[intFileCount].ToString().Trim().IndexOf("/") < 0 ) intFileCount++;
-				m_astrCmdParmFile = new string[intFileCount];
+				m_astrCmdParmFile = new string[pstrCommandLine.Count];
 				for( int i=0; i<=pstrCommandLine.Count-1; i++ ) {
 					if( pstrCommandLine[i].ToString().Trim().IndexOf("/") >= 0 ) {
 						break;
 					}
 					m_astrCmdParmFile[i] = Convert.ToString(pstrCommandLine[i]);
 				}
+				// The entries past the first option stay null; they are dropped.
+				m_astrCmdParmFile = Array.FindAll(m_astrCmdParmFile, s => s != null);
 				m_bIsParmFile = true;
 			}
 			//パラメータ：印刷ﾌｧｲﾙ

@@ -98,8 +98,7 @@ namespace AllPrint3.Tests
 
         static void Lp(params string[] args)
         {
-            using (System.Diagnostics.Process p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("lp", string.Join(" ", args.Select(a => "\"" + a + "\""))) { UseShellExecute = false, RedirectStandardOutput = true }))
-                p.WaitForExit();
+            Program.Run("lp", string.Join(" ", args.Select(a => "\"" + a + "\"")));
         }
 
         [Fact]

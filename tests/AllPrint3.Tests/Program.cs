@@ -65,10 +65,16 @@ namespace AllPrint3.Tests
             return found;
         }
 
+        /// <summary>Runs a CUPS client and returns what it printed.</summary>
+        public static string Run(string program, string args)
+        {
+            ProcessStartInfo psi = new ProcessStartInfo(program, args) { UseShellExecute = false, RedirectStandardOutput = true };
+            using (Process p = Process.Start(psi)) { string o = p.StandardOutput.ReadToEnd(); p.WaitForExit(); return o; }
+        }
+
         public static string Lpstat(string args)
         {
-            ProcessStartInfo psi = new ProcessStartInfo("lpstat", args) { UseShellExecute = false, RedirectStandardOutput = true };
-            using (Process p = Process.Start(psi)) { string o = p.StandardOutput.ReadToEnd(); p.WaitForExit(); return o; }
+            return Run("lpstat", args);
         }
 
         /// <summary>Runs bin/AllPrint3.exe as the user would, with the stand-ins' environment.</summary>
