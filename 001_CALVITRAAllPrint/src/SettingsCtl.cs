@@ -100,7 +100,7 @@ namespace CALVITRA.AllPrint
             return g_settings;
         }
 
-/// <summary>
+        /// <summary>
         /// 設定情報をロードします
         /// </summary>
         public void LoadSettings()

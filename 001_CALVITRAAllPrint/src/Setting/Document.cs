@@ -24,7 +24,7 @@ namespace CALVITRA.AllPrint.Setting
         private bool m_blnPrintConfirmMsg = false;
         private string m_strListFormat = "LIST";
 
-/// <summary>
+        /// <summary>
         /// 文書に追加
         /// </summary>
         public bool AddDocSelect
@@ -39,7 +39,7 @@ namespace CALVITRA.AllPrint.Setting
             }
         }
 
-/// <summary>
+        /// <summary>
         /// オプション
         /// </summary>
         public bool DocOption
@@ -54,7 +54,7 @@ namespace CALVITRA.AllPrint.Setting
             }
         }
 
-/// <summary>
+        /// <summary>
         /// ダブルクリックで印刷
         /// </summary>
         public bool DoubleClick
@@ -69,7 +69,7 @@ namespace CALVITRA.AllPrint.Setting
             }
         }
 
-/// <summary>
+        /// <summary>
         /// 確認メッセージ
         /// </summary>
         public bool WarringMsg
@@ -84,7 +84,7 @@ namespace CALVITRA.AllPrint.Setting
             }
         }
 
-/// <summary>
+        /// <summary>
         /// 重複文書確認
         /// </summary>
         public bool DuplicationDoc
@@ -99,7 +99,7 @@ namespace CALVITRA.AllPrint.Setting
             }
         }
 
-/// <summary>
+        /// <summary>
         /// 拡張子フィルタ
         /// </summary>
         public string ExtenFilter
@@ -114,7 +114,7 @@ namespace CALVITRA.AllPrint.Setting
             }
         }
 
-/// <summary>
+        /// <summary>
         /// 混合・部単位・部数フィールドを使用
         /// </summary>
         public bool Copies
@@ -129,7 +129,7 @@ namespace CALVITRA.AllPrint.Setting
             }
         }
 
-public string ListFormat
+        public string ListFormat
         {
             get
             {

@@ -18,7 +18,7 @@ namespace CALVITRA.AllPrint.Setting
         private Hashtable m_htPrintCmd = new Hashtable();
         private Hashtable m_htEditCmd = new Hashtable();
 
-/// <summary>
+        /// <summary>
         /// 指定の拡張子のオープン対象アプリケーションを返します
         /// </summary>
         /// <param name="p_strExten">拡張子</param>
@@ -71,7 +71,7 @@ namespace CALVITRA.AllPrint.Setting
             }
         }
 
-/// <summary>
+        /// <summary>
         /// 展開コマンドを取得します
         /// </summary>
         /// <param name="p_strFileName">ファイル名</param>
@@ -89,7 +89,7 @@ namespace CALVITRA.AllPrint.Setting
             }
         }
 
-/// <summary>
+        /// <summary>
         /// コマンドからアプリケーションパスを取得する
         /// </summary>
         /// <param name="p_strCmd">コマンド</param>
@@ -138,7 +138,7 @@ namespace CALVITRA.AllPrint.Setting
             return strOption;
         }
 
-/// <summary>
+        /// <summary>
         /// 起動プログラム
         /// </summary>
         public Hashtable PrintCmd
@@ -147,7 +147,7 @@ namespace CALVITRA.AllPrint.Setting
             set { m_htPrintCmd = value; }
         }
 
-/// <summary>
+        /// <summary>
         /// 展開コマンド
         /// </summary>
         public Hashtable EditCmd

@@ -21,7 +21,7 @@ namespace CALVITRA.AllPrint.Setting
         /// Size in kilobytes; LoadSettings multiplies by 1024 for the logger.
         /// </summary>
         private int m_iLogSize = 64;
-/// <summary>
+        /// <summary>
         /// ファイル名
         /// </summary>
         public string FileName
@@ -32,7 +32,7 @@ namespace CALVITRA.AllPrint.Setting
             set { m_strFileName = CALVITRA.CLib.Lib.GetRelativePath(value);  }
         }
 
-/// <summary>
+        /// <summary>
         /// ユーザーログ出力
         /// </summary>
         public bool PrintLog
@@ -41,7 +41,7 @@ namespace CALVITRA.AllPrint.Setting
             set { m_blnPrint = value; }
         }
 
-/// <summary>
+        /// <summary>
         /// エラーログ出力
         /// </summary>
         public bool ErrorLog
@@ -50,7 +50,7 @@ namespace CALVITRA.AllPrint.Setting
             set { m_blnError = value; }
         }
 
-/// <summary>
+        /// <summary>
         /// デバック出力
         /// </summary>
         public bool DebugLog
@@ -59,13 +59,13 @@ namespace CALVITRA.AllPrint.Setting
             set { m_blnDebug = value; }
         }
 
-public bool Backup
+        public bool Backup
         {
             get { return m_blnBackup; }
             set { m_blnBackup = value; }
         }
 
-/// <summary>
+        /// <summary>
         /// ログサイズ(Kbyte)
         /// </summary>
         public int LogSize
@@ -74,7 +74,7 @@ public bool Backup
             set { m_iLogSize = value; }
         }
 
-/// <summary>
+        /// <summary>
         /// データテーブルを取得します
         /// </summary>
         /// <returns>データテーブル</returns>
@@ -98,7 +98,7 @@ public bool Backup
             return dt;
         }
 
-       /// <summary>
+        /// <summary>
         /// テーブルから読み込む
         /// </summary>
         /// <param name="p_dt">読み込むデータテーブル</param>

@@ -22,7 +22,7 @@ namespace CALVITRA.AllPrint.Setting
         private string m_strDlgFolder = "";
         private string m_strExplorerFolder = "";
 
-/// <summary>
+        /// <summary>
         /// TAB桁数
         /// </summary>
         public int TabNum
@@ -31,7 +31,7 @@ namespace CALVITRA.AllPrint.Setting
             set { m_iTabNum = value; }
         }
 
-/// <summary>
+        /// <summary>
         /// 印刷タイムアウト(秒)
         /// </summary>
         public int PrintTimeOut
@@ -40,7 +40,7 @@ namespace CALVITRA.AllPrint.Setting
             set { m_iPrintTimeOut = value; }
         }
 
-/// <summary>
+        /// <summary>
         /// 印刷間隔(秒)
         /// </summary>
         public int PrintInterval
@@ -49,7 +49,7 @@ namespace CALVITRA.AllPrint.Setting
             set { m_iPrintInterval = value; }
         }
 
-/// <summary>
+        /// <summary>
         /// TAB改行
         /// </summary>
         public bool TabKaigyo
@@ -58,7 +58,7 @@ namespace CALVITRA.AllPrint.Setting
             set { m_blnTabKaigyo = value; }
         }
 
-/// <summary>
+        /// <summary>
         /// フォルダ選択ダイアログ
         /// </summary>
         public string DlgFolder
@@ -67,7 +67,7 @@ namespace CALVITRA.AllPrint.Setting
             set { m_strDlgFolder = value; }
         }
 
-/// <summary>
+        /// <summary>
         /// エクスプローラ
         /// </summary>
         public string ExplorerFolder
@@ -77,7 +77,7 @@ namespace CALVITRA.AllPrint.Setting
         }
 
         //--------------------------データテーブル操作_メソッド群------------------------
-/// <summary>
+        /// <summary>
         /// データテーブルを取得します
         /// </summary>
         /// <returns>データテーブル</returns>
@@ -105,7 +105,7 @@ namespace CALVITRA.AllPrint.Setting
             return dt;
         }
 
-/// <summary>
+        /// <summary>
         /// データテーブルから設定値を読み込みます
         /// </summary>
         /// <param name="p_dt">データテープル</param>
@@ -151,7 +151,7 @@ namespace CALVITRA.AllPrint.Setting
             }
         }
 
-/// <summary>
+        /// <summary>
         /// テーブル名を返します
         /// </summary>
         public string TableName

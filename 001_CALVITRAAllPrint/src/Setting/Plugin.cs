@@ -20,7 +20,7 @@ namespace CALVITRA.AllPrint.Setting
             m_ppm = PrintPluginMng.getInstance();
         }
 
-/// <summary>
+        /// <summary>
         /// プラグインフォルダ
         /// </summary>
         public string Folder
@@ -31,7 +31,7 @@ namespace CALVITRA.AllPrint.Setting
 
         #region ISettings メンバ
 
-/// <summary>
+        /// <summary>
         /// データテーブルを取得します
         /// </summary>
         /// <returns>データテーブル</returns>
@@ -58,7 +58,7 @@ namespace CALVITRA.AllPrint.Setting
             return dt;
         }
 
-/// <summary>
+        /// <summary>
         /// データテーブルからエンジンの優先度を読み込みます
         /// </summary>
         /// <param name="p_dt">データテーブル</param>
@@ -97,7 +97,7 @@ namespace CALVITRA.AllPrint.Setting
             }
         }
 
-/// <summary>
+        /// <summary>
         /// テーブル名を返します
         /// </summary>
         public string TableName

@@ -19,7 +19,7 @@ namespace CALVITRA.AllPrint.Setting
         {
         }
 
-/// <summary>
+        /// <summary>
         /// 解凍先の指定を行います。
         /// </summary>
         public bool Shitei
@@ -34,7 +34,7 @@ namespace CALVITRA.AllPrint.Setting
             }
         }
 
-public string FolderName
+        public string FolderName
         {
             get
             {
@@ -45,7 +45,7 @@ public string FolderName
                 m_strFolderName = value;
             }
         }
-/// <summary>
+        /// <summary>
         /// 解凍した後に、エクスプローラーで開きます。
         /// </summary>
         public bool Open
@@ -60,7 +60,7 @@ public string FolderName
             }
         }
 
-/// <summary>
+        /// <summary>
         /// データテーブルを取得します
         /// </summary>
         /// <returns>データテーブル</returns>
@@ -155,7 +155,7 @@ public string FolderName
             }
         }
 
-/// <summary>
+        /// <summary>
         /// 保存先の指定を行います。
         /// </summary>
         public bool Shitei
@@ -170,7 +170,7 @@ public string FolderName
             }
         }
 
-/// <summary>
+        /// <summary>
         /// 保存先の選択
         /// </summary>
         public string FolderName
@@ -185,7 +185,7 @@ public string FolderName
             }
         }
 
-/// <summary>
+        /// <summary>
         /// 圧縮した後に、エクスプローラーで開きます。
         /// </summary>
         public bool Open
@@ -200,7 +200,7 @@ public string FolderName
             }
         }
 
-/// <summary>
+        /// <summary>
         /// データテーブルを取得します
         /// </summary>
         /// <returns>データテーブル</returns>
