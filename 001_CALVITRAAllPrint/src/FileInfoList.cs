@@ -239,7 +239,7 @@ namespace CALVITRA.AllPrint {
 				fFile = new System.IO.FileInfo(p_fi.FileName);
 				p_fi.FileSize	= (long)FileInfoList.ToRoundUp(fFile.Length/1024d, 0);
 				p_fi.FileType	= FileInfoList.GetFileType(p_fi.FileName);
-				DateTime dtmFile	= System.IO.File.GetLastWriteTime(p_fi.FileName);;
+				DateTime dtmFile	= System.IO.File.GetLastWriteTime(p_fi.FileName);
 				if( !dtmFile.ToString().Equals(p_fi.UpdateTime) ) {
 					p_fi.UpdateTime	= dtmFile;
 				}
@@ -356,11 +356,9 @@ namespace CALVITRA.AllPrint {
 		/// <returns></returns>
 		private static string GetFileType(String file_name) {
 			SHFILEINFO sfi = new SHFILEINFO();
-			int flg = SHGFI_TYPENAME;
-			FileInfoList.SHGetFileInfo(file_name, 0, out sfi, Marshal.SizeOf(typeof(SHFILEINFO)), flg);
+			FileInfoList.SHGetFileInfo(file_name, 0, out sfi, Marshal.SizeOf(typeof(SHFILEINFO)), SHGFI_TYPENAME);
 
-			String result = sfi.szTypeName;
-			return result;
+			return sfi.szTypeName;
 		}
 		#endregion
 	

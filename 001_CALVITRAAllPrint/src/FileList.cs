@@ -65,7 +65,7 @@ namespace CALVITRA.AllPrint {
 				fileInfo = new FileInfoList.FileInformation();
 				FILE_LIST fl	= new FILE_LIST("無題");
 				fl.listFileName	= strFileName;
-				bool	bl = false;
+				bool	blnListFile = false;
 
 				#region XMLファイル解析
 
@@ -83,7 +83,7 @@ namespace CALVITRA.AllPrint {
 							switch( reader.LocalName.ToUpper() ) {
 								case "プロジェクト":
 								{
-									bl	= false;
+									blnListFile	= false;
 								}
 									break;
 								case "選択タブ":
@@ -97,7 +97,7 @@ namespace CALVITRA.AllPrint {
 									if( !strFileName.Equals(strListFileName) && File.Exists(strListFileName) ) {
 										getList(strListFileName, pd);
 									}
-									bl	= true;
+									blnListFile	= true;
 								}
 									break;
 								case "タブ名":
@@ -172,7 +172,7 @@ namespace CALVITRA.AllPrint {
 							fl.files.Add(fileInfo);
 						}
 						else if( reader.Name.Equals("プロジェクト") ) {
-							if( fl.files.Count > 0 || !bl ) {
+							if( fl.files.Count > 0 || !blnListFile ) {
 								this.m_FileList.Add(fl);		
 							}
 						}

@@ -230,19 +230,19 @@ namespace CALVITRA.AllPrint
 
             if (m_Log.PrintLog == true)
             {
-                log.Output |= 4;
+                log.Output |= CALVITRA.CLib.Log.INFO;
             }
             if (m_Log.ErrorLog == true)
             {
-                log.Output |= 1;
-                log.Output |= 2;
+                log.Output |= CALVITRA.CLib.Log.ERROR;
+                log.Output |= CALVITRA.CLib.Log.WARING;
             }
-            // Debug enables the error bits too, so Output holds 1, 2 and 8.
+            // Debug enables the error bits too, so Output holds ERROR, WARING and DEBUG.
             if (m_Log.DebugLog == true)
             {
-                log.Output |= 1;
-                log.Output |= 2;
-                log.Output |= 8;
+                log.Output |= CALVITRA.CLib.Log.ERROR;
+                log.Output |= CALVITRA.CLib.Log.WARING;
+                log.Output |= CALVITRA.CLib.Log.DEBUG;
             }
         }
     }

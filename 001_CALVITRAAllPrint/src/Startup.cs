@@ -326,9 +326,7 @@ namespace CALVITRA.AllPrint
         else
         {
           //印刷できないファイル
-          String wStrFiles;
-          wStrFiles = "";
-          wStrFiles = "印刷不可：" + p_strName;
+          String wStrFiles = "印刷不可：" + p_strName;
           CALVITRA.CLib.Log.getInstance().Out(CALVITRA.CLib.Log.LogInfo.INFO, 
             MethodInfo.GetCurrentMethod().Name,wStrFiles);
 
@@ -515,7 +513,6 @@ namespace CALVITRA.AllPrint
                   //連携プロパティの取得
                   if(pp.PropertyOptNames != null)
                   {
-                    pp.GetType();
                     foreach(string strProp in pp.PropertyOptNames)
                     {
                       fi.setProperty(strProp,pp.getOptProperty(strProp));

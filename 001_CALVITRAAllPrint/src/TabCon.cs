@@ -77,8 +77,7 @@ namespace CALVITRA.AllPrint
           wTabNo++;
           foreach (TabPage tpgChk in this.m_tCon.TabPages)
           {
-            string wストリング = tpgChk.Text;
-            if (wストリング.Equals("無題(" + wTabNo.ToString() + ")"))
+            if (tpgChk.Text.Equals("無題(" + wTabNo.ToString() + ")"))
             {
               blnFlag = true;
               break;
@@ -139,7 +138,7 @@ namespace CALVITRA.AllPrint
       if (this.m_tCon.SelectedIndex < 0)
         return null;
       TabPage wPage = this.m_tCon.SelectedTab;
-      return wPage.Text.ToString();
+      return wPage.Text;
     }
 
     /// <summary>
@@ -191,7 +190,6 @@ namespace CALVITRA.AllPrint
         //重複があれば先頭から再チェック
         for (int i = 0; i < m_tCon.TabCount; i++)
         {
-                    string st = m_tCon.TabPages[i].Text;
           if (m_tCon.TabPages[i].Text.Equals(wTabName))
           {
             wTabName = wTabName + "~";
@@ -613,7 +611,6 @@ namespace CALVITRA.AllPrint
     private TabPage f_IniTabPage(string p_strTabName)
     {
       TabPage wPage = new TabPage();
-      wPage = new TabPage();
       wPage.SuspendLayout();
       wPage.Name = "tabPage1";
       wPage.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));

@@ -315,7 +315,7 @@ namespace CALVITRA.AllPrint {
 					} // end if 
 				} finally {
 					if (print != null) {
-						((IDisposable)print).Dispose ();
+						print.Dispose ();
 					} // end if 
 				} // end try 
 			} // end foreach 

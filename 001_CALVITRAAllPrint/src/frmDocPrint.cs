@@ -28,7 +28,7 @@ namespace CALVITRA.AllPrint
         /// <summary>ファイル一覧に使用するハッシュテーブル</summary>
         private System.Collections.Hashtable m_htList = new System.Collections.Hashtable();
         /// <summary>ファイルインフォリストクラス</summary>
-        private FileInfoList m_FileIntoList = new FileInfoList();
+        private FileInfoList m_FileInfoList = new FileInfoList();
         /// <summary>設定値を保持するクラス</summary>
         private SettingsCtl m_SettingsCtl;
         /// <summary>拡張子ハッシュ</summary>
@@ -1378,24 +1378,23 @@ namespace CALVITRA.AllPrint
         /// <param name="e"></param>
         private void EV_Form_DragOver(System.Object sender, System.Windows.Forms.DragEventArgs e)
         {
-            System.Drawing.Point pntDrawfDest = tabFile.PointToClient(new Point(e.X, e.Y));
-            int ROW_H = 65535;
-            int iHeightBottWOn = 0;
+            System.Drawing.Point pntDest = tabFile.PointToClient(new Point(e.X, e.Y));
+            int iRowTop = 65535;
+            int iRowBottom = 0;
 
             for (int i = 0; i < this.tabFile.TabCount; i++)
             {
-                if (ROW_H > this.tabFile.GetTabRect(i).Top)
+                if (iRowTop > this.tabFile.GetTabRect(i).Top)
                 {
-                    Rectangle tabRanc = this.tabFile.GetTabRect(i);
-                    ROW_H = tabRanc.Top;
+                    iRowTop = this.tabFile.GetTabRect(i).Top;
                 }
-                if (iHeightBottWOn < this.tabFile.GetTabRect(i).Bottom)
+                if (iRowBottom < this.tabFile.GetTabRect(i).Bottom)
                 {
-                    iHeightBottWOn = this.tabFile.GetTabRect(i).Bottom;
+                    iRowBottom = this.tabFile.GetTabRect(i).Bottom;
                 }
             }
 
-            if (pntDrawfDest.Y >= ROW_H && pntDrawfDest.Y <= iHeightBottWOn)
+            if (pntDest.Y >= iRowTop && pntDest.Y <= iRowBottom)
             {
                 if (e.Data.GetDataPresent(typeof(System.Collections.ArrayList))) {
                     e.Effect = DragDropEffects.Move;
@@ -1436,7 +1435,7 @@ namespace CALVITRA.AllPrint
                     for (int i = 0; i < arrFile.Count; i++)
                     {
                         FileInfoList.FileInformation fi = (FileInfoList.FileInformation)arrFile[i];
-                        m_FileIntoList.AddFileInfo(m_TabCon.GetTabPage().Handle, fi);
+                        m_FileInfoList.AddFileInfo(m_TabCon.GetTabPage().Handle, fi);
                         m_TabCon.AddListItem(fi, m_SettingsCtl.Document.AddDocSelect);
                     }
                     m_TabCon.ResizeList();
@@ -1590,7 +1589,7 @@ namespace CALVITRA.AllPrint
                     System.Collections.ArrayList arrayList = new ArrayList();
                     foreach (System.Windows.Forms.ListViewItem item in lvwList.SelectedItems)
                     {
-                        arrayList.Add(m_FileIntoList.GetFileFromList(m_TabCon.GetTabPage().Handle, m_TabCon.GetFileNo(item)));
+                        arrayList.Add(m_FileInfoList.GetFileFromList(m_TabCon.GetTabPage().Handle, m_TabCon.GetFileNo(item)));
                     }
                     DragDropEffects dde1 = lvwList.DoDragDrop(arrayList, DragDropEffects.All);
 
@@ -1601,7 +1600,7 @@ namespace CALVITRA.AllPrint
 
                         foreach (System.Windows.Forms.ListViewItem item in lvwList.SelectedItems)
                         {
-                            m_FileIntoList.DelFile(formHandle, (int)item.Tag);
+                            m_FileInfoList.DelFile(formHandle, (int)item.Tag);
                             item.Remove();
                         }
                         lvwList.Refresh();
@@ -1644,7 +1643,6 @@ namespace CALVITRA.AllPrint
         private void EV_lstFile_DoubleClick(System.Object sender, System.EventArgs e)
         {
             ListView lvw = (ListView)sender;
-            Process objProcess = new Process();
             try {
 
                     ListViewItem lvi = lvw.SelectedItems[0];
@@ -1924,12 +1922,12 @@ namespace CALVITRA.AllPrint
         /// <param name="e"></param>
         private void EV_tabFile_DragDrop(object sender, System.Windows.Forms.DragEventArgs e)
         {
-            TabControl atm_Tab = (TabControl)sender;
+            TabControl tc = (TabControl)sender;
             System.Windows.Forms.ListView lvw = null;
             string[] strFiles = null;
 
             Point pnt = new Point(e.X, e.Y);
-            Point ptcClient = atm_Tab.PointToClient(pnt);
+            Point ptcClient = tc.PointToClient(pnt);
             int pageNo = m_TabCon.GetPointIndex(ptcClient);
 
             
@@ -1940,19 +1938,19 @@ namespace CALVITRA.AllPrint
                 if (e.Data.GetDataPresent(typeof(System.Collections.ArrayList)))
                 {
                     tabFile.SelectedIndex = pageNo;
-                    atm_Tab.SelectedIndex = pageNo;
+                    tc.SelectedIndex = pageNo;
                     System.Collections.ArrayList arrgrp = (System.Collections.ArrayList)e.Data.GetData(typeof(System.Collections.ArrayList));
                     for (int k = 0; k < arrgrp.Count; k++)
                     {
                         FileInfoList.FileInformation fi = (FileInfoList.FileInformation)arrgrp[k];
 
                         if ((e.KeyState & 8) == 0) {  //Ctrlキー制御を解除
-                            this.m_FileIntoList.DelFile(m_TabCon.GetTabPage().Handle, fi.FileNo);
+                            this.m_FileInfoList.DelFile(m_TabCon.GetTabPage().Handle, fi.FileNo);
                         }
 
-                        if (!m_FileIntoList.IsExistFile(tabFile.SelectedTab.Handle, fi.FileName))
+                        if (!m_FileInfoList.IsExistFile(tabFile.SelectedTab.Handle, fi.FileName))
                         {
-                            int intNo = this.m_FileIntoList.AddFileInfo(m_TabCon.GetTabPage().Handle, fi);
+                            int intNo = this.m_FileInfoList.AddFileInfo(m_TabCon.GetTabPage().Handle, fi);
                             fi.FileNo = intNo;
                             this.m_TabCon.AddListItem(fi, m_SettingsCtl.Document.AddDocSelect);
                         }
@@ -1973,7 +1971,7 @@ namespace CALVITRA.AllPrint
                             }
                             else
                             {
-                                int intNo = this.m_FileIntoList.AddFileInfo(m_TabCon.GetTabPage().Handle, fi);
+                                int intNo = this.m_FileInfoList.AddFileInfo(m_TabCon.GetTabPage().Handle, fi);
                                 fi.FileNo = intNo;
                                 this.m_TabCon.AddListItem(fi, m_SettingsCtl.Document.AddDocSelect);
                             }
@@ -2024,8 +2022,8 @@ namespace CALVITRA.AllPrint
                             TabPage tspCopyT = tabFile.SelectedTab;
                             lvw = (System.Windows.Forms.ListView)ptgTab.Controls[0];
                             foreach (System.Windows.Forms.ListViewItem item in lvw.Items) {
-                                FileInfoList.FileInformation fi = m_FileIntoList.GetFileFromList(ptgTab.Handle, m_TabCon.GetFileNo(item));
-                                int intFileNo = m_FileIntoList.AddFileInfo(m_TabCon.GetTabPage().Handle, fi);
+                                FileInfoList.FileInformation fi = m_FileInfoList.GetFileFromList(ptgTab.Handle, m_TabCon.GetFileNo(item));
+                                int intFileNo = m_FileInfoList.AddFileInfo(m_TabCon.GetTabPage().Handle, fi);
                                 if (intFileNo > 0) {
                                     fi.FileNo = intFileNo;
                                     m_TabCon.AddListItem(fi, m_SettingsCtl.Document.AddDocSelect);
@@ -2106,11 +2104,11 @@ namespace CALVITRA.AllPrint
             if (sender.Equals(this.tabFile))
             {
                 m_intActiveIndex = -1;
-                if (e.KeyData == (System.Windows.Forms.Keys.LButton | System.Windows.Forms.Keys.RButton | System.Windows.Forms.Keys.MButton | System.Windows.Forms.Keys.Space | System.Windows.Forms.Keys.Alt))
+                if (e.KeyData == (System.Windows.Forms.Keys.Right | System.Windows.Forms.Keys.Alt))
                 {
                     m_TabCon.NextTab();
                 }
-                else if (e.KeyData == (System.Windows.Forms.Keys.LButton | System.Windows.Forms.Keys.MButton | System.Windows.Forms.Keys.Space | System.Windows.Forms.Keys.Alt))
+                else if (e.KeyData == (System.Windows.Forms.Keys.Left | System.Windows.Forms.Keys.Alt))
                 {
                     m_TabCon.BackTab();
                 }
@@ -2321,7 +2319,6 @@ namespace CALVITRA.AllPrint
                 {
                     s_文書リストを保存_書込み(dlgFileSave.FileName);
 
-                    string strFPNm = Path.GetFileNameWithoutExtension(dlgFileSave.FileName);
                     m_htList[m_TabCon.GetTabPage().Handle] = dlgFileSave.FileName;
                     dlgFileSave.InitialDirectory = Path.GetDirectoryName(dlgFileSave.FileName);
                 }
@@ -2379,7 +2376,7 @@ namespace CALVITRA.AllPrint
             }
             ListViewItem lvi = lvwList.Items[m_intActiveIndex];
 
-            FileInfoList.FileInformation fi = m_FileIntoList.GetFileFromList(m_TabCon.GetTabPage().Handle, m_TabCon.GetFileNo(lvi));
+            FileInfoList.FileInformation fi = m_FileInfoList.GetFileFromList(m_TabCon.GetTabPage().Handle, m_TabCon.GetFileNo(lvi));
 
             if(m_SettingsCtl.Document.PrintConfirmMsg)
             {
@@ -2465,7 +2462,7 @@ namespace CALVITRA.AllPrint
                 if (m_intActiveIndex >= 0) 
                 {
                     ListViewItem lvi = lvwList.Items[m_intActiveIndex];
-                    FileInfoList.FileInformation fi = m_FileIntoList.GetFileFromList(m_TabCon.GetTabPage().Handle, m_TabCon.GetFileNo(lvi));
+                    FileInfoList.FileInformation fi = m_FileInfoList.GetFileFromList(m_TabCon.GetTabPage().Handle, m_TabCon.GetFileNo(lvi));
                     arrFile.Add(fi);
                 }
             } else {
@@ -2474,12 +2471,12 @@ namespace CALVITRA.AllPrint
                 {
                     if (str印刷範囲.Equals("全て"))
                     {
-                        FileInfoList.FileInformation fi = m_FileIntoList.GetFileFromList(m_TabCon.GetTabPage().Handle, m_TabCon.GetFileNo(lvi));
+                        FileInfoList.FileInformation fi = m_FileInfoList.GetFileFromList(m_TabCon.GetTabPage().Handle, m_TabCon.GetFileNo(lvi));
                         arrFile.Add(fi);
                     }
                     else if (str印刷範囲.Equals("選択全て") && lvi.Selected)
                     {
-                        FileInfoList.FileInformation fi = m_FileIntoList.GetFileFromList(m_TabCon.GetTabPage().Handle, m_TabCon.GetFileNo(lvi));
+                        FileInfoList.FileInformation fi = m_FileInfoList.GetFileFromList(m_TabCon.GetTabPage().Handle, m_TabCon.GetFileNo(lvi));
                         arrFile.Add(fi);
                     }
                 }
@@ -2612,7 +2609,7 @@ namespace CALVITRA.AllPrint
                     m_intActiveIndex = -1;
                     foreach (ListViewItem item in lvwList.SelectedItems)
                     {
-                        m_FileIntoList.DelFile(tabFile.SelectedTab.Handle, (int)item.Tag);
+                        m_FileInfoList.DelFile(tabFile.SelectedTab.Handle, (int)item.Tag);
                         item.Remove();
                     }
 
@@ -2633,7 +2630,7 @@ namespace CALVITRA.AllPrint
         {
             if (Msg.getInstance().MsgYesNo(this, "一覧をクリアしますか？") == DialogResult.Yes)
             {
-                m_FileIntoList.DelList(tabFile.SelectedTab.Handle);
+                m_FileInfoList.DelList(tabFile.SelectedTab.Handle);
                 m_TabCon.DelAllList();
                 this.Activate();
                 s_ButtonEnabledSet(m_TabCon.GetListView(), false);
@@ -2654,7 +2651,7 @@ namespace CALVITRA.AllPrint
                 {
                     foreach (ListViewItem lvi in lvwList.Items)
                     {
-                        FileInfoList.FileInformation fi = m_FileIntoList.GetFileFromList(m_TabCon.GetTabPage().Handle, m_TabCon.GetFileNo(lvi));
+                        FileInfoList.FileInformation fi = m_FileInfoList.GetFileFromList(m_TabCon.GetTabPage().Handle, m_TabCon.GetFileNo(lvi));
                         FileInfoList.FileInformation fiNew = FileInfoList.GetFileInfo(fi.FileName);
                         fiNew.setPropertys(fi.getPropertys());
                         m_TabCon.ReplaceListItem(fiNew, lvi);
@@ -2705,12 +2702,11 @@ namespace CALVITRA.AllPrint
             System.Windows.Forms.ListView lvwList = m_TabCon.GetListView();
 
             ListViewItem lvi = lvwList.Items[m_intActiveIndex];
-            string strFileName = m_TabCon.GetFileName(lvwList.Items[m_intActiveIndex]);
             if (lvwList.SelectedItems.Count > 1)
             {
                 return;
             }
-            FileInfoList.FileInformation fi = m_FileIntoList.GetFileFromList(m_TabCon.GetTabPage().Handle, (int)lvi.Tag);
+            FileInfoList.FileInformation fi = m_FileInfoList.GetFileFromList(m_TabCon.GetTabPage().Handle, (int)lvi.Tag);
             string ext = System.IO.Path.GetExtension(fi.FileName).ToLower().TrimStart('.');
             PrintPluginMng ppm = PrintPluginMng.getInstance();
             for (int i = 0; i < ppm.Count; i++)
@@ -2756,7 +2752,7 @@ namespace CALVITRA.AllPrint
                                 fi.TotalPage = ip.TotalPage;
                                 fi.GetInfoTime = ip.UpdateTime;
                                 fi.Confirm = ip.Confirm;
-                                m_FileIntoList.ReplaceFile(m_TabCon.GetTabPage().Handle, (int)lvi.Tag, fi);
+                                m_FileInfoList.ReplaceFile(m_TabCon.GetTabPage().Handle, (int)lvi.Tag, fi);
                                 m_TabCon.ReplaceListItem(fi, lvi);
                             }
                             catch (System.Exception Exc)
@@ -2816,9 +2812,9 @@ namespace CALVITRA.AllPrint
             System.Windows.Forms.ListView lvw;
             lvw = this.m_TabCon.GetListView();
             ListViewItem lvi = lvw.Items[index];
-            FileInfoList.FileInformation fi = m_FileIntoList.GetFileFromList(m_TabCon.GetTabPage().Handle, m_TabCon.GetFileNo(lvi));
+            FileInfoList.FileInformation fi = m_FileInfoList.GetFileFromList(m_TabCon.GetTabPage().Handle, m_TabCon.GetFileNo(lvi));
             fi.Clear();
-            m_FileIntoList.ReplaceFile(m_TabCon.GetTabPage().Handle, (int)lvi.Tag, fi);
+            m_FileInfoList.ReplaceFile(m_TabCon.GetTabPage().Handle, (int)lvi.Tag, fi);
             m_TabCon.ReplaceListItem(fi, lvi);
         }
         /// <summary>
@@ -2871,7 +2867,7 @@ namespace CALVITRA.AllPrint
             }
 
             m_TabCon = new TabCon(ref tabFile);
-            m_FileIntoList = new FileInfoList();
+            m_FileInfoList = new FileInfoList();
 
             s_setPrinterList();   //プリンタ名をComboBoxに取得
             f_AddTab();
@@ -3028,13 +3024,13 @@ namespace CALVITRA.AllPrint
         private void s_setPrinterList()
         {
             string strPrinterName;
-            System.Drawing.Printing.PrintDocument m_oPD = new System.Drawing.Printing.PrintDocument();
+            System.Drawing.Printing.PrintDocument oPD = new System.Drawing.Printing.PrintDocument();
             cboPrinter.Items.Clear();
             for (int i = 0; i < System.Drawing.Printing.PrinterSettings.InstalledPrinters.Count; i++)
             {
                 strPrinterName = System.Drawing.Printing.PrinterSettings.InstalledPrinters[i];
                 cboPrinter.Items.Add(strPrinterName);
-                if (strPrinterName == m_oPD.PrinterSettings.PrinterName)
+                if (strPrinterName == oPD.PrinterSettings.PrinterName)
                 {
                     cboPrinter.SelectedIndex = cboPrinter.Items.Count - 1;
                 }
@@ -3115,7 +3111,7 @@ namespace CALVITRA.AllPrint
             if (!m_SettingsCtl.Document.DuplicationDoc)
             {
                 //重複ドキュメントスルー
-                if (m_FileIntoList.IsExistFile(tabFile.SelectedTab.Handle, pstrFileName)) {
+                if (m_FileInfoList.IsExistFile(tabFile.SelectedTab.Handle, pstrFileName)) {
                     if (m_SettingsCtl.Document.WarringMsg) {
                         string strMsg = "このファイルは登録されています。継続しますか？\n[" + pstrFileName + "]";
                         if (Msg.getInstance().MsgYesNo(this, strMsg) == DialogResult.No) {
@@ -3169,8 +3165,8 @@ namespace CALVITRA.AllPrint
                         
                 if (m_htExten.ContainsKey(strExten)) {  //処理済拡張子は先にボックスを通す
                     if ((bool)m_htExten[strExten]) {
-                        int intNo = this.m_FileIntoList.AddFile(tabFile.SelectedTab.Handle, pstrFileName);
-                        FileInfoList.FileInformation fi = m_FileIntoList.GetFileFromList(tabFile.SelectedTab.Handle, intNo);
+                        int intNo = this.m_FileInfoList.AddFile(tabFile.SelectedTab.Handle, pstrFileName);
+                        FileInfoList.FileInformation fi = m_FileInfoList.GetFileFromList(tabFile.SelectedTab.Handle, intNo);
                         this.m_TabCon.AddListItem(fi, m_SettingsCtl.Document.AddDocSelect);
                         return true;
                     } else {
@@ -3187,8 +3183,8 @@ namespace CALVITRA.AllPrint
                 //リンク印刷設定ができれば
                 if (m_SettingsCtl.Link.PrintCmd.ContainsKey(strExten.TrimStart('.').ToLower()))
                 {
-                    int intNo = this.m_FileIntoList.AddFile(tabFile.SelectedTab.Handle, pstrFileName);
-                    FileInfoList.FileInformation fi = m_FileIntoList.GetFileFromList(tabFile.SelectedTab.Handle, intNo);
+                    int intNo = this.m_FileInfoList.AddFile(tabFile.SelectedTab.Handle, pstrFileName);
+                    FileInfoList.FileInformation fi = m_FileInfoList.GetFileFromList(tabFile.SelectedTab.Handle, intNo);
                     this.m_TabCon.AddListItem(fi, m_SettingsCtl.Document.AddDocSelect);
                     m_htExten.Add(strExten, true);
                     return true;
@@ -3219,9 +3215,9 @@ namespace CALVITRA.AllPrint
 
                                 if (ip.isPrint(pstrFileName))
                                 {
-                                    int intNo = this.m_FileIntoList.AddFile(tabFile.SelectedTab.Handle, pstrFileName);
+                                    int intNo = this.m_FileInfoList.AddFile(tabFile.SelectedTab.Handle, pstrFileName);
 
-                                    FileInfoList.FileInformation fi = m_FileIntoList.GetFileFromList(tabFile.SelectedTab.Handle, intNo);
+                                    FileInfoList.FileInformation fi = m_FileInfoList.GetFileFromList(tabFile.SelectedTab.Handle, intNo);
 
                                     this.m_TabCon.AddListItem(fi, m_SettingsCtl.Document.AddDocSelect);
                                     if (!m_htExten.ContainsKey(strExten))
@@ -3284,8 +3280,8 @@ namespace CALVITRA.AllPrint
         private string GetPath()
         {
             System.IO.FileInfo fi;
-            System.Reflection.Assembly cs97Assem = System.Reflection.Assembly.GetExecutingAssembly();
-            fi = new System.IO.FileInfo(cs97Assem.Location);
+            System.Reflection.Assembly asm = System.Reflection.Assembly.GetExecutingAssembly();
+            fi = new System.IO.FileInfo(asm.Location);
             return Convert.ToString(fi.Directory);
         }
         /// <summary>
@@ -3365,18 +3361,18 @@ namespace CALVITRA.AllPrint
 
 
                             int intNo;
-                            if (m_FileIntoList.IsExistFile(m_TabCon.GetTabPage().Handle, fi.FileName))
+                            if (m_FileInfoList.IsExistFile(m_TabCon.GetTabPage().Handle, fi.FileName))
                             {
-                                intNo = m_FileIntoList.AddFileInfo(m_TabCon.GetTabPage().Handle, fi);
+                                intNo = m_FileInfoList.AddFileInfo(m_TabCon.GetTabPage().Handle, fi);
                             }
                             else
                             {
-                                intNo = m_FileIntoList.AddFileInfo(tabFile.SelectedTab.Handle, fi);
+                                intNo = m_FileInfoList.AddFileInfo(tabFile.SelectedTab.Handle, fi);
                             }
 
                             if (intNo >= 0)
                             {
-                                fi = m_FileIntoList.GetFileFromList(tabFile.SelectedTab.Handle, intNo);
+                                fi = m_FileInfoList.GetFileFromList(tabFile.SelectedTab.Handle, intNo);
                                 m_TabCon.AddListItem(fi, m_SettingsCtl.Document.AddDocSelect);
                             }
                         }
@@ -3493,7 +3489,6 @@ namespace CALVITRA.AllPrint
 
                 s_文書リストを保存_書込み(sfd.FileName);
 
-                string strFPNm = Path.GetFileNameWithoutExtension(sfd.FileName);
                 m_htList[m_TabCon.GetTabPage().Handle] = sfd.FileName;
             }
         }
@@ -3601,7 +3596,7 @@ namespace CALVITRA.AllPrint
 
             //文書リスト
             foreach (ListViewItem item in m_TabCon.GetListView().Items) {
-                FileInfoList.FileInformation fi = m_FileIntoList.GetFileFromList(tabFile.SelectedTab.Handle, m_TabCon.GetFileNo(item));
+                FileInfoList.FileInformation fi = m_FileInfoList.GetFileFromList(tabFile.SelectedTab.Handle, m_TabCon.GetFileNo(item));
                 xtw.WriteStartElement("File");
                 //文書のフルフアイル名
                 xtw.WriteElementString("ファイル名", fi.FileName);
@@ -3648,7 +3643,7 @@ namespace CALVITRA.AllPrint
 
                 Directory.CreateDirectory(ComObj.getInstance().m_TempFolder + m_TabCon.GetTabName());
 
-                System.Collections.Hashtable ht = m_FileIntoList.GetFileList(m_TabCon.GetTabPage().Handle);
+                System.Collections.Hashtable ht = m_FileInfoList.GetFileList(m_TabCon.GetTabPage().Handle);
 
                 foreach(object key in ht.Keys)
                 {
@@ -3889,7 +3884,7 @@ namespace CALVITRA.AllPrint
         }
         #endregion------------------------------------------------------------------------
         #region [ タブ制御用 ]-------------------------------------------------------------
-        #region--------------------------1
+        #region [ タブ追加 ]
         /// <summary>
         /// タブを追加
         /// </summary>
@@ -3932,8 +3927,7 @@ namespace CALVITRA.AllPrint
                     blnSame = false;
                     su++;
                     foreach (TabPage tp in tabFile.TabPages) {
-                        string sts1 = tp.Text;
-                        if (sts1.Equals(p_strTabName)) {
+                        if (tp.Text.Equals(p_strTabName)) {
                             p_strTabName = strBase + "(" + su.ToString() + ")";
                             blnSame = true;
                             break;
@@ -3948,21 +3942,20 @@ namespace CALVITRA.AllPrint
                 return false;
             }
         }
-        #endregion---------------------1
-        #region--------------------------2
+        #endregion
+        #region [ タブ削除 ]
         /// <summary>
         /// タブを削除
         /// </summary>
         private void s_DeleteTab()
         {
             TabPage tsp = m_TabCon.GetTabPage();
-            string content = tsp.Text;
             
             if (m_htList.ContainsKey(tsp.Handle)) {
                 m_htList.Remove(tsp.Handle);
             }
 
-            m_FileIntoList.DelList(tsp.Handle);
+            m_FileInfoList.DelList(tsp.Handle);
 
             if (m_TabCon.DelTab() == 0)
             {
@@ -3976,16 +3969,15 @@ namespace CALVITRA.AllPrint
         /// </summary>
         private void s_DeleteTab(int p_iIndex)
         {
-            int iSelIndex = tabFile.SelectedIndex;
             if (tabFile.TabCount > p_iIndex)
             {
                 tabFile.SelectedIndex = p_iIndex;
                 s_DeleteTab();
             }
         }
-        #endregion---------------------2
+        #endregion
 
-        #endregion---------------------1
+        #endregion
         #region [ 文書を開く ]-------------------------------------------------------------------
         /// <summary>
         /// 文書を開く
@@ -4041,7 +4033,7 @@ namespace CALVITRA.AllPrint
             {
                 return;
             }
-            FileInfoList.FileInformation fi = m_FileIntoList.GetFileFromList(m_TabCon.GetTabPage().Handle, (int)p_lvi.Tag);
+            FileInfoList.FileInformation fi = m_FileInfoList.GetFileFromList(m_TabCon.GetTabPage().Handle, (int)p_lvi.Tag);
             string ext = System.IO.Path.GetExtension(fi.FileName).ToLower().TrimStart('.');
             PrintPluginMng ppm = PrintPluginMng.getInstance();
             for (int i = 0; i < ppm.Count; i++)
@@ -4050,9 +4042,9 @@ namespace CALVITRA.AllPrint
                 using (IPrintPlugin ip = ppi.CreateInstance())
                 {
                     string[] strExt = ip.Exten.Split(new char[] { ';' });
-                    foreach (string ss1 in strExt)
+                    foreach (string sExt in strExt)
                     {
-                        if (ext.Equals(ss1.ToLower()) || ss1.Equals("*"))
+                        if (ext.Equals(sExt.ToLower()) || sExt.Equals("*"))
                         {
                             try
                             {
@@ -4063,7 +4055,6 @@ namespace CALVITRA.AllPrint
                                 ip.UpdateTime = fi.GetInfoTime;
                                 if (ip.PropertyOptNames != null)
                                 {
-                                    ip.GetType();
                                     foreach (String propertyOptName in ip.PropertyOptNames)
                                     {
                                         if (fi.getProperty(propertyOptName) != "")
@@ -4075,7 +4066,6 @@ namespace CALVITRA.AllPrint
                                 ip.ShowSetting();
                                 if (ip.PropertyOptNames != null)
                                 {
-                                    ip.GetType();
                                     foreach (String propertyOptName in ip.PropertyOptNames)
                                     {
                                         fi.setProperty(propertyOptName, ip.getOptProperty(propertyOptName));
@@ -4084,7 +4074,7 @@ namespace CALVITRA.AllPrint
                                 fi.TotalPage = ip.TotalPage;
                                 fi.GetInfoTime = ip.UpdateTime;
                                 fi.Confirm = ip.Confirm;
-                                m_FileIntoList.ReplaceFile(m_TabCon.GetTabPage().Handle, (int)p_lvi.Tag, fi);
+                                m_FileInfoList.ReplaceFile(m_TabCon.GetTabPage().Handle, (int)p_lvi.Tag, fi);
                                 m_TabCon.ReplaceListItem(fi, p_lvi);
                             }
                             catch (System.Exception Exc)

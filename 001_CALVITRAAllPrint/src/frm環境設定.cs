@@ -2334,8 +2334,7 @@ namespace CALVITRA.AllPrint {
 		/// その他のButtonClickイベント
 		/// </summary>
 		private void EV_その他_Button_Click(object sender, EventArgs e) {
-			string spfile;
-			spfile = System.Environment.GetFolderPath(System.Environment.SpecialFolder.DesktopDirectory);
+			string Desktop = System.Environment.GetFolderPath(System.Environment.SpecialFolder.DesktopDirectory);
 			string SendTo = System.Environment.GetFolderPath(System.Environment.SpecialFolder.SendTo);
             // Both shortcut names are reused for the desktop and the Send To folder. The print
             // variant passes "/p" to the program, and the open variant passes no arguments.
@@ -2345,13 +2344,13 @@ namespace CALVITRA.AllPrint {
 			string appfile = ComObj.getInstance().m_AppFileName;
 			Button btn = (Button)sender;
 			if (btn.Equals(btnその他_デスクトップ印刷_作成)) {
-				Lib.CreateShortCut(appfile, spfile + "\\" + lnkfile_PrintFile, "/p");
+				Lib.CreateShortCut(appfile, Desktop + "\\" + lnkfile_PrintFile, "/p");
 			} else if (btn.Equals(btnその他_デスクトップ印刷_削除)) {
-                File.Delete(spfile + "\\" + lnkfile_PrintFile);
+                File.Delete(Desktop + "\\" + lnkfile_PrintFile);
 			} else if (btn.Equals(btnその他_デスクトップ開く_作成)) {
-				Lib.CreateShortCut(appfile, spfile + "\\" + lnkfile_OpenFile, "");
+				Lib.CreateShortCut(appfile, Desktop + "\\" + lnkfile_OpenFile, "");
 			} else if (btn.Equals(btnその他_デスクトップ開く_削除)) {
-				File.Delete(spfile + "\\" + lnkfile_OpenFile);
+				File.Delete(Desktop + "\\" + lnkfile_OpenFile);
 			} else if (btn.Equals(btnその他_送る印刷_作成)) {
 				Lib.CreateShortCut(appfile, SendTo + "\\" + lnkfile_PrintFile, "/p");
 			} else if (btn.Equals(btnその他_送る印刷_削除)) {

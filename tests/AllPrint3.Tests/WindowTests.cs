@@ -165,7 +165,7 @@ namespace AllPrint3.Tests
             Program.Settings();
             Start();
             Program.Call(form, "s_FileAdd", Program.Docs(dir, "a.txt"), Tabs.SelectedTab);
-            FileInfoList.FileInformation fi = Program.Field<FileInfoList>(form, "m_FileIntoList").GetFileFromList(Tabs.SelectedTab.Handle, (int)List.Items[0].Tag);
+            FileInfoList.FileInformation fi = Program.Field<FileInfoList>(form, "m_FileInfoList").GetFileFromList(Tabs.SelectedTab.Handle, (int)List.Items[0].Tag);
             Program.Call(form, "f_AddTab", "second");
             Tabs.SelectedIndex = 0;
             DropOnTab(1, new System.Collections.ArrayList { fi }, 8);

@@ -81,7 +81,6 @@ namespace CALVITRA.AllPrint.Setting
         public DataTable GetTable()
         {
             DataTable dt = new DataTable(TableName);
-            DataRow  dr;
 
             // Column names are Japanese and form part of the saved XML; SetTable reads them by the
             // same names.
