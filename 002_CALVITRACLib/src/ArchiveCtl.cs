@@ -264,13 +264,13 @@ namespace CALVITRA.CLib
         /// <returns>結果</returns>
         public bool Compress(string p_strCmd, string p_strArchive, string[] p_strArrFile)
         {
-            FileInfo oSIF;
+            FileInfo oAsmFile;
 
             // The temporary folder sits next to this library's own file, so the process needs
             // write access there.
-            oSIF = new FileInfo(Assembly.GetExecutingAssembly().Location);
+            oAsmFile = new FileInfo(Assembly.GetExecutingAssembly().Location);
 
-            string strPath = oSIF.DirectoryName + "\\tmp";
+            string strPath = oAsmFile.DirectoryName + "\\tmp";
             string strResponse = strPath + "\\response.lst";
 
             System.IO.StreamWriter sr = null;
@@ -350,7 +350,7 @@ namespace CALVITRA.CLib
 
             // Removes the temporary folder whatever the command returned, so the copies never
             // outlive the call.
-            Directory.Delete(oSIF.DirectoryName + "\\tmp", true);
+            Directory.Delete(oAsmFile.DirectoryName + "\\tmp", true);
 
             return blnResult;
         }

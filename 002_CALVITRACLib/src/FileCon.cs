@@ -20,7 +20,7 @@ namespace CALVITRA.CLib{
         /// <summary>
         /// 開きなおき位置 
         /// </summary>
-        private string m_defFloder;
+        private string m_defFolder;
 
         #region Sysデータ取り込み用
         /// <summary>
@@ -186,7 +186,7 @@ namespace CALVITRA.CLib{
                 if (m_oFile.ShowDialog() == DialogResult.OK) {
                     // Stores the chosen file's folder as the next starting folder.
                     m_oFile.InitialDirectory = Path.GetDirectoryName(m_oFile.FileName);
-                    m_defFloder = m_oFile.InitialDirectory;
+                    m_defFolder = m_oFile.InitialDirectory;
 
                     rtnStrings = m_oFile.FileNames;
                 }
@@ -250,5 +250,21 @@ namespace CALVITRA.CLib{
             return rtnBool;
         }
         #endregion
+    }
+
+    /// <summary>
+    /// SHBrowseForFolder のパラメータ（Win32 BROWSEINFO）
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
+    public struct BROWSEINFO
+    {
+        public IntPtr hwndOwner;
+        public IntPtr pidlRoot;
+        public string pszDisplayName;
+        public string lpszTitle;
+        public uint ulFlags;
+        public IntPtr lpfn;
+        public IntPtr lParam;
+        public int iImage;
     }
 }

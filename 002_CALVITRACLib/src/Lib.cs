@@ -321,7 +321,7 @@ namespace CALVITRA.CLib
         }
 
         /// <summary>
-        /// COmオブジェクトのインスタンスを生成する
+        /// COMオブジェクトのインスタンスを生成する
         /// </summary>
         public static object CreateObject(string progId)
         {

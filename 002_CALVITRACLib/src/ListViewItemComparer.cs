@@ -91,20 +91,4 @@ namespace CALVITRA.CLib
             return DateTime.TryParse(s, out d) ? d : DateTime.MinValue;
         }
     }
-
-    /// <summary>
-    /// SHBrowseForFolder のパラメータ（Win32 BROWSEINFO）
-    /// </summary>
-    [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
-    public struct BROWSEINFO
-    {
-        public IntPtr hwndOwner;
-        public IntPtr pidlRoot;
-        public string pszDisplayName;
-        public string lpszTitle;
-        public uint ulFlags;
-        public IntPtr lpfn;
-        public IntPtr lParam;
-        public int iImage;
-    }
 }

@@ -14,7 +14,7 @@ namespace CALVITRA.CLib
 
     #region インスタンス メソッド
     // シングルトンパターン
-    private static Msg m_lib = null;                    // シングルトンパターン用
+    private static Msg m_Msg = null;                    // シングルトンパターン用
     private static String C_SYSTEM_NAME = "[AllPrint]";     // タイトルの先頭
 
     /// <summary>
@@ -24,13 +24,13 @@ namespace CALVITRA.CLib
     public static Msg getInstance()
     {
       // インスタンスを取得する
-      if (m_lib == null)
+      if (m_Msg == null)
       {
         // Lazy creation without a lock; two threads arriving at once could each build an instance,
         // so first use should happen on one thread.
-        m_lib = new Msg();
+        m_Msg = new Msg();
       }
-      return m_lib;
+      return m_Msg;
     }
 
     /// <summary>
@@ -90,9 +90,9 @@ namespace CALVITRA.CLib
                               MessageBoxOptions.ServiceNotification);
 
         Log lg = Log.getInstance();
-        // Bit 1 of Log.Output decides whether a shown error is also logged; in silent mode it is
-        // always logged.
-        if ((lg.Output & 1) != 0)
+        // The ERROR bit of Log.Output decides whether a shown error is also logged; in silent mode
+        // it is always logged.
+        if ((lg.Output & Log.ERROR) != 0)
         {
           Log.getInstance().Out(Log.LogInfo.ERROR, "", strMsg);
         }
@@ -123,9 +123,9 @@ namespace CALVITRA.CLib
                               MessageBoxIcon.Warning);
 
         Log lg = Log.getInstance();
-        // Bit 2 of Log.Output decides whether a shown warning is also logged; in silent mode it is
-        // always logged.
-        if ((lg.Output & 2) != 0)
+        // The WARING bit of Log.Output decides whether a shown warning is also logged; in silent
+        // mode it is always logged.
+        if ((lg.Output & Log.WARING) != 0)
         {
           Log.getInstance().Out(Log.LogInfo.WARING, "", strMsg);
         }
@@ -170,13 +170,13 @@ namespace CALVITRA.CLib
     /// </summary>
     /// <param name="owner"></param>
     /// <param name="strMsg"></param>
-    /// <param name="defauluButton"></param>
+    /// <param name="defaultButton"></param>
     /// <returns></returns>
-    public DialogResult MsgOkCancel(IWin32Window owner, string strMsg, MessageBoxDefaultButton defauluButton)
+    public DialogResult MsgOkCancel(IWin32Window owner, string strMsg, MessageBoxDefaultButton defaultButton)
     {
       // The silent answer follows the default button: Button2 gives Cancel, anything else gives
       // OK.
-      DialogResult ret = (defauluButton == MessageBoxDefaultButton.Button2) ? DialogResult.Cancel : DialogResult.OK;
+      DialogResult ret = (defaultButton == MessageBoxDefaultButton.Button2) ? DialogResult.Cancel : DialogResult.OK;
 
       if (!m_NoMsg)
       {
@@ -185,7 +185,7 @@ namespace CALVITRA.CLib
                               C_SYSTEM_NAME + "確認",
                               MessageBoxButtons.OKCancel,
                               MessageBoxIcon.Warning,
-                              defauluButton);
+                              defaultButton);
       }
       else
       {
@@ -228,12 +228,12 @@ namespace CALVITRA.CLib
     /// </summary>
     /// <param name="owner"></param>
     /// <param name="strMsg"></param>
-    /// <param name="defauluButton"></param>
+    /// <param name="defaultButton"></param>
     /// <returns></returns>
-    public DialogResult MsgYesNo(IWin32Window owner, string strMsg, MessageBoxDefaultButton defauluButton)
+    public DialogResult MsgYesNo(IWin32Window owner, string strMsg, MessageBoxDefaultButton defaultButton)
     {
       // The silent answer follows the default button: Button2 gives No, anything else gives Yes.
-      DialogResult ret = (defauluButton == MessageBoxDefaultButton.Button2) ? DialogResult.No : DialogResult.Yes;
+      DialogResult ret = (defaultButton == MessageBoxDefaultButton.Button2) ? DialogResult.No : DialogResult.Yes;
 
       if (!m_NoMsg)
       {
@@ -242,7 +242,7 @@ namespace CALVITRA.CLib
                               C_SYSTEM_NAME + "確認",
                               MessageBoxButtons.YesNo,
                               MessageBoxIcon.Warning,
-                              defauluButton);
+                              defaultButton);
       }
       else
       {
@@ -285,22 +285,22 @@ namespace CALVITRA.CLib
     /// </summary>
     /// <param name="owner"></param>
     /// <param name="strMsg"></param>
-    /// <param name="defauluButton"></param>
+    /// <param name="defaultButton"></param>
     /// <returns></returns>
-    public DialogResult MsgYesNoCancel(IWin32Window owner, string strMsg, MessageBoxDefaultButton defauluButton)
+    public DialogResult MsgYesNoCancel(IWin32Window owner, string strMsg, MessageBoxDefaultButton defaultButton)
     {
       // Yes is kept for any default button other than Button1 to Button3, so silent mode still
       // returns a valid answer.
       DialogResult ret = DialogResult.Yes;
-      if (defauluButton == MessageBoxDefaultButton.Button1)
+      if (defaultButton == MessageBoxDefaultButton.Button1)
       {
         ret = DialogResult.Yes;
       }
-      else if (defauluButton == MessageBoxDefaultButton.Button2)
+      else if (defaultButton == MessageBoxDefaultButton.Button2)
       {
         ret = DialogResult.No;
       }
-      else if (defauluButton == MessageBoxDefaultButton.Button3)
+      else if (defaultButton == MessageBoxDefaultButton.Button3)
       {
         ret = DialogResult.Cancel;
       }
@@ -312,7 +312,7 @@ namespace CALVITRA.CLib
                               C_SYSTEM_NAME + "確認",
                               MessageBoxButtons.YesNoCancel,
                               MessageBoxIcon.Warning,
-                              defauluButton);
+                              defaultButton);
       }
       else
       {
