@@ -220,7 +220,7 @@ namespace CALVITRA.Print.JobCtl {
 				/// <summary>プリンタがエラーこの値は他の情報よりも優先する</summary>
 				public const int PRINTER_STATUS_ERROR						=	0x00000002;
 				/// <summary>初期化中</summary>
-				public const int PRINTER_STATUS_INITIALIZING    =	unchecked((int)0x00008000);
+				public const int PRINTER_STATUS_INITIALIZING    =	0x00008000;
 				/// <summary>入出力中</summary>
 				public const int PRINTER_STATUS_IO_ACTIVE       =	0x00000100;
 				/// <summary>手動供紙が要求された</summary>
@@ -234,9 +234,9 @@ namespace CALVITRA.Print.JobCtl {
 				/// <summary>プリンタのメモリ不足</summary>
 				public const int PRINTER_STATUS_OUT_OF_MEMORY		=	0x00200000;
 				/// <summary>出力紙がいっぱいで排紙できない</summary>
-				public const int PRINTER_STATUS_OUTPUT_BIN_FULL	=	unchecked((int)0x00000800);
+				public const int PRINTER_STATUS_OUTPUT_BIN_FULL	=	0x00000800;
 				/// <summary>現在のページを印刷できない</summary>
-				public const int PRINTER_STATUS_PAGE_PUNT   		=	unchecked((int)0x00080000);
+				public const int PRINTER_STATUS_PAGE_PUNT   		=	0x00080000;
 				/// <summary>紙の詰まり物理的に紙が詰まっている</summary>
 				public const int PRINTER_STATUS_PAPER_JAM       =	0x00000008;
 				/// <summary>供紙もしくは排紙ドロワで紙が切れた</summary>
@@ -250,13 +250,13 @@ namespace CALVITRA.Print.JobCtl {
 				/// <summary>印刷中</summary>
 				public const int PRINTER_STATUS_PRINTING				=	0x00000400;
 				/// <summary>処理中</summary>
-				public const int PRINTER_STATUS_PROCESSING			=	unchecked((int)0x00004000);
+				public const int PRINTER_STATUS_PROCESSING			=	0x00004000;
 				/// <summary>トナーがもうすぐ切れる。まだ印刷可能</summary>
-				public const int PRINTER_STATUS_TONER_LOW				=	unchecked((int)0x00020000);
+				public const int PRINTER_STATUS_TONER_LOW				=	0x00020000;
 				/// <summary>プリンタ操作必要時</summary>
-				public const int PRINTER_STATUS_USER_INTERVENTION=	unchecked((int)0x00100000);
+				public const int PRINTER_STATUS_USER_INTERVENTION=	0x00100000;
 				/// <summary>印刷を待っている</summary>
-				public const int PRINTER_STATUS_WAITING					=	unchecked((int)0x00002000);
+				public const int PRINTER_STATUS_WAITING					=	0x00002000;
 				/// <summary>ウォームアップ中</summary>
 				public const int PRINTER_STATUS_WARMING_UP      =	0x00010000;
 
@@ -281,9 +281,9 @@ namespace CALVITRA.Print.JobCtl {
 				/// <summary>ドライバ障害</summary>
 				public const int JOB_STATUS_BLOCKED_DEVQ						=	0x00000200;
 				/// <summary>プリンタ操作が必要</summary>
-				public const int JOB_STATUS_USER_INTERVENTION   		=	unchecked((int)0x00010000);
+				public const int JOB_STATUS_USER_INTERVENTION   		=	0x00010000;
 				/// <summary>再開</summary>
-				public const int JOB_STATUS_RESTART			=	unchecked((int)0x00000800);
+				public const int JOB_STATUS_RESTART			=	0x00000800;
 
 				/// <summary>無限待ち</summary>
 				public const uint INFINITE = 0xFFFFFFFF;//Infinite timeout
@@ -335,7 +335,7 @@ namespace CALVITRA.Print.JobCtl {
 				private bool	m_bPrinting;
 
 				/// <summary> JOB終了待ちの検知時間(ミリ秒) </summary>
-				private uint	m_iWaitTime = 0xFFFFFFFF; 
+				private uint	m_iWaitTime = INFINITE; 
 
             
 				#region WindowsAPI
@@ -510,7 +510,7 @@ namespace CALVITRA.Print.JobCtl {
 					{
 						if (lpAddress != IntPtr.Zero) {
 							Marshal.PtrToStructure(lpAddress,internalPrinterNotifyInfo);
-							System.Collections.Hashtable htJobss = new System.Collections.Hashtable();
+							System.Collections.Hashtable htJobs = new System.Collections.Hashtable();
 							// Info領域: after the 12-byte header, aligned to the pointer size (16 in a
 							// 64-bit process)
 							long a_iInfoAddress = lpAddress.ToInt64() + (Marshal.SizeOf(internalPrinterNotifyInfo) + IntPtr.Size - 1) / IntPtr.Size * IntPtr.Size;
@@ -521,26 +521,26 @@ namespace CALVITRA.Print.JobCtl {
 								// Each entry is read at the current address. The address then
 								// moves forward by the managed size of the entry, which is 20
 								// bytes in a 32-bit process and 32 in a 64-bit one.
-								PRINTER_NOTIFY_INFO_DATA lpPPrinterNotifyInfoData = new PRINTER_NOTIFY_INFO_DATA(new System.IntPtr(a_iInfoAddress));
+								PRINTER_NOTIFY_INFO_DATA lpPrinterNotifyInfoData = new PRINTER_NOTIFY_INFO_DATA(new System.IntPtr(a_iInfoAddress));
 								JOB_INFO	udtJobInf = new JOB_INFO();
-								udtJobInf.ID = lpPPrinterNotifyInfoData.dwId;
-								string JobId = lpPPrinterNotifyInfoData.dwId.ToString();
+								udtJobInf.ID = lpPrinterNotifyInfoData.dwId;
+								string JobId = lpPrinterNotifyInfoData.dwId.ToString();
 								// The spooler sends one entry per field, so several entries share
 								// a job ID. They are merged into a single JOB_INFO keyed by the ID
 								// text.
-								if (htJobss.ContainsKey(JobId)){
-									udtJobInf = (JOB_INFO)htJobss[JobId];
+								if (htJobs.ContainsKey(JobId)){
+									udtJobInf = (JOB_INFO)htJobs[JobId];
 								}
 								// 通知データ
-								string strData = Marshal.PtrToStringAuto(lpPPrinterNotifyInfoData.pBuff);
+								string strData = Marshal.PtrToStringAuto(lpPrinterNotifyInfoData.pBuff);
 								// For numeric fields such as status and total pages, the value
 								// itself is carried in cbBuff.
-								int iData = (int)lpPPrinterNotifyInfoData.cbBuff.ToInt64();
+								int iData = (int)lpPrinterNotifyInfoData.cbBuff.ToInt64();
 								// Only the user name, status, document name and total pages are
 								// kept. Every other field is read and dropped.
-								switch (lpPPrinterNotifyInfoData.wType) {
+								switch (lpPrinterNotifyInfoData.wType) {
 									case JOB_NOTIFY_TYPE:
-										switch (lpPPrinterNotifyInfoData.wField) {
+										switch (lpPrinterNotifyInfoData.wField) {
 											case JOB_NOTIFY_FIELD_USER_NAME:
 												udtJobInf.UserName = strData;
 												break;
@@ -558,7 +558,7 @@ namespace CALVITRA.Print.JobCtl {
 										
 										break;
 									case PRINTER_NOTIFY_TYPE:
-										if (lpPPrinterNotifyInfoData.wField == PRINTER_NOTIFY_FIELD_STATUS) {
+										if (lpPrinterNotifyInfoData.wField == PRINTER_NOTIFY_FIELD_STATUS) {
 											// A printer status entry sets the ID field to 1, but
 											// the entry is still stored under the dwId key it
 											// arrived with.
@@ -569,20 +569,20 @@ namespace CALVITRA.Print.JobCtl {
 									}
 								// Writes back every time, because JOB_INFO is a struct and the
 								// copy taken from the table does not update the stored one.
-								htJobss[JobId] = udtJobInf;
-								a_iInfoAddress += Marshal.SizeOf(lpPPrinterNotifyInfoData);
+								htJobs[JobId] = udtJobInf;
+								a_iInfoAddress += Marshal.SizeOf(lpPrinterNotifyInfoData);
 							}
 							// An empty result becomes null. The add and set handlers treat null as
 							// the case where they must query the default queue directly.
-							if (htJobss.Count == 0) {
+							if (htJobs.Count == 0) {
 								jobInfos = null;
 							}
 							else {
 								int a_iCount = 0;
-								jobInfos = new PrinterWatch.JOB_INFO[htJobss.Count];
+								jobInfos = new PrinterWatch.JOB_INFO[htJobs.Count];
 								// Hashtable order is not guaranteed, so the array order does not
 								// follow the notification order.
-								foreach (PrinterWatch.JOB_INFO WatchJob in htJobss.Values) {
+								foreach (PrinterWatch.JOB_INFO WatchJob in htJobs.Values) {
 									jobInfos[a_iCount] = WatchJob;
 									a_iCount++;
 								}
@@ -634,9 +634,8 @@ namespace CALVITRA.Print.JobCtl {
 				#region コンストラクタ
 				/// <summary>変更通知用スレッドクラスです。</summary>
 				public PrinterWatch() {
-					// The value 1 equals JOB_NOTIFY_TYPE, so the notification options request job
-					// fields rather than printer fields.
-					m_iWatch = 1;
+					// The notification options request job fields rather than printer fields.
+					m_iWatch = JOB_NOTIFY_TYPE;
 					os = Environment.OSVersion;
 					// ワッチの初期化
 					m_iJobId = -1;
@@ -1111,9 +1110,7 @@ namespace CALVITRA.Print.JobCtl {
 								Log.getInstance().Out(Log.LogInfo.DEBUG, "PrinterWatch.SetSetJob()",strLog);
 								SetJob(m_udtJobInfos,DateTime.Now);
 								strLog = string.Format("[DEL]({0})ID:{1} Name:{2} User:{3} Status:{4:X}",i ,p_jobs[i].ID,p_jobs[i].JobName,p_jobs[i].UserName,p_jobs[i].Status);
-								// 0x104 combines JOB_STATUS_DELETED (0x100) and
-								// JOB_STATUS_DELETING (0x4).
-								if( (p_jobs[i].Status & 0x104) > 0 ){
+								if( (p_jobs[i].Status & (JOB_STATUS_DELETED | JOB_STATUS_DELETING)) > 0 ){
 									Log.getInstance().Out(Log.LogInfo.DEBUG, "PrinterWatch.SetSetJob()",strLog);
 									if (DeleteJob != null) DeleteJob(m_udtJobInfos,DateTime.Now);
 									m_bPrinting = false;
