@@ -561,8 +561,7 @@ namespace CALVITRA.Print.Plugin
                     Msg.getInstance().ErrMsg(this, "印刷ページ範囲が正しくありません。");
                     return true;
                 }
-                string wStr = txt印刷範囲.Text;
-                string[] strPages = wStr.Split(',');
+                string[] strPages = txt印刷範囲.Text.Split(',');
                 string strFrom;
                 string strTo;
                 int iVal;
