@@ -1022,7 +1022,6 @@ namespace CALVITRA.Print.Plugin.PrintAcrobat
 			{
 				// This needs Acrobat's COM registration, which chkAcrobatInstall checked.
 				m_objDoc = Lib.CreateObject("AcroExch.AVDoc");
-				Type typWord = m_objDoc.GetType();
 			}
 			catch(Exception ex)
 			{
