@@ -135,9 +135,9 @@ namespace CALVITRA.Print.Plugin.PrintCommand
 		{
 			get
 			{
-				Assembly	cassam	= Assembly.GetExecutingAssembly();
-				Version		cver	= cassam.GetName().Version;
-				return cver.ToString();
+				Assembly	asm	= Assembly.GetExecutingAssembly();
+				Version		ver	= asm.GetName().Version;
+				return ver.ToString();
 			}
 		}
 
