@@ -50,7 +50,7 @@ namespace CALVITRA.Print.Plugin.PrintExcel
         private string m_strCommandLine;
 
         //Excelアプリケーション
-        private object m_objDoc;
+        private object m_objApp;
 
         //ページ数
         private int m_intTotalPage;
@@ -115,10 +115,10 @@ namespace CALVITRA.Print.Plugin.PrintExcel
 
         public PrintExcel()
         {
-            m_objDoc = null;
+            m_objApp = null;
             // Construction fails at once when the application is not registered, so a plugin
             // object always implies it was installed at that time.
-            if ( Lib.GetTypeFromProgID( "Excel.Application" , false ) == null )
+            if ( Lib.GetTypeFromProgID( C_PRGID , false ) == null )
             {
                 throw new ApplicationException( "Excelがインストールされていません。" );
             }
@@ -154,28 +154,28 @@ namespace CALVITRA.Print.Plugin.PrintExcel
             // Settings are restored and Quit is called only when an instance was created. The COM
             // reference is released even if a restore fails, and the process is then killed if
             // Quit did not end it.
-            if ( m_objDoc != null )
+            if ( m_objApp != null )
             {
                 try
                 {
                     #region 解放処理
 
                     //本体側のアプリケーションを戻す
-                    Lib.setBindingProperty( m_objDoc , "DisplayAlerts" , new object[] { m_ExcelInfo.DisplayAlerts } );
-                    Lib.setBindingProperty( m_objDoc , "EnableEvents" , new object[] { m_ExcelInfo.EnableEvents } );
+                    Lib.setBindingProperty( m_objApp , "DisplayAlerts" , new object[] { m_ExcelInfo.DisplayAlerts } );
+                    Lib.setBindingProperty( m_objApp , "EnableEvents" , new object[] { m_ExcelInfo.EnableEvents } );
                     // These version thresholds match the ones CreateExcel used when it saved the
                     // values, so only settings that were saved are restored.
                     if ( m_ExcelInfo.Version >= 9 )
                     {
                         //Officeバージョン9以上
-                        Lib.setBindingProperty( m_objDoc , "FeatureInstall" , new object[] { m_ExcelInfo.FeatureInstall } );
+                        Lib.setBindingProperty( m_objApp , "FeatureInstall" , new object[] { m_ExcelInfo.FeatureInstall } );
                     }
                     if ( m_ExcelInfo.Version >= 10 )
                     {
-                        Lib.setBindingProperty( m_objDoc , "AutomationSecurity" , new object[] { m_ExcelInfo.AutomationSecurity } );
+                        Lib.setBindingProperty( m_objApp , "AutomationSecurity" , new object[] { m_ExcelInfo.AutomationSecurity } );
                     }
 
-                    Lib.doBindingMethod( m_objDoc , "Quit" );
+                    Lib.doBindingMethod( m_objApp , "Quit" );
 
                     #endregion
                 }
@@ -185,8 +185,8 @@ namespace CALVITRA.Print.Plugin.PrintExcel
                 }
                 finally
                 {
-                    Lib.ReleaseComObject( m_objDoc );
-                    m_objDoc = null;
+                    Lib.ReleaseComObject( m_objApp );
+                    m_objApp = null;
                 }
 
                 if ( m_proExcel != null )
@@ -430,7 +430,7 @@ namespace CALVITRA.Print.Plugin.PrintExcel
             PrtWatch.StopWatch();
 
             // Excel がインストールされているかどうかをチェック
-            if ( Lib.GetTypeFromProgID( "Excel.Application" , false ) == null )
+            if ( Lib.GetTypeFromProgID( C_PRGID , false ) == null )
             {
                 throw new ApplicationException( "Excelがインストールされていません。" );
             }
@@ -694,7 +694,7 @@ namespace CALVITRA.Print.Plugin.PrintExcel
         {
 
             // Excel がインストールされているかどうかをチェック
-            if ( Lib.GetTypeFromProgID( "Excel.Application" , false ) == null )
+            if ( Lib.GetTypeFromProgID( C_PRGID , false ) == null )
             {
                 throw new ApplicationException( "Excelがインストールされていません。" );
             }
@@ -773,7 +773,7 @@ namespace CALVITRA.Print.Plugin.PrintExcel
         /// </summary>
         public bool isPrint( string p_strFileName )
         {
-            if ( Lib.GetTypeFromProgID( "Excel.Application" , false ) == null )
+            if ( Lib.GetTypeFromProgID( C_PRGID , false ) == null )
             {
                 return false;
             }
@@ -784,7 +784,7 @@ namespace CALVITRA.Print.Plugin.PrintExcel
 
             //ファイルの拡張子を取り出し、エクセル文書かどうかチェック
             string strFileExten = Path.GetExtension( p_strFileName ).TrimStart( '.' ).ToLower();
-            if ( m_objDoc == null )
+            if ( m_objApp == null )
             {
                 CreateExcel();
             }
@@ -884,34 +884,34 @@ namespace CALVITRA.Print.Plugin.PrintExcel
         {
             try
             {
-                m_objDoc = Lib.CreateObject( C_PRGID );
+                m_objApp = Lib.CreateObject( C_PRGID );
                 // The caption is made unique with the current time so that FindWindow below can
                 // locate this particular instance's main window and, from it, its process.
                 string strTitle = "AllPrint[" + System.DateTime.Now.ToString() + "]";
-                Lib.setBindingProperty( m_objDoc , "Caption" , new object[] { strTitle } );
+                Lib.setBindingProperty( m_objApp , "Caption" , new object[] { strTitle } );
 
-                m_ExcelInfo.Version = System.Convert.ToDouble( Lib.getBindingProperty( m_objDoc , "Version" ) );
-                m_ExcelInfo.DisplayAlerts = System.Convert.ToBoolean( Lib.getBindingProperty( m_objDoc , "DisplayAlerts" ) );
+                m_ExcelInfo.Version = System.Convert.ToDouble( Lib.getBindingProperty( m_objApp , "Version" ) );
+                m_ExcelInfo.DisplayAlerts = System.Convert.ToBoolean( Lib.getBindingProperty( m_objApp , "DisplayAlerts" ) );
                 // The original DisplayAlerts value is saved before it is changed so that Dispose
                 // can restore it. EnableEvents, FeatureInstall and AutomationSecurity below follow
                 // the same save-then-change order.
-                Lib.setBindingProperty( m_objDoc , "DisplayAlerts" , new object[] { false } );
+                Lib.setBindingProperty( m_objApp , "DisplayAlerts" , new object[] { false } );
 
-                m_ExcelInfo.EnableEvents = System.Convert.ToBoolean( Lib.getBindingProperty( m_objDoc , "EnableEvents" ) );
-                Lib.setBindingProperty( m_objDoc , "EnableEvents" , new object[] { false } );
+                m_ExcelInfo.EnableEvents = System.Convert.ToBoolean( Lib.getBindingProperty( m_objApp , "EnableEvents" ) );
+                Lib.setBindingProperty( m_objApp , "EnableEvents" , new object[] { false } );
 
                 // FeatureInstall only exists from version 9 on, and AutomationSecurity from
                 // version 10 on, so each is read and set only when the version allows it. Dispose
                 // uses the same thresholds when restoring them.
                 if ( m_ExcelInfo.Version >= 9.0 )
                 {
-                    m_ExcelInfo.FeatureInstall = System.Convert.ToInt32( Lib.getBindingProperty( m_objDoc , "FeatureInstall" ) );
-                    Lib.setBindingProperty( m_objDoc , "FeatureInstall" , new object[] { 0 } );    //msoFeatureInstallNone
+                    m_ExcelInfo.FeatureInstall = System.Convert.ToInt32( Lib.getBindingProperty( m_objApp , "FeatureInstall" ) );
+                    Lib.setBindingProperty( m_objApp , "FeatureInstall" , new object[] { 0 } );    //msoFeatureInstallNone
                 }
                 if ( m_ExcelInfo.Version >= 10.0 )
                 {
-                    m_ExcelInfo.AutomationSecurity = System.Convert.ToInt32( Lib.getBindingProperty( m_objDoc , "AutomationSecurity" ) );
-                    Lib.setBindingProperty( m_objDoc , "AutomationSecurity" , new object[] { 3 } );    //msoAutomationSecurityForceDisable
+                    m_ExcelInfo.AutomationSecurity = System.Convert.ToInt32( Lib.getBindingProperty( m_objApp , "AutomationSecurity" ) );
+                    Lib.setBindingProperty( m_objApp , "AutomationSecurity" , new object[] { 3 } );    //msoAutomationSecurityForceDisable
                 }
 
                 //プロセスIDを取得する
@@ -973,7 +973,7 @@ namespace CALVITRA.Print.Plugin.PrintExcel
         private object GetBook()
         {
             // Excel がインストールされているかどうかをチェック
-            if ( Lib.GetTypeFromProgID( "Excel.Application" , false ) == null )
+            if ( Lib.GetTypeFromProgID( C_PRGID , false ) == null )
             {
                 throw new ApplicationException( "Excelがインストールされていません。" );
             }
@@ -984,7 +984,7 @@ namespace CALVITRA.Print.Plugin.PrintExcel
                 throw new Exception( "ファイルが見つかりません。" );
             }
 
-            if ( m_objDoc == null )
+            if ( m_objApp == null )
             {
                 try
                 {
@@ -1001,7 +1001,7 @@ namespace CALVITRA.Print.Plugin.PrintExcel
 
             try
             {
-                oWorkbooks = Lib.getBindingProperty( m_objDoc , "Workbooks" );
+                oWorkbooks = Lib.getBindingProperty( m_objApp , "Workbooks" );
                 // The positional arguments are the file name, 0 and true, passed to
                 // Workbooks.Open.
                 oBook = Lib.doBindingMethod( oWorkbooks , "Open" , new object[] { this.m_strFileName , 0 , true } );
@@ -1080,7 +1080,7 @@ namespace CALVITRA.Print.Plugin.PrintExcel
                             // GET.DOCUMENT(50) is evaluated against the currently selected sheet,
                             // so the Select just above must come first; each visible sheet's page
                             // count is added to the running total.
-                            intTotalPage += System.Convert.ToInt32( Lib.getBindingProperty( m_objDoc , "ExecuteExcel4Macro" , new object[] { "GET.DOCUMENT(50)" } ) );
+                            intTotalPage += System.Convert.ToInt32( Lib.getBindingProperty( m_objApp , "ExecuteExcel4Macro" , new object[] { "GET.DOCUMENT(50)" } ) );
 
                         }
                     }
