@@ -13,7 +13,7 @@ namespace CALVITRA.Print.Plugin.PrintHtml
 {
 	/// <summary>
 	/// Print plugin that drives Internet Explorer through late-bound COM calls. It holds one IE
-	/// instance in m_objDoc across print calls until Dispose releases it.
+	/// instance in m_objApp across print calls until Dispose releases it.
 	/// </summary>
 	public class PrintHtml
 		: IPrintPlugin,IDisposable
@@ -80,10 +80,9 @@ namespace CALVITRA.Print.Plugin.PrintHtml
          OLECMDEXECOPT_DODEFAULT = 0,
          OLECMDEXECOPT_PROMPTUSER = 1,
          /// <summary>
-         /// The name is missing its leading "O" but the value 2 is what counts. PrintOut uses it so
-         /// ExecWB prints without showing IE's own print dialog.
+         /// PrintOut uses it so ExecWB prints without showing IE's own print dialog.
          /// </summary>
-         LECMDEXECOPT_DONTPROMPTUSER = 2,
+         OLECMDEXECOPT_DONTPROMPTUSER = 2,
          OLECMDEXECOPT_SHOWHELP = 3
       };
 
@@ -119,7 +118,7 @@ namespace CALVITRA.Print.Plugin.PrintHtml
       /// <summary>
       /// COM-IE
       /// </summary>
-      private object m_objDoc;
+      private object m_objApp;
 
       /// <summary>
       /// 総印刷ページ
@@ -155,7 +154,7 @@ namespace CALVITRA.Print.Plugin.PrintHtml
       /// </summary>
       public PrintHtml()
 		{
-          m_objDoc = null;
+          m_objApp = null;
           m_Form = null;
 
 			m_strFileName = "";
@@ -173,19 +172,19 @@ namespace CALVITRA.Print.Plugin.PrintHtml
 		}
 
       /// <summary>
-      /// Ends the hidden browser and releases the shared IE COM instance. m_objDoc is cleared in
+      /// Ends the hidden browser and releases the shared IE COM instance. m_objApp is cleared in
       /// finally, so a second Dispose call does nothing even if the release threw.
       /// </summary>
       public void Dispose()
       {
           //ReleaseされていないときはReleaseする
-          if (m_objDoc != null)
+          if (m_objApp != null)
           {
               try
               {
-                  Lib.doBindingMethod(m_objDoc, "Quit");
+                  Lib.doBindingMethod(m_objApp, "Quit");
                   //Releaseを行います。
-                  Lib.ReleaseComObject(m_objDoc);
+                  Lib.ReleaseComObject(m_objApp);
               }
               catch (System.Exception ex)
               {
@@ -193,7 +192,7 @@ namespace CALVITRA.Print.Plugin.PrintHtml
               }
               finally
               {
-                  m_objDoc = null;
+                  m_objApp = null;
               }
           }
       }
@@ -478,13 +477,13 @@ namespace CALVITRA.Print.Plugin.PrintHtml
             // both cases nothing is printed and the default printer is never changed.
             if( m_blnConfirm )
             {
-                DialogResult	intRet;
+                DialogResult	dlgRet;
 
                 using( PrintForm	pfm = new PrintForm(this, true) )
                 {
-                    intRet = pfm.ShowDialog(this.m_Form);
+                    dlgRet = pfm.ShowDialog(this.m_Form);
                 }
-                switch( intRet )
+                switch( dlgRet )
                 {
                     case DialogResult.Cancel:
                         //印刷の時だけ中止が起きたときに環境を戻す処理が走っているよ
@@ -541,15 +540,15 @@ namespace CALVITRA.Print.Plugin.PrintHtml
                 {
                     // The IE instance is created only once and then reused for later prints, so it
                     // stays alive between calls until Dispose.
-                    if (m_objDoc == null)
+                    if (m_objApp == null)
                     {
                         //オブジェクトを作成します
-                        m_objDoc = CreateObject(C_PRGID);
+                        m_objApp = CreateObject(C_PRGID);
                     }
                     System.Threading.Thread.Sleep(1000);
                     //IEに関数があるみたいなので親の親のプロパティからたどってね
                     //メソッドなしでnullを渡すと「パラメータ数が一致しません」っていうみたいね
-                    Lib.doBindingMethod( m_objDoc,"Navigate",new object[]{ m_strFileName } );
+                    Lib.doBindingMethod( m_objApp,"Navigate",new object[]{ m_strFileName } );
 
                     System.Windows.Forms.Application.DoEvents();
 
@@ -560,7 +559,7 @@ namespace CALVITRA.Print.Plugin.PrintHtml
 
                     for( int intCnt = 0; intCnt < intMax; intCnt++ )
                     {
-                        if( ! Convert.ToBoolean(Lib.getBindingProperty(m_objDoc,"Busy")) )
+                        if( ! Convert.ToBoolean(Lib.getBindingProperty(m_objApp,"Busy")) )
                         {
                             //処理中でない場合は・・・
                             break;
@@ -572,7 +571,7 @@ namespace CALVITRA.Print.Plugin.PrintHtml
 
                    //InvokeMethod
                     //メソッドの引数が（OLECMDID型、OLECMDEXECOPT、VAR、VAR）かんじするらしい
-                   Lib.doBindingMethod(m_objDoc, "ExecWB",new object[]{E_OLECMDID.OLECMDID_PRINT ,E_OLECMDEXECOPT.LECMDEXECOPT_DONTPROMPTUSER, null, null});
+                   Lib.doBindingMethod(m_objApp, "ExecWB",new object[]{E_OLECMDID.OLECMDID_PRINT ,E_OLECMDEXECOPT.OLECMDEXECOPT_DONTPROMPTUSER, null, null});
                 }
                 catch(Exception ex)
                 {
@@ -612,15 +611,15 @@ namespace CALVITRA.Print.Plugin.PrintHtml
        /// </summary>
        public DialogResult ShowSetting()
        {
-           DialogResult intRet;
+           DialogResult dlgRet;
 
            // The second argument false opens PrintForm in settings mode. PrintOut passes true to
            // use it as a print confirmation instead.
            using (PrintForm pfm = new PrintForm(this, false))
            {
-               intRet = pfm.ShowDialog(this.m_Form);
+               dlgRet = pfm.ShowDialog(this.m_Form);
            }
-           return intRet;
+           return dlgRet;
        }
 
 
@@ -631,11 +630,11 @@ namespace CALVITRA.Print.Plugin.PrintHtml
        {
            //インストールチェックを行って、有ればtrue、なければfalseを返す。
 
-           object objDoc = Lib.GetTypeFromProgID(C_PRGID);
+           Type typIE = Lib.GetTypeFromProgID(C_PRGID);
 
            // The check only looks up the ProgID in the registry. It does not create IE, so it
            // stays cheap and has no side effects.
-           if (objDoc == null)
+           if (typIE == null)
           {
               //レジストリへの登録がありません。
               return false;
