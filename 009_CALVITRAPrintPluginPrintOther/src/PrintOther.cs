@@ -175,7 +175,7 @@ namespace CALVITRA.Print.Plugin.PrintOther
         {
             get 
             {
-                return "*";
+                return EXTEN;
             }
         }
 
