@@ -14,8 +14,7 @@ namespace CALVITRA.Print.Plugin.PrintVisio
 		#region コンストラクタ
 		public PrintForm(PrintVisio pv,bool blnPrint):base(pv,blnPrint)
 		{
-			// The cast is redundant because the parameter is already PrintVisio.
-			m_app=(PrintVisio)pv;
+			m_app=pv;
 			initForm();
 		}
 		#endregion

@@ -25,7 +25,7 @@ namespace CALVITRA.Print.Plugin.PrintVisio
 		private string m_strCommandLine;
 		private Form m_Form;
 		private bool m_blnNextNotConfirm=false;
-		private object m_objDoc;
+		private object m_objApp;
 		private int m_intTotalPage;
 		private DateTime m_dtUpdateTime;
 		private bool m_bln印刷ページを引き継ぐ = false;
@@ -76,7 +76,7 @@ namespace CALVITRA.Print.Plugin.PrintVisio
 				throw new ApplicationException("VISIOがインストールされていません。");
 			}
 			// 初期化
-			m_objDoc					= null;
+			m_objApp					= null;
 			m_tVisio	= null;
 			m_Form						= null;
 			m_strFileName				= "";
@@ -96,14 +96,14 @@ namespace CALVITRA.Print.Plugin.PrintVisio
 		public void Dispose()
 		{
             // 印刷後のVisio文書を閉じる
-            if (m_objDoc != null)
+            if (m_objApp != null)
             {
                 try
                 {
                     // The events setting saved when the instance was created is restored before
                     // Quit.
-                    Lib.setBindingProperty(m_objDoc, "EventsEnabled", new object[] { m_visioInfo.EventsEnabled });
-                    Lib.doBindingMethod(m_objDoc, "Quit");
+                    Lib.setBindingProperty(m_objApp, "EventsEnabled", new object[] { m_visioInfo.EventsEnabled });
+                    Lib.doBindingMethod(m_objApp, "Quit");
                 }
                 catch (System.Exception e)
                 {
@@ -112,8 +112,8 @@ namespace CALVITRA.Print.Plugin.PrintVisio
                 finally
                 {
                     // オブジェクト解放
-                    Lib.ReleaseComObject(m_objDoc);
-                    m_objDoc = null;
+                    Lib.ReleaseComObject(m_objApp);
+                    m_objApp = null;
                     m_tVisio = null;
                 }
                 // The process is only killed when the application object existed; Dispose on a
@@ -353,8 +353,8 @@ namespace CALVITRA.Print.Plugin.PrintVisio
                 DialogResult dlg = DialogResult.OK;
                 // GetDoc returns false only when the document could not be opened and counted,
                 // which skips printing and returns false.
-                bool blnPageCountChange = GetDoc(out objDoc);
-                if (blnPageCountChange == false)
+                bool blnOpen = GetDoc(out objDoc);
+                if (blnOpen == false)
                 {
                     return false;
                 }
@@ -362,9 +362,9 @@ namespace CALVITRA.Print.Plugin.PrintVisio
 				if(Confirm)
 				{
 					//フォームで印刷設定
-					using(PrintForm app=new PrintForm(this,true))
+					using(PrintForm frm=new PrintForm(this,true))
 					{
-						dlg=app.ShowDialog(m_Form);
+						dlg=frm.ShowDialog(m_Form);
 						//一回非表示にしてた親を再表示
 						if(m_Form!=null) m_Form.Refresh();
 					}
@@ -379,14 +379,14 @@ namespace CALVITRA.Print.Plugin.PrintVisio
 					{
 				    //  印刷対象プリンタの設定
 					    PrintDocument doc=new PrintDocument();
-					    string strPrinter=(string)getOptProperty("PrinterName");
+					    string strPrinter=getOptProperty("PrinterName");
 					    // An empty PrinterName falls back to the system default printer, read from
 					    // a new PrintDocument.
 					    if(strPrinter.Equals(""))
 					    {
 						    strPrinter=doc.PrinterSettings.PrinterName;
 					    }
-						Lib.setBindingProperty(m_objDoc,"ActivePrinter",new object[]{strPrinter});
+						Lib.setBindingProperty(m_objApp,"ActivePrinter",new object[]{strPrinter});
 					}
 					
 					// 範囲の指定があるか
@@ -530,9 +530,9 @@ namespace CALVITRA.Print.Plugin.PrintVisio
 				}
 			}
 			
-			using(PrintForm app=new PrintForm(this,false))
+			using(PrintForm frm=new PrintForm(this,false))
 			{
-				return app.ShowDialog(m_Form);
+				return frm.ShowDialog(m_Form);
 			}
 
 		}
@@ -572,7 +572,7 @@ namespace CALVITRA.Print.Plugin.PrintVisio
 
 			// The application must exist before the version check; otherwise m_visioInfo.Version
 			// stays 0 and only the older extension is accepted.
-			if (m_objDoc == null)
+			if (m_objApp == null)
             {
                 // bind時にVersionを特定するため
                 CreateVisio();
@@ -655,7 +655,7 @@ namespace CALVITRA.Print.Plugin.PrintVisio
 		// Visioオブジェクトの生成
 		private void CreateVisio()
 		{
-            if (m_objDoc != null)
+            if (m_objApp != null)
             {
                 return;
             }
@@ -663,25 +663,23 @@ namespace CALVITRA.Print.Plugin.PrintVisio
 			try 
 			{
                 //create object and get this application
-                string strTime = "AllPrint[" + DateTime.Now.ToString() + "]";
-                // Despite its name, m_objDoc holds the application object, not a document; a
-                // non-null value is what marks the instance as already created.
-                m_objDoc = Lib.CreateObject(C_PRGID);
-                m_tVisio = m_objDoc.GetType();
+                // A non-null m_objApp marks the instance as already created.
+                m_objApp = Lib.CreateObject(C_PRGID);
+                m_tVisio = m_objApp.GetType();
                 //Version 
                 m_visioInfo.Version = Convert.ToDouble(m_tVisio.InvokeMember(
-                    "Version", BindingFlags.GetProperty, null, m_objDoc, null));
+                    "Version", BindingFlags.GetProperty, null, m_objApp, null));
                 // イベントハンドラ
                 m_visioInfo.EventsEnabled = Convert.ToBoolean(m_tVisio.InvokeMember(
-                    "EventsEnabled", BindingFlags.GetProperty, null, m_objDoc, null));
+                    "EventsEnabled", BindingFlags.GetProperty, null, m_objApp, null));
                 // Events are switched off for the hidden run; the prior value is kept in the
                 // static m_visioInfo so Dispose can restore it before quitting.
-                m_tVisio.InvokeMember("EventsEnabled", BindingFlags.SetProperty, null, m_objDoc, 
+                m_tVisio.InvokeMember("EventsEnabled", BindingFlags.SetProperty, null, m_objApp, 
                     new object[] { false});
                 // プロセスID（Kill用）
                 int visioWindowHandle =
                     Convert.ToInt32(m_tVisio.InvokeMember(
-                        "WindowHandle32", BindingFlags.GetProperty, null, m_objDoc, null));
+                        "WindowHandle32", BindingFlags.GetProperty, null, m_objApp, null));
                 int visioProcessID;
                 // The process id is taken from the main window handle so Dispose can kill the
                 // process if Quit leaves it running.
@@ -706,7 +704,7 @@ namespace CALVITRA.Print.Plugin.PrintVisio
                 CreateVisio();
 
 				//VISIO文書の開く（読み取り専用・最近使ったファイルに追加しない）
-                docs = Lib.getBindingProperty(m_objDoc, "Documents");
+                docs = Lib.getBindingProperty(m_objApp, "Documents");
                 // The second argument is a flags value passed straight to OpenEx; the comment
                 // above names its meaning as read-only and not added to recent files.
                 oDoc = Lib.doBindingMethod(docs, "OpenEx", 
@@ -721,9 +719,8 @@ namespace CALVITRA.Print.Plugin.PrintVisio
 				//ページ数を取得
                 pages = Lib.getBindingProperty(oDoc, "Pages");
                 
-				int intGet=Convert.ToInt32(Lib.getBindingProperty(pages, "Count"));
 				// The stored total is overwritten, so a second call on the same file counts anew.
-				this.m_intTotalPage=intGet;
+				this.m_intTotalPage=Convert.ToInt32(Lib.getBindingProperty(pages, "Count"));
 				// チェックの為、更新日時を記録
 				m_dtUpdateTime=File.GetLastWriteTime(m_strFileName);
 				// Opened and counted, whether or not the count changed.
