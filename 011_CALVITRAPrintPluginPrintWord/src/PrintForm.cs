@@ -12,7 +12,7 @@ namespace CALVITRA.Print.Plugin.PrintWord
 	{
 		#region メンバ
 		/// <summary>印刷プラグイン</summary>
-		private PrintWord	m_pw;
+		private PrintWord	m_app;
 		#endregion
 
 		#region PrintFormの実装
@@ -23,7 +23,7 @@ namespace CALVITRA.Print.Plugin.PrintWord
 		{
 			// The plug-in is stored before initForm runs, because the title built there reads its
 			// extensions and Word version.
-			m_pw = p_pw;
+			m_app = p_pw;
 			this.initForm();
 		}
 
@@ -51,7 +51,7 @@ namespace CALVITRA.Print.Plugin.PrintWord
 		private void initForm()
 		{
 			// 使用WORDシステム表示
-			this.Text += "【" + m_pw.Exten + "】 ･･･ WORD(" + m_pw.PrintAppVersion + ")での印刷";
+			this.Text += "【" + m_app.Exten + "】 ･･･ WORD(" + m_app.PrintAppVersion + ")での印刷";
 		}
 
 		/// <summary>

@@ -35,8 +35,8 @@ namespace CALVITRA.Print.Plugin.PrintWord
 		/// <summary>次回から確認を行わない</summary>
 		private bool	m_blnNextNotConfirm;
 
-		/// <summary>Word文書オブジェクト</summary>
-		private object	m_objDoc;
+		/// <summary>Wordアプリケーション</summary>
+		private object	m_objApp;
 		/// <summary>印刷ページ数</summary>
 		private int		m_intTotalPage;
 		/// <summary>更新時刻</summary>
@@ -123,7 +123,7 @@ namespace CALVITRA.Print.Plugin.PrintWord
 		{
 			// Any Word instance is created lazily later; the constructor only checks that the
 			// ProgID is registered and fails otherwise.
-			m_objDoc = null;
+			m_objApp = null;
 			if(Lib.GetTypeFromProgID(C_PRGID) == null){
 				throw(new ApplicationException("Wordがインストールされていません。"));
 			}
@@ -149,22 +149,22 @@ namespace CALVITRA.Print.Plugin.PrintWord
 		{
 			// Word's settings are restored and Word is shut down only when an instance was
 			// created. Quit is called with SaveChanges false so no save prompt can appear.
-			if(m_objDoc != null)
+			if(m_objApp != null)
 			{
 				try
 				{
 					try
 					{
-						Lib.setBindingProperty(m_objDoc, "DisplayAlerts", m_wordInfo.DisplayAlerts);
+						Lib.setBindingProperty(m_objApp, "DisplayAlerts", m_wordInfo.DisplayAlerts);
 						if(m_wordInfo.Version >= 9)
 						{
-							Lib.setBindingProperty(m_objDoc, "FeatureInstall", m_wordInfo.FeatureInstall);
+							Lib.setBindingProperty(m_objApp, "FeatureInstall", m_wordInfo.FeatureInstall);
 						}
 						if(m_wordInfo.Version >= 10)
 						{
-							Lib.setBindingProperty(m_objDoc, "AutomationSecurity", m_wordInfo.AutomationSecurity);
+							Lib.setBindingProperty(m_objApp, "AutomationSecurity", m_wordInfo.AutomationSecurity);
 						}
-						Lib.doBindingMethod(m_objDoc, "Quit",
+						Lib.doBindingMethod(m_objApp, "Quit",
 							new Object[] { false },
 							new String[] { "SaveChanges" });
 					}
@@ -177,8 +177,8 @@ namespace CALVITRA.Print.Plugin.PrintWord
 				{
 					// The COM reference is always released, even if restoring settings or Quit
 					// throws.
-					Lib.ReleaseComObject(m_objDoc);
-					m_objDoc = null;
+					Lib.ReleaseComObject(m_objApp);
+					m_objApp = null;
 				}
 
 				// Wordプロセスが残っていれば終了させる
@@ -421,7 +421,7 @@ namespace CALVITRA.Print.Plugin.PrintWord
 			object oDoc = null;
 			object objOptions = null;
 			object oPro = null;
-			DialogResult	blnOkFlg = DialogResult.OK;
+			DialogResult	dlgRet = DialogResult.OK;
 
 			try
 			{
@@ -432,16 +432,16 @@ namespace CALVITRA.Print.Plugin.PrintWord
 				}
 
 				// オプションオブジェクトを取得
-				objOptions = Lib.getBindingProperty(m_objDoc,"Options");
+				objOptions = Lib.getBindingProperty(m_objApp,"Options");
 
 				#region 確認後印刷の場合
 				if(Confirm == true){
 					PrintForm frmOpt = new PrintForm(this,true);
 					try
 					{
-						blnOkFlg = frmOpt.ShowDialog(m_Form);
-						if(blnOkFlg != DialogResult.OK){
-							if(blnOkFlg == DialogResult.Cancel)
+						dlgRet = frmOpt.ShowDialog(m_Form);
+						if(dlgRet != DialogResult.OK){
+							if(dlgRet == DialogResult.Cancel)
 							{
 								// キャンセルの場合はイベント キャンセルを発生（TRUE）
 								if(m_ehPrintCancel != null){
@@ -470,7 +470,7 @@ namespace CALVITRA.Print.Plugin.PrintWord
 					finally
 					{
 						if( frmOpt != null )
-							((IDisposable)frmOpt).Dispose();
+							frmOpt.Dispose();
 					}
 				}
 				#endregion 確認後印刷の場合
@@ -494,7 +494,7 @@ namespace CALVITRA.Print.Plugin.PrintWord
 				// from the opened printer's device and port.
 				string strPName = pc.DeviceName + " on " + pc.Port + ":";
 				pc.ClosePrinter();
-				Lib.setBindingProperty(m_objDoc,"ActivePrinter",new object[] { strPName });
+				Lib.setBindingProperty(m_objApp,"ActivePrinter",new object[] { strPName });
 
 				// 印刷実行
 				if(getOptProperty("印刷範囲").Equals(""))
@@ -611,7 +611,7 @@ namespace CALVITRA.Print.Plugin.PrintWord
 			finally
 			{
 				if( frmOpt != null )
-					((IDisposable)frmOpt).Dispose();
+					frmOpt.Dispose();
 			}
 			return res;
 		}
@@ -630,8 +630,7 @@ namespace CALVITRA.Print.Plugin.PrintWord
 		/// <returns>Wordがインストールされていれば「True」を返します。</returns>
 		public bool isPrint()
 		{
-			bool blnEnable = (Lib.GetTypeFromProgID(C_PRGID) == null) ? false : true ;
-			return blnEnable;
+			return Lib.GetTypeFromProgID(C_PRGID) != null;
 		}
 
 		/// <summary>
@@ -655,7 +654,7 @@ namespace CALVITRA.Print.Plugin.PrintWord
 			string strExten = strExtenPart.Substring(1).ToLower();	// ファイル拡張子のみ
 
 			// Word文書ハンドル取得
-			if(m_objDoc == null)
+			if(m_objApp == null)
 				CreateWord();
 
 			string[] exten;
@@ -743,28 +742,28 @@ namespace CALVITRA.Print.Plugin.PrintWord
 				// The time stamp in the caption keeps the window title unique enough for
 				// FindWindow to match this instance rather than another Word window.
 				string strTitle = "AllPrint[" + DateTime.Now.ToString() + "]";
-				m_objDoc = Lib.CreateObject(C_PRGID);
-				Lib.setBindingProperty(m_objDoc, "Caption", strTitle);
+				m_objApp = Lib.CreateObject(C_PRGID);
+				Lib.setBindingProperty(m_objApp, "Caption", strTitle);
 
 				// 製品情報取得
 				m_wordInfo = new WordInfo();
-				m_wordInfo.Version = double.Parse(Lib.getBindingProperty(m_objDoc, "Version").ToString());
+				m_wordInfo.Version = double.Parse(Lib.getBindingProperty(m_objApp, "Version").ToString());
 
 				// 警告表示設定を退避し、無効にする
-				m_wordInfo.DisplayAlerts = int.Parse(Lib.getBindingProperty(m_objDoc, "DisplayAlerts").ToString());
-				Lib.setBindingProperty(m_objDoc, "DisplayAlerts", false);
+				m_wordInfo.DisplayAlerts = int.Parse(Lib.getBindingProperty(m_objApp, "DisplayAlerts").ToString());
+				Lib.setBindingProperty(m_objApp, "DisplayAlerts", false);
 
 				// FeatureInstall is handled only from version 9 and AutomationSecurity only from
 				// version 10; Dispose checks the same thresholds when restoring them.
 				if(m_wordInfo.Version >= 9)
 				{
-					m_wordInfo.FeatureInstall = int.Parse(Lib.getBindingProperty(m_objDoc, "FeatureInstall").ToString());
-					Lib.setBindingProperty(m_objDoc, "FeatureInstall", 0);
+					m_wordInfo.FeatureInstall = int.Parse(Lib.getBindingProperty(m_objApp, "FeatureInstall").ToString());
+					Lib.setBindingProperty(m_objApp, "FeatureInstall", 0);
 				}
 				if(m_wordInfo.Version >= 10)
 				{
-					m_wordInfo.AutomationSecurity = int.Parse(Lib.getBindingProperty(m_objDoc, "AutomationSecurity").ToString());
-					Lib.setBindingProperty(m_objDoc, "AutomationSecurity", 3);	// msoAutomationSecurityForceDisable
+					m_wordInfo.AutomationSecurity = int.Parse(Lib.getBindingProperty(m_objApp, "AutomationSecurity").ToString());
+					Lib.setBindingProperty(m_objApp, "AutomationSecurity", 3);	// msoAutomationSecurityForceDisable
 				}
 
 				// The window is found by the unique caption set above, which ties this automation
@@ -828,7 +827,7 @@ namespace CALVITRA.Print.Plugin.PrintWord
 				throw(new ApplicationException("Wordがインストールされていません。"));
 			}
 
-			if(m_objDoc == null){
+			if(m_objApp == null){
 				// ドキュメントハンドラを初期化
 				CreateWord();
 			}
@@ -841,7 +840,7 @@ namespace CALVITRA.Print.Plugin.PrintWord
 			try
 			{
 				// ドキュメントオブジェクトを取得
-				objDocs = Lib.getBindingProperty(m_objDoc, "Documents");
+				objDocs = Lib.getBindingProperty(m_objApp, "Documents");
 				oDoc = Lib.doBindingMethod(objDocs, "Open",
 						   new Object[] { m_strFileName, false, true });
 
