@@ -2155,8 +2155,7 @@ namespace CALVITRA.AllPrint
         /// <param name="e"></param>
         private void EV_txtTabNameInput_KeyPress(System.Object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
-            char ctlr = e.KeyChar;
-            switch (ctlr)
+            switch (e.KeyChar)
             {
                 case '*':
                 case '/':
@@ -2453,7 +2452,7 @@ namespace CALVITRA.AllPrint
         /// <returns></returns>
         private bool f_リスト文書印刷(ListView lvwList, string str印刷範囲)
         {
-            bool blnResoult = true;
+            bool blnResult = true;
 
             System.Collections.ArrayList arrFile = new ArrayList();
 
@@ -2484,9 +2483,9 @@ namespace CALVITRA.AllPrint
 
             if (arrFile.Count > 0)
             {
-                blnResoult = f_一括印刷(arrFile, 1);
+                blnResult = f_一括印刷(arrFile, 1);
             }
-            return blnResoult;
+            return blnResult;
         }
 
 
@@ -2599,8 +2598,7 @@ namespace CALVITRA.AllPrint
             {
                 return;
             }
-            string sMsg = "";
-            sMsg = "選択されている文書を削除しますか？";
+            string sMsg = "選択されている文書を削除しますか？";
             sMsg += "\n※一覧から削除するだけで文書ファイルの削除は行いません。";
 
             if (Msg.getInstance().MsgYesNo(this, sMsg) == DialogResult.Yes) {
@@ -4098,7 +4096,7 @@ namespace CALVITRA.AllPrint
         /// <param name="piPrintCnt">印刷部数</param>
         private bool f_一括印刷(System.Collections.ArrayList parrFile, int piPrintCnt)
         {
-            bool blnResoult=false;
+            bool blnResult=false;
 
             using (PrintCtl pc = new PrintCtl(this)) {
                 using (System.Drawing.Printing.PrintDocument pd = new PrintDocument()) {
@@ -4119,12 +4117,12 @@ namespace CALVITRA.AllPrint
                     lvw.Show();
                     pc.ArrayFile.AddRange(parrFile);
 
-                    blnResoult = pc.PrintOut();
+                    blnResult = pc.PrintOut();
 
                     m_blnNextNotConfirm = pc.NextNotConfirm;
                 }
             }
-            return blnResoult;
+            return blnResult;
         }
         #endregion
         #region--------列挙体-------------------------------------------------
